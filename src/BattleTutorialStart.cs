@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BattleTutorialStart : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		GameObject obj = GameObject.Find("TutorialPanel");
+		obj.GetComponent<TutorialPanel>().startBattleTutorial();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Player shot whose heading swings back and forth around its launch velocity by up to half of
+/// waveAngle on each side.
+/// </summary>
+public class BulletWave : Bullet {
+    public float angVelocity;
+    public float waveAngle;
+    
+    float waveTime = 0;
+    Vector2 waveVelocity;
+
+    public override void init(float power, Vector2 velocity) {
+        base.init(power, velocity);
+        // Power is added a second time after base.init, so this shot carries the passed power on
+        // top of whatever base.init sets.
+        this.power += power;
+        // A random starting phase keeps shots fired together from weaving in step.
+        this.waveTime = Random.Range(0, Mathf.PI);
+        this.waveVelocity = velocity;
+        // Applying the wave at once avoids a first frame flown on the raw launch velocity.
+        moveUpdate();
+    }
+    
+    public override void moveUpdate() {
+        waveTime += GameTime.Instance.battle.delta;
+        float a = 0.5f * this.waveAngle * Mathf.Cos(this.angVelocity * waveTime);
+        Vector2 v2 = Util.rotate(this.waveVelocity, a);
+        this.rbody.velocity = v2;
+    }
+    
+    public override void hitEnemy(Enemy enemy) {
+        this.attackEnemy(enemy,power);
+        GameObject.Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class DebugStageButton : MonoBehaviour {
+	
+	public int stage;
+	public int substage;
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {	
+	}
+
+	public void onClick(){
+		MBSingleton<GameManager>.Instance.loadStage(stage, substage);
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class FocusFix : MonoBehaviour {
+	
+	private GameObject prevObj;
+	private bool enabled = true;
+
+	// Use this for initialization
+	void Start () {
+		enabled = true;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(!enabled){ // これが無いとホームボタンでもどってもフォーカスがなぜかOKボタンになる。
+			return;
+		}
+
+		GameObject obj = EventSystem.current.currentSelectedGameObject;
+		if(obj == null){
+			// When nothing is selected, focus goes back to the last selected object so keyboard or
+			// pad input keeps a target.
+			EventSystem.current.SetSelectedGameObject(prevObj);
+		}else{
+			prevObj = obj;
+		}
+	}
+
+	public void setEnabled(bool enabled){
+		this.enabled = enabled;
+	}
+}

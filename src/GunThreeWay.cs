@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class GunThreeWay : Gun
+{
+	public float angle;
+
+	private DefaultController controller;
+
+	private Vector2 prerStick = Vector2.up;
+	private float shotAngle = 30;
+	public float angleRate = 1;
+
+	public override void initGun()
+	{
+		base.initGun();
+		controller = FindObjectOfType<DefaultController>();
+	}
+
+	public override void shot(Vector2 pos, Vector2 dir, GameObject bullet)
+	{
+		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var plPos = (Vector2)pl.transform.position;
+		var diff = pos - plPos;
+		// The right stick sets the aim; while the mouse is held and the stick is idle, the mouse
+		// direction is used.
+		var stick = new Vector2(InputManagerExtension.PlayerActions.rHorizontal, InputManagerExtension.PlayerActions.rVertical);
+		if (stick == Vector2.zero && Input.GetMouseButton(0)) {
+			stick = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - pl.transform.position).normalized;
+		}
+		float ang = Mathf.Rad2Deg * Util.angle(stick, prerStick);
+		// Fires only once the aim has turned more than shotAngle degrees since the last volley.
+		if (ang > shotAngle) {
+			shotBullet(pos, dir, bullet);
+			// The side bullets rotate the muzzle offset about the player as well as the direction.
+			shotBullet(plPos + Util.rotate(diff, angle), Util.rotate(dir, angle), bullet);
+			shotBullet(plPos + Util.rotate(diff, -angle), Util.rotate(dir, -angle), bullet);
+			prerStick = stick;
+		}
+	}
+
+	public override void PowerUp()
+	{
+		base.PowerUp();
+		var pl = MBSingleton<GameManager>.Instance.stage.player;
+
+		// Each power-up lowers the needed turn by (powerLevel + 1) * angleRate, and the reductions
+		// add up across calls.
+		shotAngle -= (pl.powerLevel + 1)*angleRate;
+
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ItemPowerUp : DropItem
+{
+	public override void useItem()
+	{
+		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		pl.PowerUp();
+		Debug.Log("Power Up!!");
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class SkillGreed : Skill {
+	public float soulRate;
+	
+	public override void startSkill(){
+		base.startSkill();
+		
+		Stage stage = MBSingleton<GameManager>.Instance.stage;
+		// Converts a share of the current coin into souls, truncated, e.g. 250 coin at rate 0.2
+		// gives 50.
+		int num = (int)(stage.coin * soulRate);
+		stage.showSoulNum(num, stage.player.transform);
+		stage.addSoul(num);
+		
+		running = false;
+	}
+}
