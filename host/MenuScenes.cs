@@ -1,0 +1,198 @@
+// The menu scenes of the game, as the editor's scene files would hold them: the objects, names,
+// components and inspector values that the scripts look up, and each button wired to its handler.
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static partial class MenuScenes
+{
+    // Builds the named scene (called inside Engine.Build); false when it is not a menu scene.
+    public static bool Build(string sceneName)
+    {
+        switch (sceneName)
+        {
+            case "title": Title(); return true;
+            case "menu": Menu(); return true;
+            case "storyOpening": StoryOpening(); return true;
+            case "opening": Opening(); return true;
+            case "loading": Loading(); return true;
+            case "replay": Replay(); return true;
+            case "stageSelect": StageSelect(); return true;
+            case "status": Status(); return true;
+        }
+        for (int i = 0; i < 7; i++)
+        {
+            if (sceneName == "story" + i || sceneName == "story_boss" + i)
+            {
+                Story(sceneName);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // A button with a label child "Text".
+    static Button LabelButton(string name, Transform parent, string label, Object target = null, string method = null, object argument = null)
+    {
+        var button = Button(name, parent, target, method, argument);
+        Text("Text", button.transform, label);
+        return button;
+    }
+
+    // A hidden yes/no dialog: Text, YesButton -> target.method(true), NoButton -> target.method(false).
+    static GameObject YesNoDialog(string name, Transform parent, string eng, string jpn, Object target, string method)
+    {
+        var dialog = Hidden(name, parent);
+        Image("background", dialog.transform);
+        Label("Text", dialog.transform, eng, jpn);
+        LabelButton("YesButton", dialog.transform, "Yes", target, method, true);
+        LabelButton("NoButton", dialog.transform, "No", target, method, false);
+        return dialog;
+    }
+
+    static void Title()
+    {
+        Basics();
+        var canvas = Canvas("TitleCanvas");
+        var title = canvas.AddComponent<TitleCanvas>();
+        title.bgm = Blank.Clip("bgmTitle");
+        Image("Logo", canvas.transform);
+        var tap = Node("TapPanel", canvas.transform);
+        Group(LabelButton("StartButton", tap.transform, "Start", title, "goToOpening").gameObject);
+        Group(LabelButton("ExitButton", tap.transform, "Exit", title, "exit").gameObject);
+        var option = LabelButton("OptionButton", tap.transform, "Option");
+        Group(option.gameObject);
+
+        var overlay = Canvas("OverlayCanvas");
+        YesNoDialog("QuitDialog", overlay.transform, "Quit the game?", "ゲームを終了しますか？", title, "closeQuitDialog");
+        var setting = SettingPanel(overlay.transform);
+        Wire(option, setting, "SetActive", true);
+    }
+
+    // The options panel (hidden): screen mode buttons, volume sliders, language toggles and a close button.
+    static GameObject SettingPanel(Transform parent)
+    {
+        var go = Hidden("SettingPanel", parent);
+        var panel = go.AddComponent<SettingPanel>();
+        Image("background", go.transform);
+        Set(panel, "fullScreenButton", LabelButton("FullScreenButton", go.transform, "Full Screen"));
+        Set(panel, "windowsScreenButton", LabelButton("WindowScreenButton", go.transform, "Window"));
+        Text("MusicText", go.transform, "Music");
+        Set(panel, "musicSlider", Slider("MusicSlider", go.transform));
+        Text("SoundText", go.transform, "Sound");
+        Set(panel, "soundSlider", Slider("SoundSlider", go.transform));
+        var languages = go.AddComponent<ToggleGroup>();
+        Set(panel, "chineseTraditionalToggle", Toggle("ChineseTraditionalToggle", go.transform, "繁體中文", languages));
+        Set(panel, "englishToggle", Toggle("EnglishToggle", go.transform, "English", languages));
+        Set(panel, "russianToggle", Toggle("RussianToggle", go.transform, "Русский", languages));
+        var close = LabelButton("CloseButton", go.transform, "Close");
+        Wire(close, go, "SetActive", false);
+        return go;
+    }
+
+    static Toggle Toggle(string name, Transform parent, string label, ToggleGroup group)
+    {
+        var image = Image(name, parent);
+        var toggle = image.gameObject.AddComponent<Toggle>();
+        toggle.isOn = false;
+        toggle.group = group;
+        Text("Label", image.transform, label);
+        return toggle;
+    }
+
+    static void Menu()
+    {
+        Basics();
+        var canvas = Canvas("MenuCanvas");
+        var menu = canvas.AddComponent<MenuCanvas>();
+        // Hidden until MenuCanvas.showPanel slides it in.
+        var panel = Hidden("ButtonPanel", canvas.transform);
+        var frame = Image("Frame", panel.transform).transform;
+        Text("HighScoreText", frame, "High Score 0");
+        var layout = Node("Layout", frame).transform;
+        LabelButton("NewGameButton", layout, "New Game", menu, "pushNewGame");
+        LabelButton("StageSelectButton", layout, "Stage Select", menu, "pushStageSelect");
+        LabelButton("StatusButton", layout, "Status", menu, "pushStatus");
+        LabelButton("ReplayButton", layout, "Replay", menu, "pushReplay");
+        LabelButton("ExitButton", layout, "Exit", menu, "pushShop");
+        Text("DescText", panel.transform);
+
+        YesNoDialog("QuitDialog", canvas.transform, "Return to the title?", "タイトルに戻りますか？", menu, "closeQuitDialog");
+        BuildTutorialPanel(canvas.transform).SetActive(false);
+    }
+
+    static void StoryOpening()
+    {
+        Basics();
+        var canvas = Canvas("Opening2Canvas");
+        var opening = canvas.AddComponent<Opening2Canvas>();
+        opening.textWait = 0.01f;
+        var tap = Button("TapArea", canvas.transform, opening, "tapScreen");
+        tap.GetComponent<Image>().color = Color.clear;
+        Alpha(Image("chara", canvas.transform), 0f);
+        var frame = Image("frame", canvas.transform);
+        Alpha(frame, 0f);
+        var text = Text("text", frame.transform);
+        text.color = new Color(1f, 1f, 1f, 0f);
+        Image("carret", frame.transform).gameObject.SetActive(false);
+        Alpha(Image("text0", canvas.transform), 0f);
+        Image("overlay", canvas.transform).color = Color.black;
+    }
+
+    static void Alpha(Image image, float alpha)
+    {
+        var color = image.color;
+        color.a = alpha;
+        image.color = color;
+    }
+
+    static void Opening()
+    {
+        Basics();
+        var canvas = Canvas("OpeningCanvas");
+        var opening = canvas.AddComponent<OpeningCanvas>();
+        Image("Movie", canvas.transform);
+        var skip = Button("TapArea", canvas.transform, opening, "toTitle");
+        skip.GetComponent<Image>().color = Color.clear;
+    }
+
+    static void Loading()
+    {
+        Basics();
+        var black = new GameObject("black");
+        black.AddComponent<SpriteRenderer>().color = Color.black;
+        var canvas = Canvas("LoadingCanvas");
+        var first = Node("FirstStage", canvas.transform);
+        Label("Text", first.transform, "First Stage", "ファーストステージ");
+        Text("StageTitle", canvas.transform);
+        var loading = Node("Loading", canvas.transform);
+        Text("Text", loading.transform, "Loading");
+        Text("Text2", loading.transform);
+        var script = canvas.AddComponent<LoadingCanvas>();
+        script.backTextures = new Texture2D[] { Blank.Texture("loadingBack0"), Blank.Texture("loadingBack1") };
+    }
+
+    static void Replay()
+    {
+        Basics();
+        var canvas = Canvas("ReplayCanvas");
+        var replay = canvas.AddComponent<ReplayCanvas>();
+        replay.bgm = Blank.Clip("bgmReplay");
+        var panel = Node("Panel", canvas.transform).transform;
+        for (int i = 0; i < 7; i++)
+        {
+            var story = LabelButton("Story" + i, panel, "Story " + (i + 1), replay, "replay", i);
+            Image("Image", story.transform);
+        }
+        LabelButton("MenuButton", canvas.transform, "Menu", replay, "toMenu");
+    }
+
+    // story0..6 and story_boss0..6: the story canvas and a Text with the story's name.
+    static void Story(string sceneName)
+    {
+        Basics();
+        var canvas = Canvas("StoryCanvas");
+        Text("StoryName", canvas.transform, sceneName);
+        canvas.AddComponent<StoryCanvas>();
+    }
+}

@@ -1,0 +1,234 @@
+// The stage select and status scenes, and the panels that the stage scenes reuse: the upgrade shop
+// (WinUpgradePanel), the header and the tutorial panel.
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using static SceneKit;
+
+public static partial class MenuScenes
+{
+    static void StageSelect()
+    {
+        Basics();
+        var canvas = Canvas("StageSelectCanvas");
+        var win = Node("WinStageSelectPanel", canvas.transform);
+        var panel = win.AddComponent<StageSelectPanel>();
+        var t = win.transform;
+        Image("Background", t).color = Color.white;
+        for (int i = 0; i < 7; i++)
+        {
+            var button = LabelButton("Stage" + (i + 1) + "Button", t, "Stage " + (i + 1), panel, "pushStage", i);
+            button.GetComponent<RectTransform>().localPosition = new Vector3(-750f + 250f * i, 0f, 0f);
+            Image("Boss", button.transform);
+            Image("Boss0", button.transform).gameObject.SetActive(false);
+            Image("Boss1", button.transform).gameObject.SetActive(false);
+            Image("lock", button.transform).gameObject.SetActive(false);
+        }
+        LabelButton("UpgradeButton", t, "Upgrade", panel, "showUpgradePanel");
+        LabelButton("StatusButton", t, "Status", panel, "showStatusPanel", true);
+        LabelButton("ReturnButton", t, "Return", panel, "toTitle");
+        Hidden("Debug", t);
+        panel.debugButton = DebugButtonPrefab();
+
+        var medal = Hidden("ClearMedal", t);
+        var clearMedal = medal.AddComponent<ClearMedal>();
+        clearMedal.numTex = Digits();
+        Image("num0", medal.transform);
+        Image("num1", medal.transform);
+        Button("MedalButton", medal.transform, panel, "incrementMedal");
+        panel.numbers = Digits();
+
+        Image("Cursor", t);
+        Text("New", t, "New");
+        Particles("PclFirstNextStage", t);
+        Particles("PclFirstNextStageBlast", t);
+        panel.seFirstNextStage = Blank.Clip("seFirstNextStage");
+        panel.seExplodeFirstNextStage = Blank.Clip("seExplodeFirstNextStage");
+
+        var baroon = Image("Baroon", t);
+        Text("Text", baroon.transform);
+
+        var status = Hidden("StatusPanel", t);
+        var bg = Image("background", status.transform).transform;
+        Label("lifeLabel", bg, "Life", "ライフ");
+        Text("lifeNum", bg);
+        Label("powerLabel", bg, "Power", "パワー");
+        Text("powerNum", bg);
+        Label("soulLabel", bg, "Souls", "ソウル");
+        Text("soulNum", bg);
+        Label("killLabel", bg, "Kills", "撃破数");
+        Text("killNum", bg);
+        LabelButton("close", status.transform, "Close", panel, "showStatusPanel", false);
+
+        BuildUpgradePanel(t);
+        canvas.AddComponent<StageSelectCanvas>();
+    }
+
+    static void Status()
+    {
+        Basics();
+        var canvas = Canvas("StatusCanvas");
+        var status = canvas.AddComponent<StatusCanvas>();
+        BuildHeaderPanel(canvas.transform);
+        var upgrade = BuildUpgradePanel(canvas.transform);
+        upgrade.returnToMenu = true;
+        status.upgradePanel = upgrade;
+    }
+
+    static Texture2D[] Digits()
+    {
+        var digits = new Texture2D[10];
+        for (int i = 0; i < 10; i++)
+        {
+            digits[i] = Blank.Texture("num" + i);
+        }
+        return digits;
+    }
+
+    // A hidden particle effect object.
+    static GameObject Particles(string name, Transform parent)
+    {
+        var go = Hidden(name, parent);
+        go.AddComponent<ParticleSystem>();
+        return go;
+    }
+
+    static GameObject debugButtonPrefab;
+
+    // The stage select's debug grid button: a Button with a Text child that calls DebugStageButton.onClick.
+    static GameObject DebugButtonPrefab()
+    {
+        if (debugButtonPrefab == null)
+        {
+            var go = Node("DebugStageButton", null);
+            var debug = go.AddComponent<DebugStageButton>();
+            go.AddComponent<Image>();
+            Wire(go.AddComponent<Button>(), debug, "onClick");
+            Text("Text", go.transform);
+            Resources.Register("host/DebugStageButton", go);
+            debugButtonPrefab = go;
+        }
+        return debugButtonPrefab;
+    }
+
+    // The header: souls, jewels and stamina (global "HeaderPanel").
+    public static HeaderPanel BuildHeaderPanel(Transform parent)
+    {
+        var go = Node("HeaderPanel", parent);
+        Size(go, 1920f, 100f);
+        var header = go.AddComponent<HeaderPanel>();
+        Text("Text", Image("Soul", go.transform).transform);
+        Text("Text", Image("Jewel", go.transform).transform);
+        var stamina = Image("Stamina", go.transform).transform;
+        Text("Text", stamina);
+        Slider("Slider", stamina);
+        return header;
+    }
+
+    // The upgrade shop "WinUpgradePanel" (hidden) under parent, as UpgradePanel looks it up.
+    public static UpgradePanel BuildUpgradePanel(Transform parent)
+    {
+        var go = Hidden("WinUpgradePanel", parent);
+        var t = go.transform;
+        var panel = go.AddComponent<UpgradePanel>();
+        Image("background", t);
+        Text("DescText", t);
+        panel.scrollSpeed = 3f;
+        panel.prevBgmVolume = 1f;
+
+        var lifeUp = Button("LifeUpButton", t, panel, "levelUpLife");
+        Image("Image", lifeUp.transform);
+        Text("Text", lifeUp.transform);
+        Label("Label", lifeUp.transform, "Life Up", "ライフアップ");
+        panel.lifeUp = lifeUp.gameObject;
+        panel.lifeLevelText = Text("LifeLevelText", t, "Lv.1");
+        var powerUp = Button("PowerUpButton", t, panel, "levelUpPower");
+        Image("Image", powerUp.transform);
+        Text("Text", powerUp.transform);
+        Label("Label", powerUp.transform, "Power Up", "パワーアップ");
+        panel.powerUp = powerUp.gameObject;
+        panel.powerLevelText = Text("PowerLevelText", t, "Lv.1");
+
+        LabelButton("ChangeShotButton", t, "Shot", panel, "setListNode", 0);
+        LabelButton("ChangeBulletButton", t, "Bullet", panel, "setListNode", 1);
+        LabelButton("ChangeSkillButton", t, "Skill", panel, "setListNode", 2);
+        ScrollView("ShotScrollView", t);
+        ScrollView("BulletScrollView", t);
+        ScrollView("SkillScrollView", t);
+        panel.shotPanelObj = ItemPrefab<ShotPanel>("ShotPanel");
+        panel.bulletPanelObj = ItemPrefab<BulletPanel>("BulletPanel");
+        panel.skillPanelObj = ItemPrefab<SkillPanel>("SkillPanel");
+
+        var soul = Image("SoulNum", t).transform;
+        Text("Text", Node("Num", soul).transform);
+        LabelButton("TitleButton", t, "Back", panel, "closePanel");
+
+        var dialog = YesNoDialog("UnlockDialog", t, "", "", panel, "closeUnlockDialog");
+        panel.unlockDialog = dialog;
+        return panel;
+    }
+
+    // A horizontal list: ScrollRect with Viewport/Content and a horizontal Scrollbar.
+    static ScrollRect ScrollView(string name, Transform parent)
+    {
+        var go = Node(name, parent);
+        Size(go, 1600f, 450f);
+        var scroll = go.AddComponent<ScrollRect>();
+        var viewport = Node("Viewport", go.transform);
+        Size(viewport, 1600f, 450f);
+        var content = Node("Content", viewport.transform);
+        Size(content, 1600f, 450f);
+        var bar = Node("Scrollbar Horizontal", go.transform).AddComponent<Scrollbar>();
+        scroll.horizontalScrollbar = bar;
+        return scroll;
+    }
+
+    // One shop entry as EquipPanel and its subclass look it up, kept as an asset.
+    static GameObject ItemPrefab<T>(string name) where T : EquipPanel
+    {
+        string path = "host/" + name;
+        var prefab = Resources.Load<GameObject>(path);
+        if (prefab != null)
+        {
+            return prefab;
+        }
+        var go = Node(name, null);
+        Size(go, 300f, 400f);
+        var item = go.AddComponent<T>();
+        var image = go.AddComponent<Image>();
+        var button = go.AddComponent<Button>();
+        Wire(button, item, "click");
+        var trigger = go.AddComponent<EventTrigger>();
+        var entry = new EventTrigger.Entry();
+        entry.eventID = EventTriggerType.Select;
+        entry.callback.AddPersistentListener(item, "onSelect");
+        trigger.triggers.Add(entry);
+
+        Text("NameText", go.transform);
+        Image("Icon", go.transform);
+        Text("Descript", go.transform);
+        var equipText = Image("EquipText", go.transform);
+        Label("Text", equipText.transform, "selected", "装備中");
+        var equipButton = Image("EquipButton", go.transform);
+        Label("Text", equipButton.transform, "select", "装備する");
+        var unlock = Image("UnlockButton", go.transform);
+        Text("Text", unlock.transform);
+        Resources.Register(path, go);
+        return go;
+    }
+
+    // The tutorial panel (active) under parent, as TutorialPanel looks it up.
+    public static GameObject BuildTutorialPanel(Transform parent)
+    {
+        var go = Node("TutorialPanel", parent);
+        var panel = go.AddComponent<TutorialPanel>();
+        Image("black", go.transform).color = new Color(0f, 0f, 0f, 0f);
+        var blocker = Button("blocker", go.transform, panel, "onClickBlocker");
+        blocker.GetComponent<Image>().color = Color.clear;
+        Image("arrow", go.transform);
+        var dragon = Image("dragon", go.transform);
+        var baroon = Image("baroon", dragon.transform);
+        Text("text", baroon.transform);
+        return go;
+    }
+}

@@ -1,0 +1,291 @@
+// The start: plays the Unity player's part. It builds the prefabs, gives the engine the scene
+// builders, loads the first scene, runs frames, and turns typed commands into input, printing what
+// the screen would show.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public static class GameHost
+{
+    static bool booted;
+    static int errorsShown;
+
+    // The input manager's buttons whose names are also KeyCode names, or that are not keys at all.
+    static readonly HashSet<string> inputButtons = new HashSet<string> { "Submit", "Cancel", "Pause", "Manual", "Fire1", "Fire2", "Fire3", "Jump" };
+
+    public const string Verbs =
+        "load SCENE | click NAME | enter NAME | press NAME | release NAME | axis NAME VALUE | mouse X Y | " +
+        "mousebutton N down|up | touch X Y PHASE | touch none | wait SECONDS | show | quit";
+
+    // Builds the prefabs and gives the engine the scene builders (once).
+    public static void Boot()
+    {
+        if (booted) return;
+        booted = true;
+        Prefabs.Register();
+        SceneManager.RegisterBuilder(name =>
+        {
+            if (!MenuScenes.Build(name))
+            {
+                StageScenes.Build(name);
+            }
+        });
+    }
+
+    // Loads the scene and runs one frame, so its objects have started.
+    public static void Load(string scene)
+    {
+        Boot();
+        SceneManager.LoadScene(scene);
+        Engine.Step();
+    }
+
+    // Runs one command line; returns what it prints (with the errors caught since the last command).
+    public static string Exec(string commandLine)
+    {
+        var output = new StringBuilder();
+        string[] words = commandLine.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length > 0 && !words[0].StartsWith("#"))
+        {
+            try
+            {
+                Run(words, output);
+            }
+            catch (Exception e)
+            {
+                output.AppendLine("error: " + e.Message);
+            }
+        }
+        AppendErrors(output);
+        return output.ToString();
+    }
+
+    static void Run(string[] w, StringBuilder output)
+    {
+        string arg = w.Length > 1 ? string.Join(" ", w, 1, w.Length - 1) : null;
+        switch (w[0])
+        {
+            case "load":
+                Load(arg);
+                return;
+            case "click":
+                output.Append(Click(arg));
+                break;
+            case "enter":
+                output.Append(Enter(arg));
+                break;
+            case "press":
+            case "release":
+                Press(arg, w[0] == "press");
+                break;
+            case "axis":
+                Input.SetAxis(w[1], Number(w[2]));
+                break;
+            case "mouse":
+                Input.SetMousePosition(new Vector3(Number(w[1]), Number(w[2]), 0f));
+                break;
+            case "mousebutton":
+                Input.SetMouseButton(int.Parse(w[1]), w[2] == "down");
+                break;
+            case "touch":
+                Touch(w);
+                break;
+            case "wait":
+                Engine.Run(Number(arg));
+                return;
+            case "show":
+                output.Append(Show());
+                return;
+            case "quit":
+                Application.Quit();
+                return;
+            default:
+                output.AppendLine("unknown command: " + w[0] + " (verbs: " + Verbs + ")");
+                return;
+        }
+        // One frame, so the command's effect shows.
+        Engine.Step();
+    }
+
+    static float Number(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    // Clicks the active button (or toggle) named NAME, or at the path ending in NAME: a Button
+    // through Press (its onClick), anything else through its pointer-click handlers.
+    static string Click(string name)
+    {
+        Selectable found = null;
+        foreach (var go in ActiveObjects())
+        {
+            var selectable = go.GetComponent<Selectable>();
+            if (selectable != null && Matches(go, name) && (found == null || (!found.interactable && selectable.interactable)))
+            {
+                found = selectable;
+            }
+        }
+        if (found == null)
+        {
+            var go = GameObject.Find(name);
+            if (go == null) return "no active object " + name + "\n";
+            found = go.GetComponent<Selectable>();
+            if (found == null) return name + " has no Button\n";
+        }
+        if (!found.interactable || !found.enabled) return name + " is not interactable\n";
+        var button = found as Button;
+        if (button != null)
+        {
+            button.Press();
+            return "";
+        }
+        var data = new PointerEventData(EventSystem.current);
+        data.pointerEnter = found.gameObject;
+        foreach (var handler in found.GetComponents<IPointerClickHandler>())
+        {
+            handler.OnPointerClick(data);
+        }
+        return "";
+    }
+
+    // Sends pointer enter to the active object named NAME.
+    static string Enter(string name)
+    {
+        GameObject target = null;
+        foreach (var go in ActiveObjects())
+        {
+            if (target == null && Matches(go, name)) target = go;
+        }
+        if (target == null) return "no active object " + name + "\n";
+        var data = new PointerEventData(EventSystem.current);
+        foreach (var handler in target.GetComponents<IPointerEnterHandler>())
+        {
+            handler.OnPointerEnter(data);
+        }
+        return "";
+    }
+
+    static void Press(string name, bool down)
+    {
+        KeyCode key;
+        if (!inputButtons.Contains(name) && Enum.TryParse(name, out key))
+        {
+            Input.SetKey(key, down);
+        }
+        else
+        {
+            Input.SetButton(name, down);
+        }
+    }
+
+    // touch X Y [began|moved|stationary|ended] sets one touch; "touch none" lifts every touch.
+    static void Touch(string[] w)
+    {
+        if (w.Length < 3)
+        {
+            Input.SetTouches();
+            return;
+        }
+        var touch = new UnityEngine.Touch();
+        touch.fingerId = 0;
+        touch.position = new Vector2(Number(w[1]), Number(w[2]));
+        touch.phase = w.Length > 3 ? (TouchPhase)Enum.Parse(typeof(TouchPhase), w[3], true) : TouchPhase.Began;
+        Input.SetTouches(touch);
+    }
+
+    static bool Matches(GameObject go, string name)
+    {
+        if (go.name == name) return true;
+        if (name.IndexOf('/') < 0) return false;
+        string path = go.name;
+        for (var t = go.transform.parent; t != null; t = t.parent)
+        {
+            path = t.name + "/" + path;
+        }
+        return path == name || path.EndsWith("/" + name);
+    }
+
+    // What the screen shows: the active scene, each active Text in hierarchy order, the selection.
+    public static string Show()
+    {
+        var output = new StringBuilder();
+        output.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+        foreach (var go in ActiveObjects())
+        {
+            var text = go.GetComponent<Text>();
+            if (text != null && text.enabled)
+            {
+                output.AppendLine("  " + go.name + ": " + (text.text ?? "").Replace("\r", "").Replace("\n", "\\n"));
+            }
+        }
+        var system = EventSystem.current;
+        var selected = system != null ? system.currentSelectedGameObject : null;
+        output.AppendLine("selected: " + (selected != null ? selected.name : "none"));
+        return output.ToString();
+    }
+
+    // Every active object, roots in creation order, each followed by its children.
+    static List<GameObject> ActiveObjects()
+    {
+        var list = new List<GameObject>();
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.parent == null) Walk(t, list);
+        }
+        return list;
+    }
+
+    static void Walk(Transform t, List<GameObject> list)
+    {
+        if (!t.gameObject.activeSelf) return;
+        list.Add(t.gameObject);
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Walk(t.GetChild(i), list);
+        }
+    }
+
+    static void AppendErrors(StringBuilder output)
+    {
+        var errors = Engine.errors;
+        if (errors.Count < errorsShown) errorsShown = 0;
+        for (; errorsShown < errors.Count; errorsShown++)
+        {
+            output.AppendLine("error: " + Describe(errors[errorsShown]));
+        }
+    }
+
+    static string Describe(object error)
+    {
+        var e = error as Exception;
+        if (e == null) return "" + error;
+        string where = "";
+        if (e.StackTrace != null)
+        {
+            string first = e.StackTrace.Split('\n')[0].Trim();
+            where = " (" + first + ")";
+        }
+        return e.GetType().Name + ": " + e.Message + where;
+    }
+
+    public static void Main(string[] args)
+    {
+        Boot();
+        Load(args.Length > 0 ? args[0] : "title");
+        Engine.Run(1f);
+        var start = new StringBuilder();
+        AppendErrors(start);
+        Console.Write(start.ToString());
+        string line;
+        while (!Application.isQuitRequested && (line = Console.ReadLine()) != null)
+        {
+            Console.Write(Exec(line));
+            if (line.Trim() == "quit") break;
+        }
+    }
+}

@@ -1,0 +1,141 @@
+// Small helpers for building scenes in the host, as the editor's scene files would hold them.
+// Call them inside Engine.Build (the scene builder already runs inside one).
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public static class SceneKit
+{
+    // What every scene holds: the main camera, an EventSystem, the "SceneSwitcher" fade Image on its
+    // own canvas (drawn last) and the "FocusFix" object. Returns the camera.
+    public static Camera Basics()
+    {
+        var camObj = new GameObject("Main Camera");
+        camObj.tag = "MainCamera";
+        camObj.transform.position = new Vector3(0f, 0f, -10f);
+        var cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 5f;
+
+        var events = new GameObject("EventSystem");
+        events.AddComponent<EventSystem>();
+        events.AddComponent<InputModuleActionAdapter>();
+        events.AddComponent<SeSelectPlayer>();
+
+        new GameObject("FocusFix").AddComponent<FocusFix>();
+
+        var canvas = Canvas("SceneSwitcherCanvas");
+        var fade = Image("SceneSwitcher", canvas.transform);
+        fade.color = Color.black;
+        fade.gameObject.AddComponent<SceneSwitcher>();
+        return cam;
+    }
+
+    // A root canvas (Canvas, CanvasScaler) of 1920x1080, drawn in creation order.
+    public static GameObject Canvas(string name)
+    {
+        var go = Node(name, null);
+        go.AddComponent<Canvas>();
+        go.AddComponent<CanvasScaler>();
+        go.GetComponent<RectTransform>().sizeDelta = new Vector2(1920f, 1080f);
+        return go;
+    }
+
+    // A UI object with a RectTransform under parent (null: a root object).
+    public static GameObject Node(string name, Transform parent)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        return go;
+    }
+
+    // A UI object that is created inactive.
+    public static GameObject Hidden(string name, Transform parent)
+    {
+        var go = Node(name, parent);
+        go.SetActive(false);
+        return go;
+    }
+
+    public static Text Text(string name, Transform parent, string text = "")
+    {
+        var t = Node(name, parent).AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    // A Text that picks its Japanese or English string in Awake (TextSwitcher), as the scenes' labels do.
+    public static Text Label(string name, Transform parent, string eng, string jpn)
+    {
+        var t = Text(name, parent, eng);
+        var sw = t.gameObject.AddComponent<TextSwitcher>();
+        sw.textEng = eng;
+        sw.textJpn = jpn;
+        return t;
+    }
+
+    public static Image Image(string name, Transform parent)
+    {
+        return Node(name, parent).AddComponent<Image>();
+    }
+
+    // A button (Image + Button) whose onClick calls target.method(argument) as a persistent call.
+    // target null: no call wired.
+    public static Button Button(string name, Transform parent, Object target = null, string method = null, object argument = null)
+    {
+        var image = Image(name, parent);
+        var button = image.gameObject.AddComponent<Button>();
+        if (target != null)
+        {
+            Wire(button, target, method, argument);
+        }
+        return button;
+    }
+
+    public static void Wire(Button button, Object target, string method, object argument = null)
+    {
+        if (argument == null)
+        {
+            button.onClick.AddPersistentListener(target, method);
+        }
+        else
+        {
+            button.onClick.AddPersistentListener(target, method, argument);
+        }
+    }
+
+    // Sets an inspector field (public or [SerializeField] private) by name.
+    public static void Set(Object component, string field, object value)
+    {
+        var type = component.GetType();
+        System.Reflection.FieldInfo info = null;
+        for (; info == null && type != null; type = type.BaseType)
+        {
+            info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        }
+        info.SetValue(component, value);
+    }
+
+    public static void Size(GameObject go, float width, float height)
+    {
+        go.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
+    }
+
+    // Adds a CanvasGroup (alpha 1) to the object.
+    public static CanvasGroup Group(GameObject go)
+    {
+        var group = go.AddComponent<CanvasGroup>();
+        group.alpha = 1f;
+        return group;
+    }
+
+    public static Slider Slider(string name, Transform parent, float value = 1f)
+    {
+        var slider = Node(name, parent).AddComponent<Slider>();
+        slider.value = value;
+        return slider;
+    }
+}

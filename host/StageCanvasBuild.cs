@@ -1,0 +1,197 @@
+// The stage scenes' "StageCanvas": the HUD, the state banners, the Result panel, the PausePanel with
+// its item prefabs, the YesNoDialog, the Manual, the ending panel (and the tutorial panel), with the
+// names StageCanvas, PausePanel, Stage and the Change*Button items look up, and the buttons wired.
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using static SceneKit;
+
+public static class StageCanvasBuild
+{
+    public static StageCanvas Build(bool tutorial)
+    {
+        var go = Canvas("StageCanvas");
+        var canvas = go.AddComponent<StageCanvas>();
+        var t = go.transform;
+        canvas.damageNum = DamageNumPrefab();
+
+        Node("TextLayer", t);
+        var board = Node("DirBoardL", t);
+        Node("DirBoardLTop", board.transform);
+
+        var life = Slider("LifeSlider", t);
+        Text("Text", life.transform);
+        Slider("ChargeSlider", life.transform, 0f);
+        var power = Node("PowerLevel", life.transform);
+        for (int i = 0; i < 5; i++)
+        {
+            Image("Image", Node("Level" + i, power.transform).transform);
+        }
+
+        var skill = Slider("SkillSlider", t, 0f);
+        Text("Ready", skill.transform, "Ready").gameObject.SetActive(false);
+
+        Text("SoulNum", Node("Soul", t).transform, "0");
+        Text("ScoreNum", Node("Score", t).transform, "0");
+        Text("DefeatNum", Node("Defeat", t).transform, "0");
+        Text("ItemNum", Node("Item", t).transform, "0");
+        Image("ShotIcon", t);
+        Image("BulletIcon", t);
+        Image("SkillIcon", t);
+        Image("DirSign", t);
+
+        var boss = Hidden("Boss", t);
+        Text("BossName", boss.transform);
+        var bossLife = Slider("BossLifeSlider", boss.transform);
+        Text("Text", bossLife.transform);
+
+        // The start banner is active from the beginning, so its GameStartText is found globally.
+        Text("GameStartText", Node("Start", t).transform);
+        Text("Battle", t, "Battle").gameObject.SetActive(false);
+        var warning = Hidden("BossWarning", t);
+        warning.AddComponent<Image>().color = new Color(1f, 0f, 0f, 0f);
+        Image("WarningText", warning.transform);
+        Image("WarningLineTop", warning.transform);
+        Image("WarningLineBottom", warning.transform);
+        var outOfBounds = Hidden("OutOfBoundsWarning", t);
+        Group(outOfBounds).alpha = 0f;
+        Text("Text", outOfBounds.transform, "Out of bounds");
+        var win = Hidden("Win", t);
+        Image("text", win.transform);
+        var lose = Hidden("Lose", t);
+        Image("back", lose.transform).color = new Color(0f, 0f, 0f, 0f);
+        Image("text", lose.transform).color = new Color(1f, 1f, 1f, 0f);
+
+        var medal = Hidden("ClearMedal", t);
+        medal.AddComponent<ClearMedal>().numTex = Digits();
+        Image("num0", medal.transform);
+        Image("num1", medal.transform);
+
+        var manual = Node("Manual", t).AddComponent<Manual>();
+        manual.disappearable = true;
+        Image("image0", manual.transform);
+        Image("image1", manual.transform);
+
+        Button("PauseButton", t, canvas, "togglePaused");
+        Ending(t);
+        Result(t, canvas);
+        Pause(t, canvas);
+
+        var dialog = Hidden("YesNoDialog", t);
+        Text("Text", dialog.transform, "タイトルに戻りますか？");
+        LabelButton("Yes", dialog.transform, "Yes", canvas, "toTitle");
+        LabelButton("No", dialog.transform, "No", canvas, "showYesNoDialog", false);
+
+        if (tutorial) MenuScenes.BuildTutorialPanel(t);
+        return canvas;
+    }
+
+    static Button LabelButton(string name, Transform parent, string label, Object target, string method, object argument = null)
+    {
+        var button = Button(name, parent, target, method, argument);
+        Text("Text", button.transform, label);
+        return button;
+    }
+
+    // The final stage's ending: four text images and a white fade (Stage.updateEnding).
+    static void Ending(Transform t)
+    {
+        var ending = Hidden("EndingPanel", t);
+        var back = Node("textback", ending.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            Image("text" + i, back.transform);
+        }
+        Image("white", ending.transform).color = new Color(1f, 1f, 1f, 0f);
+    }
+
+    static void Result(Transform t, StageCanvas canvas)
+    {
+        var result = Hidden("Result", t);
+        var panel = Node("ResultPanel", result.transform).transform;
+        LabelButton("WinNextButton", panel, "Next", canvas, "toNextStage");
+        LabelButton("WinContinueButton", panel, "Retry", canvas, "retryStage");
+        LabelButton("WinTitleButton", panel, "Title", canvas, "toTitle");
+        LabelButton("WinStageSelectButton", panel, "Stage Select", canvas, "toStageSelect");
+        LabelButton("UpgradeButton", panel, "Upgrade", canvas, "showUpgradePanel");
+        Text("HintText", Image("HintBaroon", panel).transform);
+        Text("ScoreNum", Node("Score", panel).transform);
+        Text("SoulNum", Node("Soul", panel).transform);
+        Text("SoulNum", Node("TotalSoul", panel).transform);
+        MenuScenes.BuildUpgradePanel(result.transform);
+    }
+
+    static void Pause(Transform t, StageCanvas canvas)
+    {
+        var go = Hidden("PausePanel", t);
+        var pause = go.AddComponent<PausePanel>();
+        pause.scrollSpeed = 3f;
+        pause.shotObj = ItemPrefab<ChangeShotButton>("ChangeShotItem", "changeGun");
+        pause.bulletObj = ItemPrefab<ChangeBulletButton>("ChangeBulletItem", "changeBullet");
+        pause.skillObj = ItemPrefab<ChangeSkillButton>("ChangeSkillItem", "changeSkill");
+
+        var scrollObj = Node("EquipScrollView", go.transform);
+        Size(scrollObj, 1600f, 450f);
+        var scroll = scrollObj.AddComponent<ScrollRect>();
+        var viewport = Node("Viewport", scrollObj.transform);
+        Size(viewport, 1600f, 450f);
+        var content = Node("Content", viewport.transform);
+        Size(content, 1600f, 450f);
+        Node("ShotNode", content.transform);
+        Node("BulletNode", content.transform);
+        Node("SkillNode", content.transform);
+        scroll.horizontalScrollbar = Node("Scrollbar Horizontal", scrollObj.transform).AddComponent<Scrollbar>();
+
+        LabelButton("ShowShot", go.transform, "Shot", pause, "showNode", 0);
+        LabelButton("ShowBullet", go.transform, "Bullet", pause, "showNode", 1);
+        LabelButton("ShowSkill", go.transform, "Skill", pause, "showNode", 2);
+        LabelButton("RestartButton", go.transform, "Resume", canvas, "togglePaused");
+        LabelButton("TitleButton", go.transform, "Title", canvas, "showYesNoDialog", true);
+    }
+
+    // One pause-menu entry as the Change*Button classes look it up, kept as an asset.
+    static GameObject ItemPrefab<T>(string name, string change) where T : MonoBehaviour
+    {
+        string path = "host/" + name;
+        var prefab = Resources.Load<GameObject>(path);
+        if (prefab != null) return prefab;
+
+        var go = Node(name, null);
+        Size(go, 300f, 400f);
+        var item = go.AddComponent<T>();
+        go.AddComponent<Image>();
+        Wire(go.AddComponent<Button>(), item, change);
+        var entry = new EventTrigger.Entry();
+        entry.eventID = EventTriggerType.Select;
+        entry.callback.AddPersistentListener(item, "onSelect");
+        go.AddComponent<EventTrigger>().triggers.Add(entry);
+
+        Text("NameText", go.transform);
+        Image("Icon", go.transform);
+        Text("Descript", go.transform);
+        Text("Text", Image("EquipText", go.transform).transform, "装備中");
+        Text("Text", Image("EquipButton", go.transform).transform, "装備する");
+        Resources.Register(path, go);
+        return go;
+    }
+
+    // StageCanvas.damageNum: the number popup, kept as an asset.
+    static GameObject DamageNumPrefab()
+    {
+        var prefab = Resources.Load<GameObject>("host/DamageNum");
+        if (prefab != null) return prefab;
+        var go = Text("DamageNum", null).gameObject;
+        Resources.Register("host/DamageNum", go);
+        return go;
+    }
+
+    static Texture2D[] Digits()
+    {
+        var digits = new Texture2D[10];
+        for (int i = 0; i < 10; i++)
+        {
+            digits[i] = Blank.Texture("num" + i);
+        }
+        return digits;
+    }
+}

@@ -1,0 +1,5 @@
+public enum EnumAchievePropertyType {
+    KillEnemyCount,
+    DeadCount,
+    SoulCount,
+}

@@ -1,0 +1,15 @@
+// Stands in for the Unity engine: UnityEngine.EventSystems.UIBehaviour, the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void Start() { }
+        protected virtual void OnDisable() { }
+        protected virtual void OnDestroy() { }
+
+        // Active in the hierarchy and enabled.
+        public virtual bool IsActive() { return enabled && gameObject.activeInHierarchy; }
+    }
+}

@@ -1,0 +1,6 @@
+// Stands in for the Unity engine: UnityEngine.Events.UnityAction, the delegates that UnityEvents call.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+}

@@ -1,0 +1,38 @@
+// Stands in for the Unity engine: UnityEngine.Events.UnityEvent, an event without an argument.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        [NonSerialized]
+        List<UnityAction> calls;
+
+        public void AddListener(UnityAction call)
+        {
+            if (calls == null) calls = new List<UnityAction>();
+            calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            if (calls != null) calls.Remove(call);
+        }
+
+        // Removes the runtime listeners only; persistent calls stay, as in Unity.
+        public void RemoveAllListeners()
+        {
+            if (calls != null) calls.Clear();
+        }
+
+        public void Invoke()
+        {
+            InvokePersistent(false, null);
+            if (calls == null) return;
+            foreach (UnityAction call in calls.ToArray())
+                call();
+        }
+    }
+}

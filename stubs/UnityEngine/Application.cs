@@ -1,0 +1,32 @@
+// Stands in for the Unity engine: UnityEngine.Application.
+// persistentDataPath is the folder named by the environment variable GAME_DATA_PATH, else
+// ".game-data" in the user's home folder. Quit() sends OnApplicationQuit to the live scripts and sets
+// isQuitRequested; the host ends then.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static bool isQuitRequested;
+        public static int targetFrameRate = -1;
+        public static SystemLanguage systemLanguage = SystemLanguage.English;
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                if (!string.IsNullOrEmpty(path)) return path;
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
+            }
+        }
+
+        public static void Quit()
+        {
+            isQuitRequested = true;
+            Engine.Quit();
+        }
+    }
+}
