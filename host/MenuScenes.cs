@@ -45,8 +45,8 @@ public static partial class MenuScenes
         var dialog = Hidden(name, parent);
         Image("background", dialog.transform);
         Label("Text", dialog.transform, eng, jpn);
-        LabelButton("YesButton", dialog.transform, "Yes", target, method, true);
-        LabelButton("NoButton", dialog.transform, "No", target, method, false);
+        Row(LabelButton("YesButton", dialog.transform, "Yes", target, method, true),
+            LabelButton("NoButton", dialog.transform, "No", target, method, false));
         return dialog;
     }
 
@@ -58,10 +58,13 @@ public static partial class MenuScenes
         title.bgm = Blank.Clip("bgmTitle");
         Image("Logo", canvas.transform);
         var tap = Node("TapPanel", canvas.transform);
-        Group(LabelButton("StartButton", tap.transform, "Start", title, "goToOpening").gameObject);
-        Group(LabelButton("ExitButton", tap.transform, "Exit", title, "exit").gameObject);
+        var start = LabelButton("StartButton", tap.transform, "Start", title, "goToOpening");
+        var exit = LabelButton("ExitButton", tap.transform, "Exit", title, "exit");
         var option = LabelButton("OptionButton", tap.transform, "Option");
+        Group(start.gameObject);
+        Group(exit.gameObject);
         Group(option.gameObject);
+        Column(start, exit, option);
 
         var overlay = Canvas("OverlayCanvas");
         YesNoDialog("QuitDialog", overlay.transform, "Quit the game?", "ゲームを終了しますか？", title, "closeQuitDialog");
@@ -75,18 +78,31 @@ public static partial class MenuScenes
         var go = Hidden("SettingPanel", parent);
         var panel = go.AddComponent<SettingPanel>();
         Image("background", go.transform);
-        Set(panel, "fullScreenButton", LabelButton("FullScreenButton", go.transform, "Full Screen"));
-        Set(panel, "windowsScreenButton", LabelButton("WindowScreenButton", go.transform, "Window"));
+        var full = LabelButton("FullScreenButton", go.transform, "Full Screen");
+        var window = LabelButton("WindowScreenButton", go.transform, "Window");
         Text("MusicText", go.transform, "Music");
-        Set(panel, "musicSlider", Slider("MusicSlider", go.transform));
+        var music = Slider("MusicSlider", go.transform);
         Text("SoundText", go.transform, "Sound");
-        Set(panel, "soundSlider", Slider("SoundSlider", go.transform));
+        var sound = Slider("SoundSlider", go.transform);
         var languages = go.AddComponent<ToggleGroup>();
-        Set(panel, "chineseTraditionalToggle", Toggle("ChineseTraditionalToggle", go.transform, "繁體中文", languages));
-        Set(panel, "englishToggle", Toggle("EnglishToggle", go.transform, "English", languages));
-        Set(panel, "russianToggle", Toggle("RussianToggle", go.transform, "Русский", languages));
+        var chinese = Toggle("ChineseTraditionalToggle", go.transform, "繁體中文", languages);
+        var english = Toggle("EnglishToggle", go.transform, "English", languages);
+        var russian = Toggle("RussianToggle", go.transform, "Русский", languages);
         var close = LabelButton("CloseButton", go.transform, "Close");
         Wire(close, go, "SetActive", false);
+        Row(full, window);
+        Column(full, music, sound, chinese, close);
+        Link(window, "down", music);
+        Row(chinese, english, russian);
+        Link(english, "down", close);
+        Link(russian, "down", close);
+        Set(panel, "fullScreenButton", full);
+        Set(panel, "windowsScreenButton", window);
+        Set(panel, "musicSlider", music);
+        Set(panel, "soundSlider", sound);
+        Set(panel, "chineseTraditionalToggle", chinese);
+        Set(panel, "englishToggle", english);
+        Set(panel, "russianToggle", russian);
         return go;
     }
 
@@ -110,11 +126,11 @@ public static partial class MenuScenes
         var frame = Image("Frame", panel.transform).transform;
         Text("HighScoreText", frame, "High Score 0");
         var layout = Node("Layout", frame).transform;
-        LabelButton("NewGameButton", layout, "New Game", menu, "pushNewGame");
-        LabelButton("StageSelectButton", layout, "Stage Select", menu, "pushStageSelect");
-        LabelButton("StatusButton", layout, "Status", menu, "pushStatus");
-        LabelButton("ReplayButton", layout, "Replay", menu, "pushReplay");
-        LabelButton("ExitButton", layout, "Exit", menu, "pushShop");
+        Row(LabelButton("NewGameButton", layout, "New Game", menu, "pushNewGame"),
+            LabelButton("StageSelectButton", layout, "Stage Select", menu, "pushStageSelect"),
+            LabelButton("StatusButton", layout, "Status", menu, "pushStatus"),
+            LabelButton("ReplayButton", layout, "Replay", menu, "pushReplay"),
+            LabelButton("ExitButton", layout, "Exit", menu, "pushShop"));
         Text("DescText", panel.transform);
 
         YesNoDialog("QuitDialog", canvas.transform, "Return to the title?", "タイトルに戻りますか？", menu, "closeQuitDialog");
@@ -179,12 +195,17 @@ public static partial class MenuScenes
         var replay = canvas.AddComponent<ReplayCanvas>();
         replay.bgm = Blank.Clip("bgmReplay");
         var panel = Node("Panel", canvas.transform).transform;
+        var menuButton = LabelButton("MenuButton", canvas.transform, "Menu", replay, "toMenu");
+        var stories = new Selectable[7];
         for (int i = 0; i < 7; i++)
         {
             var story = LabelButton("Story" + i, panel, "Story " + (i + 1), replay, "replay", i);
             Image("Image", story.transform);
+            Link(story, "down", menuButton);
+            stories[i] = story;
         }
-        LabelButton("MenuButton", canvas.transform, "Menu", replay, "toMenu");
+        Row(stories);
+        Link(menuButton, "up", stories[0]);
     }
 
     // story0..6 and story_boss0..6: the story canvas and a Text with the story's name.

@@ -15,18 +15,21 @@ public static partial class MenuScenes
         var panel = win.AddComponent<StageSelectPanel>();
         var t = win.transform;
         Image("Background", t).color = Color.white;
+        var stages = new Selectable[7];
         for (int i = 0; i < 7; i++)
         {
             var button = LabelButton("Stage" + (i + 1) + "Button", t, "Stage " + (i + 1), panel, "pushStage", i);
+            stages[i] = button;
             button.GetComponent<RectTransform>().localPosition = new Vector3(-750f + 250f * i, 0f, 0f);
             Image("Boss", button.transform);
             Image("Boss0", button.transform).gameObject.SetActive(false);
             Image("Boss1", button.transform).gameObject.SetActive(false);
             Image("lock", button.transform).gameObject.SetActive(false);
         }
-        LabelButton("UpgradeButton", t, "Upgrade", panel, "showUpgradePanel");
-        LabelButton("StatusButton", t, "Status", panel, "showStatusPanel", true);
-        LabelButton("ReturnButton", t, "Return", panel, "toTitle");
+        Row(stages);
+        Row(LabelButton("UpgradeButton", t, "Upgrade", panel, "showUpgradePanel"),
+            LabelButton("StatusButton", t, "Status", panel, "showStatusPanel", true),
+            LabelButton("ReturnButton", t, "Return", panel, "toTitle"));
         Hidden("Debug", t);
         panel.debugButton = DebugButtonPrefab();
 
@@ -118,8 +121,8 @@ public static partial class MenuScenes
         Size(go, 1920f, 100f);
         var header = go.AddComponent<HeaderPanel>();
         Text("Text", Image("Soul", go.transform).transform);
-        Text("Text", Image("Jewel", go.transform).transform);
-        var stamina = Image("Stamina", go.transform).transform;
+        Text("Text", Button("Jewel", go.transform, header, "pushButton", 1).transform);
+        var stamina = Button("Stamina", go.transform, header, "pushButton", 0).transform;
         Text("Text", stamina);
         Slider("Slider", stamina);
         return header;
@@ -149,9 +152,13 @@ public static partial class MenuScenes
         panel.powerUp = powerUp.gameObject;
         panel.powerLevelText = Text("PowerLevelText", t, "Lv.1");
 
-        LabelButton("ChangeShotButton", t, "Shot", panel, "setListNode", 0);
-        LabelButton("ChangeBulletButton", t, "Bullet", panel, "setListNode", 1);
-        LabelButton("ChangeSkillButton", t, "Skill", panel, "setListNode", 2);
+        Row(lifeUp, powerUp);
+        var shotTab = LabelButton("ChangeShotButton", t, "Shot", panel, "setListNode", 0);
+        var bulletTab = LabelButton("ChangeBulletButton", t, "Bullet", panel, "setListNode", 1);
+        var skillTab = LabelButton("ChangeSkillButton", t, "Skill", panel, "setListNode", 2);
+        Row(shotTab, bulletTab, skillTab);
+        Link(lifeUp, "down", shotTab);
+        Link(powerUp, "down", shotTab);
         ScrollView("ShotScrollView", t);
         ScrollView("BulletScrollView", t);
         ScrollView("SkillScrollView", t);
@@ -161,7 +168,11 @@ public static partial class MenuScenes
 
         var soul = Image("SoulNum", t).transform;
         Text("Text", Node("Num", soul).transform);
-        LabelButton("TitleButton", t, "Back", panel, "closePanel");
+        var back = LabelButton("TitleButton", t, "Back", panel, "closePanel");
+        Link(shotTab, "down", back);
+        Link(bulletTab, "down", back);
+        Link(skillTab, "down", back);
+        Link(back, "up", shotTab);
 
         var dialog = YesNoDialog("UnlockDialog", t, "", "", panel, "closeUnlockDialog");
         panel.unlockDialog = dialog;

@@ -124,6 +124,41 @@ public static class SceneKit
         go.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
     }
 
+    // Explicit navigation, as the scenes' layout gives it: each item's down/up (Column) or
+    // right/left (Row) is the next/previous one; other links are kept.
+    public static void Column(params Selectable[] items)
+    {
+        for (int i = 0; i + 1 < items.Length; i++)
+        {
+            Link(items[i], "down", items[i + 1]);
+            Link(items[i + 1], "up", items[i]);
+        }
+    }
+
+    public static void Row(params Selectable[] items)
+    {
+        for (int i = 0; i + 1 < items.Length; i++)
+        {
+            Link(items[i], "right", items[i + 1]);
+            Link(items[i + 1], "left", items[i]);
+        }
+    }
+
+    // Sets one explicit navigation link of from: "up", "down", "left" or "right".
+    public static void Link(Selectable from, string direction, Selectable to)
+    {
+        var n = from.navigation;
+        n.mode = Navigation.Mode.Explicit;
+        switch (direction)
+        {
+            case "up": n.selectOnUp = to; break;
+            case "down": n.selectOnDown = to; break;
+            case "left": n.selectOnLeft = to; break;
+            case "right": n.selectOnRight = to; break;
+        }
+        from.navigation = n;
+    }
+
     // Adds a CanvasGroup (alpha 1) to the object.
     public static CanvasGroup Group(GameObject go)
     {
