@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Plays the game through the host as a person would: a fresh launch on a new save, typed commands,
+// and a look at what the screen and the game's state then hold.
+static class Play
+{
+    const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
+
+    // A new launch: every object gone, input cleared, the save deleted and loaded afresh (then
+    // changed by setUp and saved), and the statics that live for the process back at their start.
+    public static GameData Fresh(Action<GameData> setUp = null)
+    {
+        GameHost.Boot();
+        Engine.Reset();
+        Input.Reset();
+        string file = DataManager.savePath + DataManager.saveName;
+        if (File.Exists(file)) File.Delete(file);
+        Relaunch();
+        if (setUp != null)
+        {
+            setUp(DataManager.GameData);
+            DataManager.Save();
+        }
+        LanguageManager.CurrentLanguage = DataManager.GameData.currentLanguage;
+        ((HashSet<string>)typeof(AchievementController).GetField("unlocked", Statics).GetValue(null)).Clear();
+        Stage.score = 0;
+        Stage.stageNumber = 0;
+        Stage.subStageNumber = 0;
+        StageSelectPanel.clearMedal = 0;
+        StoryData.nextScene = StoryData.NextScene.StageSelect;
+        StoryData.stageNumber = 0;
+        return DataManager.GameData;
+    }
+
+    // A save with the first-run tutorial already behind it.
+    public static GameData Played(Action<GameData> setUp = null)
+    {
+        return Fresh(d =>
+        {
+            d.tutorialTitle = d.tutorialStatus = d.tutorialContinue = false;
+            if (setUp != null) setUp(d);
+        });
+    }
+
+    // DataManager loads once, in its static constructor; a fresh launch is that Load run again.
+    public static void Relaunch()
+    {
+        typeof(DataManager).GetMethod("Load", Statics).Invoke(null, null);
+    }
+
+    public static void Load(string scene)
+    {
+        GameHost.Load(scene);
+    }
+
+    // Runs a typed command and fails on any error it, or the frames it ran, printed.
+    public static string Do(string command)
+    {
+        string output = GameHost.Exec(command);
+        Assert.DoesNotContain("error:", output);
+        return output;
+    }
+
+    public static void Wait(float seconds)
+    {
+        Do("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+
+    public static GameData Data => DataManager.GameData;
+
+    // The text of the active object of that name.
+    public static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<Text>().text;
+    }
+
+    public static bool Active(string name)
+    {
+        return GameObject.Find(name) != null;
+    }
+
+    public static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+}
