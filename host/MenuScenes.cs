@@ -69,6 +69,10 @@ public static partial class MenuScenes
         var overlay = Canvas("OverlayCanvas");
         YesNoDialog("QuitDialog", overlay.transform, "Quit the game?", "ゲームを終了しますか？", title, "closeQuitDialog");
         var setting = SettingPanel(overlay.transform);
+        // A message balloon (hidden) that no script opens; OK closes it.
+        var error = Hidden("ErrorDialog", overlay.transform).AddComponent<ErrorDialog>();
+        Text("text", Image("baroon", error.transform).transform);
+        LabelButton("CloseButton", error.transform, "OK", error, "CloseDialog");
         Wire(option, setting, "SetActive", true);
     }
 

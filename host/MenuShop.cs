@@ -11,6 +11,9 @@ public static partial class MenuScenes
     {
         Basics();
         var canvas = Canvas("StageSelectCanvas");
+        // Added first, so its Start (selectNew, music at 1.0) runs before the panel's Start, which
+        // clears that selection and sets the music to 0.5.
+        canvas.AddComponent<StageSelectCanvas>();
         var win = Node("WinStageSelectPanel", canvas.transform);
         var panel = win.AddComponent<StageSelectPanel>();
         var t = win.transform;
@@ -33,7 +36,8 @@ public static partial class MenuScenes
         Hidden("Debug", t);
         panel.debugButton = DebugButtonPrefab();
 
-        var medal = Hidden("ClearMedal", t);
+        // Active: the lap counter holds MedalButton, the only way to switch the lap.
+        var medal = Node("ClearMedal", t);
         var clearMedal = medal.AddComponent<ClearMedal>();
         clearMedal.numTex = Digits();
         Image("num0", medal.transform);
@@ -64,7 +68,6 @@ public static partial class MenuScenes
         LabelButton("close", status.transform, "Close", panel, "showStatusPanel", false);
 
         BuildUpgradePanel(t);
-        canvas.AddComponent<StageSelectCanvas>();
     }
 
     static void Status()

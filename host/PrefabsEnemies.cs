@@ -74,7 +74,7 @@ public static partial class Prefabs
         go.AddComponent<Animator>();
         var enemy = go.AddComponent<Enemy>();
         enemy.maxLife = maxLife;
-        enemy.power = 4f;
+        enemy.power = 2f;
         enemy.coin = coin;
         enemy.maxVelocity = 14f;
         enemy.maxAngVelocity = 3f;
@@ -190,7 +190,7 @@ public static partial class Prefabs
         var boss = go.AddComponent<Boss>();
         boss.bossName = displayNames[stage] + (mid ? " Wyvern" : " Dragon");
         boss.maxLife = mid ? 120f : 200f;
-        boss.power = mid ? 4f : 6f;
+        boss.power = mid ? 2f : 3f;
         boss.coin = mid ? 150 : 300;
         boss.maxVelocity = 25f;
         boss.maxAngVelocity = 2f;

@@ -210,11 +210,12 @@ public static class GameHost
         return path == name || path.EndsWith("/" + name);
     }
 
-    // What the screen shows: the active scene, each active Text in hierarchy order, the selection.
+    // What the screen shows: the active scene (" (window)" when not full screen), each active Text in
+    // hierarchy order, the selection.
     public static string Show()
     {
         var output = new StringBuilder();
-        output.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+        output.AppendLine("scene: " + SceneManager.GetActiveScene().name + (Screen.fullScreen ? "" : " (window)"));
         foreach (var go in ActiveObjects())
         {
             var text = go.GetComponent<Text>();

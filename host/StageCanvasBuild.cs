@@ -69,8 +69,11 @@ public static class StageCanvasBuild
 
         var manual = Node("Manual", t).AddComponent<Manual>();
         manual.disappearable = true;
-        Image("image0", manual.transform);
-        Image("image1", manual.transform);
+        Text("Text", Image("image0", manual.transform).transform, "Manual page 1");
+        Text("Text", Image("image1", manual.transform).transform, "Manual page 2");
+        // The translated second page, which Manual loads by language (blank, as all the art).
+        foreach (var language in new[] { "English", "Russian", "ChineseTraditional" })
+            Resources.Register("manual_" + language, Blank.Sprite("manual_" + language));
 
         Button("PauseButton", t, canvas, "togglePaused");
         Ending(t);

@@ -193,6 +193,7 @@ public class UpgradePanel : MonoBehaviour {
 			prevButton = button;
 		}
 		shotWidth = x;
+		SetRectWidth(getScrollContent(0).GetComponent<RectTransform>(), shotWidth);
 
 		x = padding;
 		foreach (var bullet in GameManager.Instance.bullets) {
@@ -211,6 +212,7 @@ public class UpgradePanel : MonoBehaviour {
 			prevButton = button;
 		}
 		bulletWidth = x;
+		SetRectWidth(getScrollContent(1).GetComponent<RectTransform>(), bulletWidth);
 
 		x = padding;
 		foreach (var skill in GameManager.Instance.skills) {
@@ -229,6 +231,7 @@ public class UpgradePanel : MonoBehaviour {
 			prevButton = button;
 		}
 		skillWidth = x;
+		SetRectWidth(getScrollContent(2).GetComponent<RectTransform>(), skillWidth);
 
 		// Lists must be built before this, since it selects the first child of the shown list.
 		setListNode_(0);

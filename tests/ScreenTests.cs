@@ -1,0 +1,305 @@
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// The title, settings, menu, opening stories, replay, loading screen, header and manual, played
+// through the host's scenes.
+public class ScreenTests
+{
+    static string Selected => EventSystem.current.currentSelectedGameObject?.name;
+
+    static T Get<T>(string name) where T : Component
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    [Fact]
+    public void TitleBlinksTheSelectionAsksBeforeQuittingAndStartsTheMenu()
+    {
+        Play.Played();
+        Play.Load("title");
+        Play.Wait(0.6f);
+        Assert.Equal("StartButton", Selected);
+        Assert.InRange(Get<CanvasGroup>("StartButton").alpha, 0f, 0.1f);
+        Assert.True(AchievementController.IsUnlocked("FirstEnterGame"));
+        Play.Do("click ExitButton");
+        Assert.Equal("NoButton", Selected);
+        Play.Do("click NoButton");
+        Assert.False(Play.Active("QuitDialog"));
+        Assert.Equal("StartButton", Selected);
+        Play.Do("click ExitButton");
+        Play.Do("click YesButton");
+        Assert.True(Application.isQuitRequested);
+
+        Play.Played();
+        Play.Load("title");
+        Play.Do("click StartButton");
+        Play.Wait(0.5f);
+        Assert.Equal("title", Play.Scene);
+        Play.Wait(0.5f);
+        Assert.Equal("menu", Play.Scene);
+    }
+
+    [Fact]
+    public void SettingsSetTheScreenModeAndTheLanguageAndGiveTheFocusBack()
+    {
+        Play.Played();
+        Play.Load("title");
+        foreach (string step in new[] { "axis Vertical -1", "axis Vertical 0", "axis Vertical -1", "axis Vertical 0", "press Submit", "release Submit" })
+            Play.Do(step);
+        Assert.Equal("FullScreenButton", Selected);
+        Play.Do("click WindowScreenButton");
+        Assert.False(Screen.fullScreen);
+        Play.Do("click FullScreenButton");
+        Assert.True(Screen.fullScreen);
+        Play.Do("click RussianToggle");
+        Assert.Equal(SystemLanguage.Russian, Play.Data.currentLanguage);
+        Assert.Equal("Выйти из игры.", LanguageManager.GetLocalizeArray(191)[4]);
+        Assert.Equal("I am a dragon's shrine maiden.", LanguageManager.GetLocalizeArray(192)[0]);
+        Play.Do("click ChineseTraditionalToggle");
+        Assert.Equal("離開遊戲。", LanguageManager.GetLocalizeArray(191)[4]);
+        Play.Do("click EnglishToggle");
+        Assert.Equal(SystemLanguage.English, LanguageManager.CurrentLanguage);
+        Assert.False(Get<Toggle>("RussianToggle").isOn);
+        Play.Do("click CloseButton");
+        Assert.False(Play.Active("SettingPanel"));
+        Assert.Equal("OptionButton", Selected);
+    }
+
+    [Fact]
+    public void MenuKeepsTheHighScoreSlidesInAndOpensStageSelectOnTheMedalPage()
+    {
+        Play.Played(d => { d.highscore = 50; d.enabledStageSelect = true; d.stages = 15; });
+        Stage.score = 120;
+        Play.Load("menu");
+        Assert.Equal(0, Stage.score);
+        Assert.False(Play.Active("ButtonPanel"));
+        Play.Wait(0.6f);
+        Assert.True(Get<RectTransform>("ButtonPanel").anchoredPosition.x < -100f);
+        Play.Wait(0.5f);
+        Assert.Equal(new Vector2(0f, -50f), Get<RectTransform>("ButtonPanel").anchoredPosition);
+        Assert.Equal("High Score 120", Play.Text("HighScoreText"));
+        Assert.Equal("StageSelectButton", Selected);
+        Assert.Equal("Choose a stage you have already reached.", Play.Text("DescText"));
+        Play.Do("enter StatusButton");
+        Assert.Equal("StatusButton", Selected);
+        Assert.Equal("Spend souls to power up your dragon and change its equipment.", Play.Text("DescText"));
+        Play.Do("click StageSelectButton");
+        Play.Wait(1);
+        Assert.Equal("stageSelect", Play.Scene);
+        Assert.Equal(2, StageSelectPanel.clearMedal);
+        Play.Relaunch();
+        Assert.Equal(120, Play.Data.highscore);
+    }
+
+    [Fact]
+    public void MenuButtonsGoToTheirScenesAndExitAsksFirst()
+    {
+        Play.Played();
+        StoryData.nextScene = StoryData.NextScene.Replay;
+        foreach (var (button, scene) in new[] { ("NewGameButton", "storyOpening"), ("StatusButton", "status"), ("ReplayButton", "replay") })
+        {
+            Play.Load("menu");
+            Play.Wait(1.1f);
+            Assert.False(Play.Active("StageSelectButton"));
+            Play.Do("click " + button);
+            Play.Wait(1);
+            Assert.Equal(scene, Play.Scene);
+        }
+        Assert.Equal(StoryData.NextScene.StageSelect, StoryData.nextScene);
+        Play.Load("menu");
+        Play.Wait(1.1f);
+        Play.Do("click ExitButton");
+        Assert.Equal("NoButton", Selected);
+        Play.Do("click NoButton");
+        Assert.False(Play.Active("QuitDialog"));
+        Assert.Equal("NewGameButton", Selected);
+        Play.Data.souls = 7;
+        Play.Do("click ExitButton");
+        Play.Do("click YesButton");
+        Play.Wait(1);
+        Assert.Equal("title", Play.Scene);
+        Play.Relaunch();
+        Assert.Equal(7, Play.Data.souls);
+    }
+
+    [Fact]
+    public void TheOpeningStoryWaitsForTapsLineByLineThenStartsAFreshRun()
+    {
+        Play.Played(d => { d.runBullet = "BulletBomb"; d.runPower = 2; d.childCount = 3; });
+        StageSelectPanel.clearMedal = 2;
+        Play.Load("storyOpening");
+        Play.Wait(6);
+        Assert.Equal(0f, Get<Image>("overlay").color.a);
+        Assert.Equal(1f, Get<Image>("text0").color.a);
+        Play.Wait(4);
+        Assert.Equal("", Play.Text("text"));
+        Play.Do("click TapArea");
+        Play.Wait(7);
+        string[] lines = LanguageManager.GetLocalizeArray(192);
+        Assert.Equal(lines[0], Play.Text("text"));
+        Play.Wait(3);
+        Assert.Equal(lines[0], Play.Text("text"));
+        Play.Do("press Submit");
+        Play.Do("release Submit");
+        Play.Wait(1);
+        Assert.Equal(lines[1], Play.Text("text"));
+        for (int i = 1; i < lines.Length; i++)
+        {
+            Play.Do("click TapArea");
+            Play.Wait(1);
+        }
+        Assert.Equal("storyOpening", Play.Scene);
+        Play.Wait(2.1f);
+        Assert.Equal("stageSelect", Play.Scene);
+        Assert.Equal(0, StageSelectPanel.clearMedal);
+        Assert.Equal((string.Empty, -1, 0), (Play.Data.runBullet, Play.Data.runPower, Play.Data.childCount));
+    }
+
+    [Fact]
+    public void TheShortOpeningGoesToTheMenuOnSubmitOrAfterHalfAMinute()
+    {
+        Play.Played();
+        Play.Load("opening");
+        Play.Wait(29.5f);
+        Assert.Equal("opening", Play.Scene);
+        Play.Wait(1.5f);
+        Assert.Equal("menu", Play.Scene);
+        Play.Load("opening");
+        Play.Do("press Submit");
+        Play.Wait(1);
+        Assert.Equal("menu", Play.Scene);
+    }
+
+    [Fact]
+    public void ReplayLocksUnreachedStoriesAndPlaysAReachedOne()
+    {
+        Play.Played(d => d.stages = 3);
+        Play.Load("replay");
+        Assert.Equal("MenuButton", Selected);
+        Assert.True(Get<Button>("Story2").interactable);
+        Assert.False(Get<Button>("Story3").interactable);
+        Assert.False(Play.Active("Story3/Image"));
+        Play.Do("axis Vertical 1");
+        Play.Do("axis Vertical 0");
+        Assert.Equal("Story0", Selected);
+        Assert.Equal(Color.white, Get<Image>("Story0/Image").color);
+        Assert.Equal(Color.gray, Get<Image>("Story1/Image").color);
+        Play.Do("click Story1");
+        Play.Wait(1.5f);
+        Assert.Equal("story1", Play.Scene);
+        Assert.Equal(StoryData.NextScene.Replay, StoryData.nextScene);
+        Play.Load("replay");
+        Play.Do("click MenuButton");
+        Play.Wait(1);
+        Assert.Equal("menu", Play.Scene);
+    }
+
+    [Fact]
+    public void LoadingShowsTheStageNameFadesAndActivatesTheStage()
+    {
+        Play.Played();
+        Play.Load("loading");
+        Assert.InRange(Get<SpriteRenderer>("black").color.a, 0.9f, 1f);
+        Play.Wait(1.2f);
+        Assert.Equal("Sea Stage", Play.Text("StageTitle"));
+        Assert.False(Play.Active("Loading"));
+        Assert.Equal(0f, Get<SpriteRenderer>("black").color.a);
+        Play.Wait(1.5f);
+        Assert.Equal("loading", Play.Scene);
+        Assert.InRange(Get<SpriteRenderer>("black").color.a, 0.3f, 0.9f);
+        Play.Wait(0.5f);
+        Assert.Equal("stageSea", Play.Scene);
+    }
+
+    [Fact]
+    public void LoadingShowsDotsForALaterSubStageAndTheTutorialFirst()
+    {
+        Play.Played();
+        Stage.stageNumber = 8;
+        Stage.subStageNumber = 1;
+        Play.Load("loading");
+        Play.Wait(1.2f);
+        Assert.False(Play.Active("StageTitle"));
+        Assert.True(Play.Active("Loading"));
+        Play.Wait(2);
+        Assert.Equal("stageGrass", Play.Scene);
+
+        Play.Fresh();
+        Stage.stageNumber = 3;
+        Play.Load("loading");
+        Play.Wait(3.2f);
+        Assert.Equal("stageTutorial", Play.Scene);
+        Assert.Equal(0, Stage.stageNumber);
+    }
+
+    [Fact]
+    public void TheHeaderShowsSoulsJewelsAndTheStaminaCountdown()
+    {
+        Play.Played(d => { d.souls = 1234; d.jewels = 7; d.staminaTimerSec = 1; });
+        Play.Load("status");
+        Assert.Equal("1234", Play.Text("HeaderPanel/Soul/Text"));
+        Assert.Equal("7", Play.Text("HeaderPanel/Jewel/Text"));
+        Assert.Equal("4 / 4", Play.Text("Stamina/Text"));
+        Assert.Equal(1f, Get<Slider>("Stamina/Slider").value);
+        Play.Data.useStamina();
+        Play.Wait(1.1f);
+        Assert.Equal("00:01 3 / 4 ", Play.Text("Stamina/Text"));
+        Assert.Equal(0.75f, Get<Slider>("Stamina/Slider").value);
+        Thread.Sleep(1100);
+        Play.Wait(1.1f);
+        Assert.Equal("4 / 4", Play.Text("Stamina/Text"));
+    }
+
+    [Fact]
+    public void TheManualActionCyclesThePagesAndUsesTheLanguagesPicture()
+    {
+        Play.Played(d => d.manualIndex = 0);
+        Play.Load("stageSea");
+        Assert.Equal("manual_English", GameObject.Find("Manual").transform.Find("image1").GetComponent<Image>().sprite.name);
+        foreach (int index in new[] { 1, 2, 0 })
+        {
+            Assert.Equal(index == 1, Play.Active("Manual/image0"));
+            Play.Do("press Manual");
+            Play.Do("release Manual");
+            Assert.Equal(index, Play.Data.manualIndex);
+            Assert.Equal(index == 0, Play.Active("Manual/image0"));
+            Assert.Equal(index == 1, Play.Active("Manual/image1"));
+        }
+    }
+
+    [Fact]
+    public void FocusComesBackUntilALeaveAndAMoveBetweenTwoObjectsPlaysTheSelectSound()
+    {
+        Play.Played(d => d.stages = 3);
+        Play.Load("replay");
+        var se = Play.Find<GameSound>().GetComponents<AudioSource>()[1];
+        int sounds = se.oneShotCount;
+        Play.Do("axis Vertical 1");
+        Assert.Equal("Story0", Selected);
+        Assert.Equal(sounds + 1, se.oneShotCount);
+        Assert.Equal(Play.Find<GameSound>().seSelect, se.lastOneShot);
+        EventSystem.current.SetSelectedGameObject(null);
+        Play.Wait(0.1f);
+        Assert.Equal("Story0", Selected);
+        Assert.Equal(sounds + 1, se.oneShotCount);
+        Play.Do("click Story1");
+        Play.Wait(0.3f);
+        Assert.Null(Selected);
+    }
+
+    [Fact]
+    public void LabelsFollowTheLanguageAndTheErrorDialogShowsAMessageAndCloses()
+    {
+        Play.Played(d => d.currentLanguage = SystemLanguage.Japanese);
+        Play.Load("title");
+        Play.Do("click ExitButton");
+        Assert.Equal("ゲームを終了しますか？", Play.Text("QuitDialog/Text"));
+        GameObject.Find("OverlayCanvas").transform.Find("ErrorDialog").GetComponent<ErrorDialog>().ShowDialog("No connection");
+        Assert.Equal("No connection", Play.Text("ErrorDialog/baroon/text"));
+        Play.Do("click ErrorDialog/CloseButton");
+        Assert.False(Play.Active("ErrorDialog"));
+    }
+}
