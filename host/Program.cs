@@ -138,6 +138,8 @@ public static class GameHost
             if (found == null) return name + " has no Button\n";
         }
         if (!found.interactable || !found.enabled) return name + " is not interactable\n";
+        // A pointer press selects what it hits, as in the player.
+        if (found.navigation.mode != Navigation.Mode.None) found.Select();
         var button = found as Button;
         if (button != null)
         {
@@ -227,7 +229,27 @@ public static class GameHost
         var system = EventSystem.current;
         var selected = system != null ? system.currentSelectedGameObject : null;
         output.AppendLine("selected: " + (selected != null ? selected.name : "none"));
+        // The world: each kind of sprite or particle, counted, with its place when alone.
+        var world = new SortedDictionary<string, List<Vector3>>();
+        foreach (var go in ActiveObjects())
+        {
+            if (go.GetComponent<Renderer>() == null && go.GetComponent<ParticleSystem>() == null) continue;
+            if (!world.ContainsKey(go.name)) world[go.name] = new List<Vector3>();
+            world[go.name].Add(go.transform.position);
+        }
+        var camera = Camera.main;
+        if (world.Count > 0 && camera != null) output.AppendLine("world: camera" + At(camera.transform.position) + " size " + camera.orthographicSize.ToString("0.#", CultureInfo.InvariantCulture)
+            + (Cursor.visible ? ", cursor " + (Cursor.texture != null ? Cursor.texture.name : "arrow") : ""));
+        foreach (var kind in world)
+        {
+            output.AppendLine("  " + kind.Key + (kind.Value.Count > 1 ? " x" + kind.Value.Count : At(kind.Value[0])));
+        }
         return output.ToString();
+    }
+
+    static string At(Vector3 p)
+    {
+        return string.Format(CultureInfo.InvariantCulture, " at ({0:0.#}, {1:0.#})", p.x, p.y);
     }
 
     // Every active object, roots in creation order, each followed by its children.

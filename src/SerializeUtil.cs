@@ -1,11 +1,29 @@
+using System;
 using System.IO;
+using System.Reflection;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 /// <summary>
-/// Saves and loads data as JSON, public fields included.
+/// Saves and loads data as JSON: every field, private ones included as for a [Serializable]
+/// class, but no event subscribers.
 /// </summary>
 public static class SerializeUtil {
-    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+    static readonly JsonSerializerOptions options = new JsonSerializerOptions {
+        IncludeFields = true,
+        TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { addPrivateFields } }
+    };
+
+    static void addPrivateFields(JsonTypeInfo info) {
+        if (info.Kind != JsonTypeInfoKind.Object) return;
+        foreach (FieldInfo f in info.Type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) {
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+            JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
+            p.Get = f.GetValue;
+            p.Set = f.SetValue;
+            info.Properties.Add(p);
+        }
+    }
 
     public static void Save<T>(string path, T data) {
         File.WriteAllText(path, JsonSerializer.Serialize(data, options));

@@ -30,6 +30,7 @@ public class DataTests
         data.stages = 3;
         data.unlockedGuns.Add("GunDouble");
         data.tutorialTitle = false;
+        data.useStamina();
         data.save();
         Relaunch();
         Assert.NotSame(data, DataManager.GameData);
@@ -37,6 +38,10 @@ public class DataTests
         Assert.Equal(3, DataManager.GameData.stages);
         Assert.Equal(new[] { "GunSingle", "GunDouble" }, DataManager.GameData.unlockedGuns);
         Assert.False(DataManager.GameData.tutorialTitle);
+        // The stamina timer is private, and it comes back too.
+        var timer = typeof(GameData).GetField("staminaTimerBegin", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.NotEqual(0L, timer.GetValue(DataManager.GameData));
+        Assert.Equal(timer.GetValue(data), timer.GetValue(DataManager.GameData));
 
         File.WriteAllText(SaveFile, "not a save");
         Relaunch();

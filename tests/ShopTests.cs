@@ -27,7 +27,8 @@ public class ShopTests
         Play.Load("stageSelect");
         Assert.True(Play.Active("Stage2Button"));
         Assert.False(Play.Active("Stage4Button"));
-        Assert.Equal(Play.Find<StageSelectPanel>().transform.Find("Stage3Button").localPosition + new Vector3(0, 75, 0), Play.Find<StageSelectPanel>().transform.Find("New").localPosition);
+        var stage3 = Play.Find<StageSelectPanel>().transform.Find("Stage3Button");
+        Assert.Equal(stage3.localPosition + new Vector3(0, 75, 0), Play.Find<StageSelectPanel>().transform.Find("New").localPosition);
         Play.Wait(6);
         Assert.False(Play.Data.firstNewStage);
         Assert.True(AchievementController.IsUnlocked("stageDesert"));
@@ -35,7 +36,7 @@ public class ShopTests
         Assert.False(Play.Data.firstNewStage);
         Assert.Equal("Stage3Button", Selected.name);
         Assert.Equal(LanguageManager.GetLocalizeArray(EnumText.TEXT_081.ToInt())[2], Play.Text("Baroon/Text"));
-        Assert.Equal(GameObject.Find("Stage3Button").transform.localPosition + new Vector3(-100, 100, 0), GameObject.Find("Cursor").transform.localPosition);
+        Assert.Equal(stage3.localPosition + new Vector3(-100, 100, 0), GameObject.Find("Cursor").transform.localPosition);
         foreach (var (button, text) in new[] { ("UpgradeButton", EnumText.TEXT_078), ("StatusButton", EnumText.TEXT_079), ("ReturnButton", EnumText.TEXT_080) })
         {
             Right();
@@ -77,7 +78,6 @@ public class ShopTests
     {
         Play.Played(d => d.stages = 8);
         Play.Load("stageSelect");
-        var panel = Play.Find<StageSelectPanel>().transform;
         Play.Do("click MedalButton");
         Assert.Equal(1, StageSelectPanel.clearMedal);
         Assert.Equal("num1", GameObject.Find("ClearMedal/num0").GetComponent<Image>().sprite.texture.name);
