@@ -26,7 +26,7 @@
 //            Pcl_ItemDelete (DropItem), Pcl_ItemShield (ItemShield), Pcl_Skill Pcl_Vanish (Skill),
 //            Pcl_Item (EnemyGenerator.pclItem), Pcl_PlayerDeath Pcl_PlayerDeath2 Pcl_VanishEnemy
 //            Pcl_VanishEnemyBullet Pcl_OutOfBounds (Stage); Pcl_Item and Pcl_OutOfBounds loop
-//   TeamMotion_Line (the EnemyTeamMotionLine template of the groups' teams)
+//   TeamMotion_Line, TeamMotion_Circle (the team motion templates of the groups' teams)
 //   GameManagerPrefab, GameSound (also their Resources paths)
 // Missing art and sound are blank placeholders (Blank).
 using System.Collections.Generic;

@@ -186,6 +186,14 @@ public static partial class Prefabs
     {
         string[] displayNames = { "Sea", "Grass", "Desert", "Mine", "Blue Mine", "Snow", "Hell" };
         var go = Body((mid ? "MidBoss_" : "Boss_") + stageNames[stage], "Enemy", mid ? 5f : 7f, 1f);
+        // The body is a child EnemyHitBox: shots hit its parent Enemy, touches reach it through the rigidbody.
+        var hitBox = new GameObject("HitBox");
+        hitBox.tag = "EnemyHitBox";
+        hitBox.transform.SetParent(go.transform, false);
+        var box = hitBox.AddComponent<CircleCollider2D>();
+        box.isTrigger = true;
+        box.radius = mid ? 5f : 7f;
+        Object.DestroyImmediate(go.GetComponent<CircleCollider2D>());
         go.AddComponent<Animator>();
         var boss = go.AddComponent<Boss>();
         boss.bossName = displayNames[stage] + (mid ? " Wyvern" : " Dragon");
@@ -230,8 +238,8 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// Sea, Mine and Snow have no gun class of their own in src: they use the Laser, BlueMine and
-    /// Grass guns.
+    /// Sea, Mine and Snow have no gun class of their own in src: Sea uses the Laser gun, Mine and
+    /// Snow the plain EnemyGunBoss, whose patterns are empty.
     /// </summary>
     static void BuildBosses()
     {
@@ -247,13 +255,13 @@ public static partial class Prefabs
                 "EnemyBulletBomb", "EnemyBulletNormal", "EnemyBulletNormal", null);
             desert.nearRange = 20f;
             desert.farRange = 45f;
-            MakeBoss<EnemyMotionBossMine, EnemyGunBossBlueMine>(3, mid,
+            MakeBoss<EnemyMotionBossMine, EnemyGunBoss>(3, mid,
                 "EnemyBulletAccel", "EnemyBulletNormal", "EnemyBulletAccel", "EnemyBulletStop");
             var blueMine = MakeBoss<EnemyMotionBossBlueMine, EnemyGunBossBlueMine>(4, mid,
                 "EnemyBulletSplit", "EnemyBulletNormal", "EnemyBulletAccel", "EnemyBulletTargetGravity");
             blueMine.nearRange = 20f;
             blueMine.farRange = 45f;
-            var snow = MakeBoss<EnemyMotionBossSnow, EnemyGunBossGrass>(5, mid,
+            var snow = MakeBoss<EnemyMotionBossSnow, EnemyGunBoss>(5, mid,
                 "EnemyBulletStopGo", "EnemyBulletRandom", null, null);
             snow.nearRange = 20f;
             snow.farRange = 45f;
@@ -267,7 +275,8 @@ public static partial class Prefabs
     /// <summary>
     /// Each group follows the player and lets out three teams, at 3, 10 and 18 defeats: a row of
     /// enemies that comes in from below, from the right and from the upper left, flies straight
-    /// across for 5 s (speeding up), then chases as its kind does.
+    /// across for 5 s (speeding up), or, the team from the right, loops for 4 s, then chases as
+    /// its kind does.
     /// </summary>
     static void BuildEnemyGroups()
     {
@@ -277,6 +286,9 @@ public static partial class Prefabs
         line.lifetime = 5f;
         line.maxAcc = 4f;
         Keep(template);
+        var circle = new GameObject("TeamMotion_Circle").AddComponent<EnemyTeamMotionCircle>();
+        circle.lifetime = 4f;
+        Keep(circle.gameObject);
 
         for (int s = 1; s <= 7; s++)
         {
@@ -289,7 +301,7 @@ public static partial class Prefabs
                 int count = 4 + s / 2 + sub;
                 int k = 2 * (s - 1) + sub;
                 group.groupDatas.Add(Team(root, 3, new Vector2(0f, -60f), count, motionKinds[k % motionKinds.Length], line));
-                group.groupDatas.Add(Team(root, 10, new Vector2(70f, 0f), count, motionKinds[(k + 3) % motionKinds.Length], line));
+                group.groupDatas.Add(Team(root, 10, new Vector2(70f, 0f), count, motionKinds[(k + 3) % motionKinds.Length], circle));
                 group.groupDatas.Add(Team(root, 18, new Vector2(-50f, 50f), count, motionKinds[(k + 6) % motionKinds.Length], line));
                 Keep(root, path, path);
             }

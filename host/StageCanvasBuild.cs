@@ -39,6 +39,7 @@ public static class StageCanvasBuild
         Image("BulletIcon", t);
         Image("SkillIcon", t);
         Image("DirSign", t);
+        Text("FPSLabel", t).gameObject.AddComponent<FPSLabel>();
 
         var boss = Hidden("Boss", t);
         Text("BossName", boss.transform);

@@ -34,8 +34,8 @@ public class Boss : Enemy {
     }
 
     /// <summary>
-    /// Every state change resets the timer and speed limit from stateArgs and notifies the gun, and
-    /// the motion too when it is exactly EnemyMotionBoss.
+    /// Every state change resets the timer and speed limit from stateArgs and notifies the gun and
+    /// the motion (any EnemyMotionBoss).
     /// </summary>
     public void changeBossState(BossState new_state) {
         BossState prev_state = state;
@@ -45,8 +45,7 @@ public class Boss : Enemy {
         this.waitState = args.time;
         this.setMaxVelocity(args.velocity, args.acc);
         ((EnemyGunBoss)this.gun).onChangeBossState(this, new_state, prev_state);
-        // Exact type match: a subclass of EnemyMotionBoss is not notified.
-        if (this.motion.GetType() == typeof(EnemyMotionBoss)) {
+        if (this.motion is EnemyMotionBoss) {
             ((EnemyMotionBoss)this.motion).onChangeBossState(this, new_state, prev_state);
         }
     }

@@ -1,28 +1,201 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
+// The battle in a stage scene (issue #6): the stage start, the controls and the shots.
 public class BattleTests
 {
-    readonly ITestOutputHelper log;
-    public BattleTests(ITestOutputHelper log) { this.log = log; }
+    static Bullet[] Shots(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Bullet>().Where(b => b.name == name + "(Clone)").ToArray();
+    }
+
+    // A played save, the game launched at the title, then stageSea with the intro and start banner
+    // over (Battle) and the generator still.
+    static Player Battle(Action<GameData> setUp = null)
+    {
+        Play.Played(setUp);
+        Play.Load("title");
+        Play.Load("stageSea");
+        Play.Wait(5.1f);
+        Play.Find<EnemyGenerator>().running = false;
+        return Play.Find<Stage>().player;
+    }
 
     [Fact]
-    public void Explore()
+    public void AStageLaysItsMapPlacesTheEquippedPlayerRunsTheIntroThenTheBattle()
     {
-        Play.Played(d => { d.lifeLevel = 3; d.powerLevel = 2; d.equippedShot = "GunDouble"; d.equippedBullet = "BulletBomb"; d.equippedSkill = "SkillBurst"; d.childCount = 2; });
-        Stage.stageNumber = 0;
+        Play.Played(d => { d.lifeLevel = 3; d.powerLevel = 2; d.equippedShot = "GunDouble"; d.equippedSkill = "SkillBurst"; d.runBullet = "BulletLaser"; d.childCount = 2; });
         Play.Load("stageSea");
-        var player = Play.Find<Stage>().player;
-        log.WriteLine(player.maxLife + " " + player.power + " " + player.gun + " " + player.bullet + " " + player.skill);
-        foreach (var n in new[] { "ShotIcon", "BulletIcon", "SkillIcon" })
+        var stage = Play.Find<Stage>();
+        var player = stage.player;
+        Assert.Equal((25f, 1.9f), (player.maxLife, (float)Math.Round(player.power, 4)));
+        Assert.Equal(("GunDouble", "BulletLaser", "SkillBurst"), (player.gun.name, player.bullet.name, player.skill.name));
+        Assert.Equal(new[] { "icon_GunDouble", "icon_BulletLaser", "icon_SkillBurst" },
+            new[] { "ShotIcon", "BulletIcon", "SkillIcon" }.Select(n => GameObject.Find(n).GetComponent<Image>().sprite.texture.name));
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Pod(Clone)"));
+        Assert.Equal(121, GameObject.Find("MapChips").transform.childCount);
+        var pcls = GameObject.Find("MapPcls").transform.Cast<Transform>().ToList();
+        Assert.Equal((48, 72), (pcls.Count(t => t.name == "pcl(Clone)"), pcls.Count(t => t.name == "Pcl_OutOfBounds(Clone)")));
+        Assert.Equal("1 - 1 Start", Play.Text("GameStartText"));
+        Assert.True(Play.Active("Stage1_1(Clone)"));
+        var controller = Play.Find<Controller>();
+        Assert.Equal((false, 80f), (controller.enabled, Camera.main.orthographicSize));
+        Play.Wait(4.1f);
+        Assert.Equal((true, 40f, StageState.Start), (controller.enabled, Camera.main.orthographicSize, stage.state));
+        Assert.False(Play.Active("Battle"));
+        Play.Wait(1);
+        Assert.Equal((StageState.Battle, true), (stage.state, stage.enemyGen.running));
+        Assert.Equal("Battle", Play.Text("Battle"));
+    }
+
+    [Fact]
+    public void TheSticksMoveAndAimTheMouseAimsAtTheCursorAndTheButtonsFireAndUseTheSkill()
+    {
+        var player = Battle();
+        Play.Do("axis Horizontal 1");
+        Play.Wait(1);
+        Assert.True(player.transform.position.x > 10);
+        Play.Do("axis Horizontal 0");
+        Play.Do("axis RightVertical 1");
+        Play.Wait(0.5f);
+        Assert.NotEmpty(Shots("BulletNormal"));
+        Assert.All(Shots("BulletNormal"), b => Assert.True(b.GetComponent<Rigidbody2D>().velocity.y > 70));
+        Assert.False(Cursor.visible);
+        Play.Do("axis RightVertical 0");
+        Play.Wait(1.1f);
+        Assert.Empty(Shots("BulletNormal"));
+        Play.Do("mouse 1500 540");
+        Play.Do("mousebutton 0 down");
+        Assert.Equal((true, "cursorAim"), (Cursor.visible, Cursor.texture.name));
+        Assert.True(Shots("BulletNormal").Single().GetComponent<Rigidbody2D>().velocity.x > 70);
+        Play.Do("mousebutton 0 up");
+        Play.Wait(1.1f);
+        Assert.Equal("cursor", Cursor.texture.name);
+        // A fire button without an aim fires one volley (a still bullet, the aim being zero): the aim
+        // callback turns the fire off again the next frame.
+        Play.Do("press Fire2");
+        Play.Wait(0.5f);
+        Assert.Single(Shots("BulletNormal"));
+        player.addGageNoLimit(player.gageMax);
+        Play.Do("press Skill");
+        Assert.Equal((0, true), (player.gage, player.skill.running));
+        Play.Wait(1);
+        Assert.False(player.skill.running);
+    }
+
+    [Theory]
+    [InlineData("MouseController", "mouse 400 240|mousebutton 0 down", "mousebutton 0 up|mousebutton 1 down")]
+    [InlineData("TouchController", "touch 350 240 began", "touch 1500 500 began")]
+    [InlineData("TouchController2", "touch 300 240 began|touch 460 240 moved", "touch 1500 500 began")]
+    public void TheMouseAndTouchControllersMoveThePlayerAndFire(string controller, string move, string fire)
+    {
+        Environment.SetEnvironmentVariable("GAME_CONTROLLER", controller);
+        try
         {
-            var img = GameObject.Find(n).GetComponent<Image>();
-            log.WriteLine(n + " " + (img.sprite == null ? "null" : img.sprite.texture.name));
+            var player = Battle();
+            foreach (var command in move.Split('|')) Play.Do(command);
+            Play.Wait(0.5f);
+            Assert.True(player.transform.position.x > 5);
+            Assert.Empty(Shots("BulletNormal"));
+            foreach (var command in fire.Split('|')) Play.Do(command);
+            Play.Wait(0.5f);
+            Assert.True(Shots("BulletNormal").Length >= 3);
         }
-        log.WriteLine(string.Join(",", Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.name)));
-        log.WriteLine(Play.Do("show"));
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_CONTROLLER", null);
+        }
+    }
+
+    [Fact]
+    public void EachGunFiresItsPatternOfTheBulletAlongTheAim()
+    {
+        var player = Battle();
+        foreach (var (gun, pattern) in new[] {
+            ("GunSingle", "0/0"), ("GunDouble", "0/-0.75 0/0.75"), ("GunTriple", "0/-1.5 0/0 0/1.5"),
+            ("GunFiveWay", "0/-2.4 0/-1.2 0/0 0/1.2 0/2.4"), ("GunTwoWay", "-0.15/0 0.15/0"),
+            ("GunThreeWay", "-0.35/-0.34 0/0 0.35/0.34"), ("GunRandom", "?/0 ?/0 ?/0 ?/0"),
+            ("GunRotary", "-0.05/0"), ("GunCrossRotary", "-0.05/0 0.05/0"), ("GunCharge", "0/0") })
+        {
+            player.gun = GameManager.Instance.findShot(gun);
+            Play.Do("axis RightHorizontal 1");
+            var volley = Shots("BulletNormal").Select(b => b.GetComponent<Rigidbody2D>().velocity).ToArray();
+            var shots = Shots("BulletNormal").Select(b => (a: Angle(b), y: b.transform.position.y))
+                .OrderBy(s => s.a).ThenBy(s => s.y).Select(s => (gun == "GunRandom" && Mathf.Abs(s.a) <= 0.25f ? "?" : Round(s.a)) + "/" + Round(s.y));
+            Assert.Equal(pattern, string.Join(" ", shots));
+            Assert.All(volley, v => Assert.Equal(player.gun.velocity, v.magnitude, 3));
+            Play.Do("axis RightHorizontal 0");
+            Play.Wait(1.1f);
+        }
+        // Held, the rotary sweeps out to its angle and back.
+        player.gun = GameManager.Instance.findShot("GunRotary");
+        Play.Do("axis RightHorizontal 1");
+        Play.Wait(1);
+        var sweep = Shots("BulletNormal").OrderBy(b => b.transform.position.x).Select(b => Angle(b)).ToList();
+        Assert.True(sweep.Count >= 11 && sweep.Min() < -0.39f && sweep[0] > sweep.Min() + 0.1f);
+    }
+
+    [Fact]
+    public void PowerLevelsScaleTheShotsAndThePodsFollowAndFireTheirGun()
+    {
+        var player = Battle(d => { d.runPower = 2; d.runBullet = "BulletSplit"; d.childCount = 2; });
+        Assert.Equal((96f, 0.12f), ((float)Math.Round(player.gun.velocity, 3), (float)Math.Round(player.gun.interval, 3)));
+        Play.Do("axis RightHorizontal 1");
+        Play.Wait(0.99f);
+        var shots = Shots("BulletSplit");
+        Assert.Equal(8, shots.Length);
+        Assert.All(shots, b => Assert.Equal((96f, 2.03f, 1.2f), ((float)Math.Round(b.GetComponent<Rigidbody2D>().velocity.x, 3), (float)Math.Round(b.power, 3), (float)Math.Round(b.lifetime, 3))));
+        Assert.Equal(2 * 4, Shots("BulletNormal").Length);
+        Play.Do("axis RightHorizontal 0");
+        Play.Do("axis Vertical 1");
+        Play.Wait(1);
+        Play.Do("axis Vertical 0");
+        Play.Wait(3);
+        var pods = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == "Pod(Clone)").ToList();
+        Assert.True(player.transform.position.y > 20);
+        Assert.All(pods, pod => Assert.InRange(Vector2.Distance(pod.position, player.transform.position), 1f, 3f));
+    }
+
+    [Fact]
+    public void EachBulletMovesAsItsClassDoesAndDiesAfterItsLifetime()
+    {
+        var player = Battle();
+        var target = new GameObject("target");
+        target.tag = "Enemy";
+        target.transform.position = new Vector3(20f, 20f, 0f);
+        Func<Vector2[], bool> straight = v => v.All(x => x == new Vector2(80f, 0f));
+        foreach (var (name, moves) in new (string, Func<Vector2[], bool>)[] {
+            ("BulletNormal", straight), ("BulletLaser", straight), ("BulletSplit", straight), ("BulletBomb", straight),
+            ("BulletAccel", v => v[15].x < 40 && v[15].x > 0 && v.Last().x > 80),
+            ("BulletBoomerang", v => v[15].x < 60 && v.Last().x < -30),
+            ("BulletHorming", v => v.All(x => Mathf.Abs(x.magnitude - 80f) < 0.01f) && v[20].y > 40),
+            ("BulletGravityHorming", v => v.All(x => x.magnitude <= 70.01f) && v[20].y > 20),
+            ("BulletSeeker", v => v.Any(x => x == Vector2.zero) && v.SkipWhile(x => x != Vector2.zero).Any(x => x.y > 20)),
+            ("BulletWave", v => v.All(x => Mathf.Abs(Mathf.Atan2(x.y, x.x)) <= 0.3f && Mathf.Abs(x.magnitude - 80f) < 0.01f) && v.Select(x => x.y).Distinct().Count() > 10),
+            ("BulletRandom", v => v.All(x => Mathf.Abs(Mathf.Atan2(x.y, x.x)) <= 0.15f) && v.Select(x => x.y).Distinct().Count() > 10) })
+        {
+            player.ChangeBullet(name);
+            Play.Do("axis RightHorizontal 1");
+            var bullet = Shots(name).Single();
+            float lifetime = bullet.lifetime;
+            Play.Do("axis RightHorizontal 0");
+            var velocities = new System.Collections.Generic.List<Vector2>();
+            for (; bullet != null; Play.Wait(1 / 60f)) velocities.Add(bullet.GetComponent<Rigidbody2D>().velocity);
+            Assert.True(moves(velocities.ToArray()), name);
+            Assert.Equal(lifetime, velocities.Count / 60f, 1);
+        }
+    }
+
+    static float Angle(Bullet b)
+    {
+        return Vector2.SignedAngle(Vector2.right, b.GetComponent<Rigidbody2D>().velocity) * Mathf.Deg2Rad;
+    }
+
+    static string Round(float x)
+    {
+        return (Math.Round(x, 2) + 0.0).ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Lv1;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,6 +22,13 @@ public class CombatTests
         return stage;
     }
 
+    // Runs frames until the condition holds (at most `seconds`).
+    static void Until(Func<bool> condition, float seconds = 5f)
+    {
+        for (int i = 0; i < seconds * 60f && !condition(); i++) Engine.Step();
+        Assert.True(condition());
+    }
+
     static T Spawn<T>(string prefab, Vector3 at) where T : Component
     {
         return Object.Instantiate(Prefabs.Get(prefab), at, Quaternion.identity).GetComponent<T>();
@@ -31,7 +39,7 @@ public class CombatTests
     {
         var stage = Battle(d => d.lifeLevel = 10, 0);
         var p = stage.player;
-        Func<string, DropItem> take = name => { var i = Spawn<DropItem>(name, p.transform.position); Play.Wait(0.1f); return i; };
+        Action<string> take = name => { Spawn<DropItem>(name, p.transform.position); Play.Wait(0.1f); };
 
         take("ItemSoul");
         Assert.Equal(10, stage.coin);
@@ -55,16 +63,320 @@ public class CombatTests
         for (int i = 0; i < 10; i++) take("ItemChild");
         Assert.Equal(1, Play.Data.childCount);
         Assert.Equal("0 / 10", Play.Text("ItemNum"));
-        var icon = GameObject.Find("BulletIcon").GetComponent<Image>().sprite;
         take("ItemBullet");
         Assert.Contains(Play.Data.runBullet, Play.Data.unlockedBullets);
-        Assert.NotSame(icon, GameObject.Find("BulletIcon").GetComponent<Image>().sprite);
+        Assert.Same(p.bullet.icon, GameObject.Find("BulletIcon").GetComponent<Image>().sprite.texture);
+        Assert.Equal(Play.Data.runBullet, p.bullet.name);
 
         var left = Spawn<DropItem>("ItemLife", p.transform.position + new Vector3(30f, 0f, 0f));
         Play.Wait(9.5f);
         Assert.True(left != null);
         Play.Wait(0.6f);
         Assert.True(left == null);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void HitsFillTheGaugeAndTheSkillButtonUsesEachSkillWhenFull()
+    {
+        var stage = Battle(d => d.lifeLevel = 10, 0);
+        var p = stage.player;
+        var ready = GameObject.Find("SkillSlider").transform.Find("Ready").gameObject;
+        Func<string, Skill> use = name =>
+        {
+            p.skill = GameManager.Instance.findSkill(name);
+            p.addGageNoLimit(p.gageMax - p.gage);
+            Assert.True(ready.activeSelf);
+            Play.Do("press Skill");
+            Play.Do("release Skill");
+            Assert.Equal(0, p.gage);
+            Assert.False(ready.activeSelf);
+            return p.skill;
+        };
+
+        p.addGage(1); p.addGage(1); p.addGage(1);
+        Assert.Equal(2, p.gage);
+        Assert.Equal(2f / 50f, GameObject.Find("SkillSlider").GetComponent<Slider>().value, 3);
+        Play.Do("press Skill");
+        Play.Do("release Skill");
+        Assert.Equal(2, p.gage);
+
+        var shot = Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position + new Vector3(10f, 0f, 0f));
+        var enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 20f, 0f));
+        enemy.transform.SetParent(stage.enemies.transform);
+        Play.Wait(0.1f);
+        use("SkillImpulse");
+        Assert.True(shot == null);
+        Assert.Equal(8f - p.power * 5f, enemy.getLife(), 3);
+        Play.Wait(0.2f);
+        Assert.True(enemy.getVelocity().y > 5f);
+        Object.Destroy(enemy.gameObject);
+
+        int bullets = Object.FindObjectsOfType<Bullet>().Length;
+        use("SkillBurst");
+        Assert.Equal(bullets + 24, Object.FindObjectsOfType<Bullet>().Length);
+        Play.Wait(2f);
+        var fire = use("SkillFire");
+        Play.Wait(0.5f);
+        Assert.True(fire.running);
+        Assert.InRange(Object.FindObjectsOfType<Bullet>().Length, 9, 12);
+        Play.Wait(0.6f);
+        Assert.False(fire.running);
+
+        stage.addSoul(50);
+        use("SkillGreed");
+        Assert.Equal(160, stage.coin);
+        p.damage(50f, Vector2.zero);
+        use("SkillHealing");
+        Assert.Equal(p.maxLife - 50f + p.maxLife * 0.3f, p.getLife(), 3);
+        Assert.Equal(1, p.powerLevel);
+        use("SkillShield");
+        Assert.True(p.shielded);
+        Play.Do("axis Horizontal 1");
+        Play.Wait(1f);
+        Play.Do("axis Horizontal 0");
+        Assert.True(p.getVelocity().magnitude > 40f);
+        Play.Wait(3.2f);
+        Assert.False(p.shielded);
+        var power = use("SkillPower");
+        Assert.False(power.running);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void HitsTakePodsThenPowerAndOutOfBoundsDeathEndsTheRun()
+    {
+        var stage = Battle(d => { d.childCount = 2; d.runPower = 2; d.runBullet = "BulletBomb"; }, 0);
+        var p = stage.player;
+        var deaths = AchievementController.AchieveProperties.First(a => a.PropertyType == EnumAchievePropertyType.DeadCount);
+        int? deadCount = deaths.CurrentCount;
+        Action hit = () => { Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position); Play.Wait(0.1f); };
+
+        hit();
+        Assert.Equal(1, Play.Data.childCount);
+        Assert.Equal(2, p.powerLevel);
+        Assert.Equal(Color.red, p.GetComponent<Renderer>().material.color);
+        float life = p.getLife();
+        hit();
+        Assert.Equal(life, p.getLife());
+        Play.Wait(0.2f);
+        Assert.Equal(Color.white, p.GetComponent<Renderer>().material.color);
+        hit();
+        Assert.Equal(0, Play.Data.childCount);
+        Assert.Equal(1, p.powerLevel);
+        Assert.Equal(1, Play.Data.runPower);
+
+        Play.Do("axis Horizontal 1");
+        Play.Wait(5f);
+        Assert.True(Play.Active("OutOfBoundsWarning"));
+        Assert.True(p.getLife() < life - 1f);
+        Play.Wait(3f);
+        Assert.Equal(StageState.Lose, stage.state);
+        Assert.Equal(deadCount + 1, deaths.CurrentCount);
+        Assert.Equal("", Play.Data.runBullet);
+        Assert.Equal(-1, Play.Data.runPower);
+        Assert.False(Play.Active("OutOfBoundsWarning"));
+        Play.Wait(3f);
+        Assert.True(GameObject.Find("Lose/text").GetComponent<Image>().color.a > 0.5f);
+        Play.Wait(4f);
+        Assert.Equal("WinContinueButton", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+        Play.Relaunch();
+        Assert.Equal(stage.coin, Play.Data.souls);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ShotsDamageTintAndKillEnemiesForRewardsAndCancelEnemyBullets()
+    {
+        var stage = Battle(d => { d.lifeLevel = 10; d.killCount = 7; }, 0);
+        var p = stage.player;
+        stage.PowerUpDropRate = 1;
+        var enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 25f, 0f));
+        enemy.item = Prefabs.Get("ItemShield");
+        var shot = Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position + new Vector3(0f, 10f, 0f));
+        Play.Do("axis RightVertical 1");
+        Until(() => enemy.getLife() < 8f);
+        Assert.True(shot == null);
+        Assert.Equal(8f - 1.45f, enemy.getLife(), 3);
+        Assert.Equal(Color.red, enemy.GetComponent<Renderer>().material.color);
+        Assert.Equal(1, p.gage);
+        Play.Wait(1f);
+        Assert.True(enemy == null);
+        Assert.Equal(5, stage.coin);
+        Assert.Equal("5", Play.Text("SoulNum"));
+        Assert.Equal("1 / 30", Play.Text("DefeatNum"));
+        Assert.True(Stage.score > 0);
+        Assert.Equal("" + Stage.score, Play.Text("ScoreNum"));
+        Assert.Equal(8, Play.Data.killCount);
+        // Six hits a reload apart: addGage counts every other one (a late call only restarts its
+        // window), and the kill adds deadGage.
+        Assert.Equal(3 + 4, p.gage);
+        Assert.NotNull(Play.Find<ItemShield>());
+        Assert.Null(Play.Find<ItemPowerUp>());
+        // A boss is hit through its child EnemyHitBox.
+        var boss = Spawn<Enemy>("MidBoss_Sea", p.transform.position + new Vector3(0f, 30f, 0f));
+        Until(() => boss.getLife() < boss.maxLife);
+        Object.Destroy(boss.gameObject);
+        Play.Do("axis RightVertical 0");
+
+        // Touching hurts both; the second kill brings a power-up (every kill at this rate).
+        float life = p.getLife();
+        enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position);
+        Play.Wait(0.05f);
+        Assert.Equal(life - 2f, p.getLife(), 3);
+        Assert.True(enemy.getLife() < 8f);
+        Play.Wait(0.3f);
+        Assert.True(enemy == null);
+        Until(() => p.powerLevel == 1, 1f);
+
+        UnityEngine.Random.InitState(3);
+        for (int i = 0; i < 20; i++) Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        Assert.InRange(Object.FindObjectsOfType<ItemSoul>().Length, 1, 8);
+        Assert.Empty(Engine.errors);
+    }
+
+    static EnemyMotion MotionOf(Enemy enemy)
+    {
+        return (EnemyMotion)typeof(Enemy).GetField("motion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(enemy);
+    }
+
+    [Fact]
+    public void TheGeneratorSendsLevelledWavesUpToItsCapAndGroupsReleaseTeams()
+    {
+        UnityEngine.Random.InitState(1);
+        var stage = Battle(d => d.lifeLevel = 40, 4);
+        var p = stage.player;
+        var gen = stage.enemyGen;
+        Until(() => gen.enemies.transform.childCount > 0, 2.5f);
+        var wave = gen.enemies.GetComponentsInChildren<Enemy>();
+        foreach (var e in wave)
+        {
+            Assert.InRange(Vector2.Distance(e.transform.position, p.transform.position), 80f - 10f * (wave.Length - 1), 100f);
+            Assert.Equal(3f, e.maxLife);
+            Assert.Equal(e.item != null, e.transform.childCount == 1);
+        }
+        Assert.Contains(gen.data, d => d.enemy.name + "(Clone)" == wave[0].name && d.count == wave.Length);
+        int most = 0;
+        for (int i = 0; i < 8 * 60; i++)
+        {
+            Engine.Step();
+            most = Math.Max(most, gen.enemies.transform.childCount);
+        }
+        Assert.Equal(4, most);
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("EnemyBullet"));
+
+        // Kills let out the group's teams: a row that flies straight, then one that loops.
+        while (stage.defeatCount < 3) Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        Play.Wait(1f);
+        var team = GameObject.Find("Team3");
+        Assert.Null(team.transform.parent);
+        Assert.Equal("Team", team.tag);
+        var row = team.GetComponentsInChildren<Enemy>();
+        foreach (var e in row)
+        {
+            Assert.IsType<EnemyTeamMotionLine>(MotionOf(e));
+            Assert.True(e.getVelocity().normalized.y > 0.95f);
+        }
+        while (stage.defeatCount < 10) Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        Play.Wait(1f);
+        var looping = GameObject.Find("Team10").GetComponentInChildren<Enemy>();
+        Assert.IsType<EnemyTeamMotionCircle>(MotionOf(looping));
+        var heading = looping.getDirection();
+        Play.Wait(0.5f);
+        Assert.InRange(Vector2.Angle(heading, looping.getDirection()), 25f, 35f);
+        Play.Wait(3f);
+        Assert.IsNotType<EnemyTeamMotionCircle>(MotionOf(looping));
+        Assert.All(row.Where(e => e != null), e => Assert.IsNotType<EnemyTeamMotionLine>(MotionOf(e)));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void EachEnemyMotionMovesItsEnemyAndEachEnemyBulletFliesAndHurts()
+    {
+        var stage = Battle(d => d.lifeLevel = 40, 0);
+        var p = stage.player;
+        string[] kinds = { "Target", "TargetBack", "TargetLine", "TargetLineBack", "TargetSpiral", "TargetWave", "Wander", "WanderShot", "StopGoShot" };
+        var enemies = kinds.Select((k, i) => Spawn<Enemy>("Enemy_EnemyMotion" + k, new Vector3(60f * Mathf.Cos(i * 0.7f), 60f * Mathf.Sin(i * 0.7f), 0f))).ToArray();
+        Play.Wait(0.5f);
+        Assert.True(Vector2.Angle(enemies[0].getVelocity(), -enemies[0].transform.position) < 3f);
+        Play.Wait(0.7f);
+        for (int i = 0; i < kinds.Length; i++)
+        {
+            Assert.True(enemies[i].getVelocity().magnitude > 5f, kinds[i]);
+            if (i < 6) Assert.True(enemies[i].transform.position.magnitude < 50f, kinds[i]);
+        }
+        Play.Wait(3f);
+        // TargetBack turned away at nearRange; the shooters have fired their own bullets.
+        Assert.True(Vector2.Dot(enemies[1].getVelocity(), enemies[1].transform.position) > 0f);
+        Assert.True(Object.FindObjectsOfType<EnemyBullet>().Select(b => b.GetType()).Distinct().Count() >= 4);
+        foreach (var e in Object.FindObjectsOfType<Enemy>()) Object.Destroy(e.gameObject);
+
+        var tests = new (string, Func<Vector2, bool>)[]
+        {
+            ("Normal", v => v == new Vector2(10f, 0f)),
+            ("Accel", v => v.magnitude > 35f),
+            ("Random", v => Mathf.Abs(Vector2.SignedAngle(Vector2.right, v)) <= 12f),
+            ("Spin", v => Mathf.Abs(Mathf.Abs(Vector2.SignedAngle(Vector2.right, v)) - 86f) < 2f),
+            ("Wave", v => Mathf.Abs(Vector2.SignedAngle(Vector2.right, v)) <= 23f),
+            ("Horming", v => Mathf.Abs(Vector2.SignedAngle(Vector2.right, v) - 57f) < 2f),
+            ("TargetGravity", v => v.y > 15f),
+            ("Stop", v => v.magnitude <= 10f),
+            ("StopGo", v => v == Vector2.zero),
+            ("Bomb", v => v.magnitude >= 5f && v.magnitude <= 15f && v.y == 0f),
+        };
+        var below = p.transform.position + new Vector3(0f, -40f, 0f);
+        var shots = tests.Select(t => { var b = Spawn<EnemyBullet>("EnemyBullet" + t.Item1, below); b.initVelocity(1f, new Vector2(10f, 0f)); return b.GetComponent<Rigidbody2D>(); }).ToArray();
+        var split = Spawn<EnemyBullet>("EnemyBulletSplit", below);
+        split.initVelocity(1f, new Vector2(10f, 0f));
+        Play.Wait(1f);
+        for (int i = 0; i < tests.Length; i++) Assert.True(tests[i].Item2(shots[i].velocity), tests[i].Item1 + " " + shots[i].velocity);
+        Play.Wait(0.6f);
+        Assert.True(split == null);
+        Assert.Equal(6, Object.FindObjectsOfType<EnemyBulletSplit>().Length);
+        Assert.Equal(Vector2.zero, shots[7].velocity);
+        Assert.True(shots[8].velocity.y > 20f);
+
+        foreach (var t in tests)
+        {
+            float life = p.getLife();
+            var b = Spawn<EnemyBullet>("EnemyBullet" + t.Item1, p.transform.position);
+            Play.Wait(0.3f);
+            Assert.True(b == null, t.Item1);
+            Assert.Equal(life - b.power, p.getLife(), 3);
+        }
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ParticlesComeFromThePoolAndGoBackAndTheDeveloperPartsRun()
+    {
+        var stage = Battle(null, 0);
+        var prefab = Prefabs.Get("Pcl_EnemyDeath");
+        Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(30f, 0f, 0f)).kill();
+        var pcl = GameObject.Find("Pcl_EnemyDeath(Clone)");
+        Assert.True(pcl.GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(0, prefab.CountPooled());
+        Play.Wait(1.1f);
+        Assert.False(pcl.activeSelf);
+        Assert.Equal(1, prefab.CountPooled());
+        Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(0f, 30f, 0f)).kill();
+        Assert.True(pcl.activeSelf);
+        Assert.Equal(new Vector3(0f, 30f, 0f), pcl.transform.position);
+        Assert.Equal(0, prefab.CountPooled());
+
+        Assert.Equal("FPS 60", Play.Text("FPSLabel"));
+        var rigid = GameObject.Find("testRigid").GetComponent<Rigidbody2D>();
+        var velocity = rigid.velocity;
+        var log = new System.IO.StringWriter();
+        var stdout = Console.Out;
+        Environment.SetEnvironmentVariable("GAME_DEBUG_LOG", "1");
+        Console.SetOut(log);
+        Engine.Step();
+        Console.SetOut(stdout);
+        Environment.SetEnvironmentVariable("GAME_DEBUG_LOG", null);
+        Assert.Contains(Camera.main.aspect.ToString(), log.ToString());
+        Assert.Equal(15f, rigid.velocity.magnitude, 3);
+        Assert.NotEqual(velocity, rigid.velocity);
         Assert.Empty(Engine.errors);
     }
 }

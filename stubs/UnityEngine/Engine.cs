@@ -262,9 +262,10 @@ namespace UnityEngine
                 for (int i = 0; i < count; i++)
                 {
                     var c = components[i];
-                    if (!c.enabledCalled) continue;
-                    if (!c.started) RunStart(c);
-                    if (c.enabledCalled) Messages.Call(c, Messages.Update);
+                    // One turned on during this pass (by another's Update) starts next frame, as in Unity,
+                    // so no Update of its object runs before all of its Starts.
+                    if (!c.enabledCalled || !c.started) continue;
+                    Messages.Call(c, Messages.Update);
                 }
                 count = coroutines.Count;
                 for (int i = 0; i < count; i++)
