@@ -20,6 +20,7 @@ static class Play
         GameHost.Boot();
         Engine.Reset();
         Input.Reset();
+        UnityEngine.Random.InitState(0);
         string file = DataManager.savePath + DataManager.saveName;
         if (File.Exists(file)) File.Delete(file);
         Relaunch();
