@@ -24,26 +24,17 @@ public static partial class MenuScenes
         {
             if (sceneName == "story" + i || sceneName == "story_boss" + i)
             {
-                Story(sceneName);
+                Story();
                 return true;
             }
         }
         return false;
     }
 
-    // A button with a label child "Text".
-    static Button LabelButton(string name, Transform parent, string label, Object target = null, string method = null, object argument = null)
-    {
-        var button = Button(name, parent, target, method, argument);
-        Text("Text", button.transform, label);
-        return button;
-    }
-
     // A hidden yes/no dialog: Text, YesButton -> target.method(true), NoButton -> target.method(false).
     static GameObject YesNoDialog(string name, Transform parent, string eng, string jpn, Object target, string method)
     {
         var dialog = Hidden(name, parent);
-        Image("background", dialog.transform);
         Label("Text", dialog.transform, eng, jpn);
         Row(LabelButton("YesButton", dialog.transform, "Yes", target, method, true),
             LabelButton("NoButton", dialog.transform, "No", target, method, false));
@@ -56,14 +47,11 @@ public static partial class MenuScenes
         var canvas = Canvas("TitleCanvas");
         var title = canvas.AddComponent<TitleCanvas>();
         title.bgm = Blank.Clip("bgmTitle");
-        Image("Logo", canvas.transform);
         var tap = Node("TapPanel", canvas.transform);
         var start = LabelButton("StartButton", tap.transform, "Start", title, "goToOpening");
         var exit = LabelButton("ExitButton", tap.transform, "Exit", title, "exit");
         var option = LabelButton("OptionButton", tap.transform, "Option");
-        Group(start.gameObject);
-        Group(exit.gameObject);
-        Group(option.gameObject);
+        foreach (var button in new[] { start, exit, option }) button.gameObject.AddComponent<CanvasGroup>();
         Column(start, exit, option);
 
         var overlay = Canvas("OverlayCanvas");
@@ -81,7 +69,6 @@ public static partial class MenuScenes
     {
         var go = Hidden("SettingPanel", parent);
         var panel = go.AddComponent<SettingPanel>();
-        Image("background", go.transform);
         var full = LabelButton("FullScreenButton", go.transform, "Full Screen");
         var window = LabelButton("WindowScreenButton", go.transform, "Window");
         Text("MusicText", go.transform, "Music");
@@ -146,7 +133,6 @@ public static partial class MenuScenes
         Basics();
         var canvas = Canvas("Opening2Canvas");
         var opening = canvas.AddComponent<Opening2Canvas>();
-        opening.textWait = 0.01f;
         var tap = Button("TapArea", canvas.transform, opening, "tapScreen");
         tap.GetComponent<Image>().color = Color.clear;
         Alpha(Image("chara", canvas.transform), 0f);
@@ -169,11 +155,7 @@ public static partial class MenuScenes
     static void Opening()
     {
         Basics();
-        var canvas = Canvas("OpeningCanvas");
-        var opening = canvas.AddComponent<OpeningCanvas>();
-        Image("Movie", canvas.transform);
-        var skip = Button("TapArea", canvas.transform, opening, "toTitle");
-        skip.GetComponent<Image>().color = Color.clear;
+        Canvas("OpeningCanvas").AddComponent<OpeningCanvas>();
     }
 
     static void Loading()
@@ -188,8 +170,7 @@ public static partial class MenuScenes
         var loading = Node("Loading", canvas.transform);
         Text("Text", loading.transform, "Loading");
         Text("Text2", loading.transform);
-        var script = canvas.AddComponent<LoadingCanvas>();
-        script.backTextures = new Texture2D[] { Blank.Texture("loadingBack0"), Blank.Texture("loadingBack1") };
+        canvas.AddComponent<LoadingCanvas>();
     }
 
     static void Replay()
@@ -212,12 +193,10 @@ public static partial class MenuScenes
         Link(menuButton, "up", stories[0]);
     }
 
-    // story0..6 and story_boss0..6: the story canvas and a Text with the story's name.
-    static void Story(string sceneName)
+    // story0..6 and story_boss0..6: the story canvas.
+    static void Story()
     {
         Basics();
-        var canvas = Canvas("StoryCanvas");
-        Text("StoryName", canvas.transform, sceneName);
-        canvas.AddComponent<StoryCanvas>();
+        Canvas("StoryCanvas").AddComponent<StoryCanvas>();
     }
 }

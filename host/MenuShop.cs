@@ -43,7 +43,6 @@ public static partial class MenuScenes
         Image("num0", medal.transform);
         Image("num1", medal.transform);
         Button("MedalButton", medal.transform, panel, "incrementMedal");
-        panel.numbers = Digits();
 
         Image("Cursor", t);
         Text("New", t, "New");
@@ -74,21 +73,9 @@ public static partial class MenuScenes
     {
         Basics();
         var canvas = Canvas("StatusCanvas");
-        var status = canvas.AddComponent<StatusCanvas>();
+        canvas.AddComponent<StatusCanvas>();
         BuildHeaderPanel(canvas.transform);
-        var upgrade = BuildUpgradePanel(canvas.transform);
-        upgrade.returnToMenu = true;
-        status.upgradePanel = upgrade;
-    }
-
-    static Texture2D[] Digits()
-    {
-        var digits = new Texture2D[10];
-        for (int i = 0; i < 10; i++)
-        {
-            digits[i] = Blank.Texture("num" + i);
-        }
-        return digits;
+        BuildUpgradePanel(canvas.transform).returnToMenu = true;
     }
 
     // A hidden particle effect object.
@@ -140,7 +127,6 @@ public static partial class MenuScenes
         Image("background", t);
         Text("DescText", t);
         panel.scrollSpeed = 3f;
-        panel.prevBgmVolume = 1f;
 
         var lifeUp = Button("LifeUpButton", t, panel, "levelUpLife");
         Image("Image", lifeUp.transform);
@@ -165,9 +151,9 @@ public static partial class MenuScenes
         ScrollView("ShotScrollView", t);
         ScrollView("BulletScrollView", t);
         ScrollView("SkillScrollView", t);
-        panel.shotPanelObj = ItemPrefab<ShotPanel>("ShotPanel");
-        panel.bulletPanelObj = ItemPrefab<BulletPanel>("BulletPanel");
-        panel.skillPanelObj = ItemPrefab<SkillPanel>("SkillPanel");
+        panel.shotPanelObj = ItemPrefab<ShotPanel>("ShotPanel", "click");
+        panel.bulletPanelObj = ItemPrefab<BulletPanel>("BulletPanel", "click");
+        panel.skillPanelObj = ItemPrefab<SkillPanel>("SkillPanel", "click");
 
         var soul = Image("SoulNum", t).transform;
         Text("Text", Node("Num", soul).transform);
@@ -182,51 +168,30 @@ public static partial class MenuScenes
         return panel;
     }
 
-    // A horizontal list: ScrollRect with Viewport/Content and a horizontal Scrollbar.
-    static ScrollRect ScrollView(string name, Transform parent)
-    {
-        var go = Node(name, parent);
-        Size(go, 1600f, 450f);
-        var scroll = go.AddComponent<ScrollRect>();
-        var viewport = Node("Viewport", go.transform);
-        Size(viewport, 1600f, 450f);
-        var content = Node("Content", viewport.transform);
-        Size(content, 1600f, 450f);
-        var bar = Node("Scrollbar Horizontal", go.transform).AddComponent<Scrollbar>();
-        scroll.horizontalScrollbar = bar;
-        return scroll;
-    }
-
-    // One shop entry as EquipPanel and its subclass look it up, kept as an asset.
-    static GameObject ItemPrefab<T>(string name) where T : EquipPanel
+    // One entry of the shop (EquipPanel) or the pause menu (Change*Button) as its script looks it up,
+    // its Button calling method; kept as an asset. The script's Start sets the English labels.
+    public static GameObject ItemPrefab<T>(string name, string method) where T : MonoBehaviour
     {
         string path = "host/" + name;
         var prefab = Resources.Load<GameObject>(path);
-        if (prefab != null)
-        {
-            return prefab;
-        }
+        if (prefab != null) return prefab;
+
         var go = Node(name, null);
         Size(go, 300f, 400f);
         var item = go.AddComponent<T>();
-        var image = go.AddComponent<Image>();
-        var button = go.AddComponent<Button>();
-        Wire(button, item, "click");
-        var trigger = go.AddComponent<EventTrigger>();
+        go.AddComponent<Image>();
+        Wire(go.AddComponent<Button>(), item, method);
         var entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.Select;
         entry.callback.AddPersistentListener(item, "onSelect");
-        trigger.triggers.Add(entry);
+        go.AddComponent<EventTrigger>().triggers.Add(entry);
 
         Text("NameText", go.transform);
         Image("Icon", go.transform);
         Text("Descript", go.transform);
-        var equipText = Image("EquipText", go.transform);
-        Label("Text", equipText.transform, "selected", "装備中");
-        var equipButton = Image("EquipButton", go.transform);
-        Label("Text", equipButton.transform, "select", "装備する");
-        var unlock = Image("UnlockButton", go.transform);
-        Text("Text", unlock.transform);
+        Text("Text", Image("EquipText", go.transform).transform, "装備中");
+        Text("Text", Image("EquipButton", go.transform).transform, "装備する");
+        if (item is EquipPanel) Text("Text", Image("UnlockButton", go.transform).transform);
         Resources.Register(path, go);
         return go;
     }

@@ -25,7 +25,7 @@
 //            Pcl_BulletExplode Pcl_BulletDeath (Bullet), Pcl_EnemyBulletExplode (EnemyBullet),
 //            Pcl_ItemDelete (DropItem), Pcl_ItemShield (ItemShield), Pcl_Skill Pcl_Vanish (Skill),
 //            Pcl_Item (EnemyGenerator.pclItem), Pcl_PlayerDeath Pcl_PlayerDeath2 Pcl_VanishEnemy
-//            Pcl_VanishEnemyBullet Pcl_OutOfBounds (Stage); Pcl_Item and Pcl_OutOfBounds loop
+//            Pcl_VanishEnemyBullet Pcl_OutOfBounds (Stage); Pcl_BonusVelocity, Pcl_Item and Pcl_OutOfBounds loop
 //   TeamMotion_Line, TeamMotion_Circle (the team motion templates of the groups' teams)
 //   GameManagerPrefab, GameSound (also their Resources paths)
 // Missing art and sound are blank placeholders (Blank).

@@ -12,7 +12,7 @@ public static partial class Prefabs
         "EnemyMotionStopGoShot",
     };
 
-    static readonly string[] stageNames = { "Sea", "Grass", "Desert", "Mine", "BlueMine", "Snow", "Hell" };
+    public static readonly string[] stageNames = { "Sea", "Grass", "Desert", "Mine", "BlueMine", "Snow", "Hell" };
 
     static T MakeEnemyBullet<T>(string name, float power, float lifetime) where T : EnemyBullet
     {

@@ -15,9 +15,6 @@ public static class GameHost
     static bool booted;
     static int errorsShown;
 
-    // The input manager's buttons whose names are also KeyCode names, or that are not keys at all.
-    static readonly HashSet<string> inputButtons = new HashSet<string> { "Submit", "Cancel", "Pause", "Manual", "Fire1", "Fire2", "Fire3", "Jump" };
-
     public const string Verbs =
         "load SCENE | click NAME | enter NAME | press NAME | release NAME | axis NAME VALUE | mouse X Y | " +
         "mousebutton N down|up | touch X Y PHASE | touch none | wait SECONDS | show | quit";
@@ -147,7 +144,6 @@ public static class GameHost
             return "";
         }
         var data = new PointerEventData(EventSystem.current);
-        data.pointerEnter = found.gameObject;
         foreach (var handler in found.GetComponents<IPointerClickHandler>())
         {
             handler.OnPointerClick(data);
@@ -175,7 +171,7 @@ public static class GameHost
     static void Press(string name, bool down)
     {
         KeyCode key;
-        if (!inputButtons.Contains(name) && Enum.TryParse(name, out key))
+        if (Enum.TryParse(name, out key))
         {
             Input.SetKey(key, down);
         }
@@ -194,7 +190,6 @@ public static class GameHost
             return;
         }
         var touch = new UnityEngine.Touch();
-        touch.fingerId = 0;
         touch.position = new Vector2(Number(w[1]), Number(w[2]));
         touch.phase = w.Length > 3 ? (TouchPhase)Enum.Parse(typeof(TouchPhase), w[3], true) : TouchPhase.Began;
         Input.SetTouches(touch);

@@ -7,15 +7,13 @@ using UnityEngine.EventSystems;
 public static class SceneKit
 {
     // What every scene holds: the main camera, an EventSystem, the "SceneSwitcher" fade Image on its
-    // own canvas (drawn last) and the "FocusFix" object. Returns the camera.
+    // own canvas and the "FocusFix" object. Returns the camera.
     public static Camera Basics()
     {
         var camObj = new GameObject("Main Camera");
         camObj.tag = "MainCamera";
         camObj.transform.position = new Vector3(0f, 0f, -10f);
         var cam = camObj.AddComponent<Camera>();
-        cam.orthographic = true;
-        cam.orthographicSize = 5f;
 
         var events = new GameObject("EventSystem");
         events.AddComponent<EventSystem>();
@@ -31,7 +29,7 @@ public static class SceneKit
         return cam;
     }
 
-    // A root canvas (Canvas, CanvasScaler) of 1920x1080, drawn in creation order.
+    // A root canvas (Canvas, CanvasScaler) of 1920x1080.
     public static GameObject Canvas(string name)
     {
         var go = Node(name, null);
@@ -92,6 +90,14 @@ public static class SceneKit
         {
             Wire(button, target, method, argument);
         }
+        return button;
+    }
+
+    // A button with a label child "Text".
+    public static Button LabelButton(string name, Transform parent, string label, Object target = null, string method = null, object argument = null)
+    {
+        var button = Button(name, parent, target, method, argument);
+        Text("Text", button.transform, label);
         return button;
     }
 
@@ -159,18 +165,35 @@ public static class SceneKit
         from.navigation = n;
     }
 
-    // Adds a CanvasGroup (alpha 1) to the object.
-    public static CanvasGroup Group(GameObject go)
-    {
-        var group = go.AddComponent<CanvasGroup>();
-        group.alpha = 1f;
-        return group;
-    }
-
     public static Slider Slider(string name, Transform parent, float value = 1f)
     {
         var slider = Node(name, parent).AddComponent<Slider>();
         slider.value = value;
         return slider;
+    }
+
+    // A horizontal list: ScrollRect with Viewport/Content and a horizontal Scrollbar.
+    public static ScrollRect ScrollView(string name, Transform parent)
+    {
+        var go = Node(name, parent);
+        Size(go, 1600f, 450f);
+        var scroll = go.AddComponent<ScrollRect>();
+        var viewport = Node("Viewport", go.transform);
+        Size(viewport, 1600f, 450f);
+        var content = Node("Content", viewport.transform);
+        Size(content, 1600f, 450f);
+        scroll.horizontalScrollbar = Node("Scrollbar Horizontal", go.transform).AddComponent<Scrollbar>();
+        return scroll;
+    }
+
+    // The digit textures num0..num9.
+    public static Texture2D[] Digits()
+    {
+        var digits = new Texture2D[10];
+        for (int i = 0; i < 10; i++)
+        {
+            digits[i] = Blank.Texture("num" + i);
+        }
+        return digits;
     }
 }

@@ -3,7 +3,6 @@
 // names StageCanvas, PausePanel, Stage and the Change*Button items look up, and the buttons wired.
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using static SceneKit;
 
 public static class StageCanvasBuild
@@ -55,7 +54,7 @@ public static class StageCanvasBuild
         Image("WarningLineTop", warning.transform);
         Image("WarningLineBottom", warning.transform);
         var outOfBounds = Hidden("OutOfBoundsWarning", t);
-        Group(outOfBounds).alpha = 0f;
+        outOfBounds.AddComponent<CanvasGroup>().alpha = 0f;
         Text("Text", outOfBounds.transform, "Out of bounds");
         var win = Hidden("Win", t);
         Image("text", win.transform);
@@ -88,13 +87,6 @@ public static class StageCanvasBuild
 
         if (tutorial) MenuScenes.BuildTutorialPanel(t);
         return canvas;
-    }
-
-    static Button LabelButton(string name, Transform parent, string label, Object target, string method, object argument = null)
-    {
-        var button = Button(name, parent, target, method, argument);
-        Text("Text", button.transform, label);
-        return button;
     }
 
     // The final stage's ending: four text images and a white fade (Stage.updateEnding).
@@ -130,53 +122,20 @@ public static class StageCanvasBuild
         var go = Hidden("PausePanel", t);
         var pause = go.AddComponent<PausePanel>();
         pause.scrollSpeed = 3f;
-        pause.shotObj = ItemPrefab<ChangeShotButton>("ChangeShotItem", "changeGun");
-        pause.bulletObj = ItemPrefab<ChangeBulletButton>("ChangeBulletItem", "changeBullet");
-        pause.skillObj = ItemPrefab<ChangeSkillButton>("ChangeSkillItem", "changeSkill");
+        pause.shotObj = MenuScenes.ItemPrefab<ChangeShotButton>("ChangeShotItem", "changeGun");
+        pause.bulletObj = MenuScenes.ItemPrefab<ChangeBulletButton>("ChangeBulletItem", "changeBullet");
+        pause.skillObj = MenuScenes.ItemPrefab<ChangeSkillButton>("ChangeSkillItem", "changeSkill");
 
-        var scrollObj = Node("EquipScrollView", go.transform);
-        Size(scrollObj, 1600f, 450f);
-        var scroll = scrollObj.AddComponent<ScrollRect>();
-        var viewport = Node("Viewport", scrollObj.transform);
-        Size(viewport, 1600f, 450f);
-        var content = Node("Content", viewport.transform);
-        Size(content, 1600f, 450f);
-        Node("ShotNode", content.transform);
-        Node("BulletNode", content.transform);
-        Node("SkillNode", content.transform);
-        scroll.horizontalScrollbar = Node("Scrollbar Horizontal", scrollObj.transform).AddComponent<Scrollbar>();
+        var content = ScrollView("EquipScrollView", go.transform).transform.Find("Viewport/Content");
+        Node("ShotNode", content);
+        Node("BulletNode", content);
+        Node("SkillNode", content);
 
         LabelButton("ShowShot", go.transform, "Shot", pause, "showNode", 0);
         LabelButton("ShowBullet", go.transform, "Bullet", pause, "showNode", 1);
         LabelButton("ShowSkill", go.transform, "Skill", pause, "showNode", 2);
         LabelButton("RestartButton", go.transform, "Resume", canvas, "togglePaused");
         LabelButton("TitleButton", go.transform, "Title", canvas, "showYesNoDialog", true);
-    }
-
-    // One pause-menu entry as the Change*Button classes look it up, kept as an asset.
-    static GameObject ItemPrefab<T>(string name, string change) where T : MonoBehaviour
-    {
-        string path = "host/" + name;
-        var prefab = Resources.Load<GameObject>(path);
-        if (prefab != null) return prefab;
-
-        var go = Node(name, null);
-        Size(go, 300f, 400f);
-        var item = go.AddComponent<T>();
-        go.AddComponent<Image>();
-        Wire(go.AddComponent<Button>(), item, change);
-        var entry = new EventTrigger.Entry();
-        entry.eventID = EventTriggerType.Select;
-        entry.callback.AddPersistentListener(item, "onSelect");
-        go.AddComponent<EventTrigger>().triggers.Add(entry);
-
-        Text("NameText", go.transform);
-        Image("Icon", go.transform);
-        Text("Descript", go.transform);
-        Text("Text", Image("EquipText", go.transform).transform, "装備中");
-        Text("Text", Image("EquipButton", go.transform).transform, "装備する");
-        Resources.Register(path, go);
-        return go;
     }
 
     // StageCanvas.damageNum: the number popup, kept as an asset.
@@ -187,15 +146,5 @@ public static class StageCanvasBuild
         var go = Text("DamageNum", null).gameObject;
         Resources.Register("host/DamageNum", go);
         return go;
-    }
-
-    static Texture2D[] Digits()
-    {
-        var digits = new Texture2D[10];
-        for (int i = 0; i < 10; i++)
-        {
-            digits[i] = Blank.Texture("num" + i);
-        }
-        return digits;
     }
 }

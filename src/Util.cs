@@ -102,23 +102,17 @@ public static class Util {
 	/// Sets the alpha of the object's graphic (an Image, or a Text), keeping its colour.
 	/// </summary>
 	public static void setImageAlpha(GameObject obj, float a) {
-		Graphic g = obj.GetComponent<Graphic>();
+		setImageAlpha(obj.GetComponent<Graphic>(), a);
+	}
+
+	public static void setImageAlpha(Graphic g, float a) {
 		Color c = g.color;
 		c.a = a;
 		g.color = c;
 	}
 
-	public static void setImageAlpha(Image image, float a) {
-		Color c = image.color;
-		c.a = a;
-		image.color = c;
-	}
-
 	public static void setTextAlpha(GameObject obj, float a) {
-		Text text = obj.GetComponent<Text>();
-		Color c = text.color;
-		c.a = a;
-		text.color = c;
+		setImageAlpha(obj.GetComponent<Text>(), a);
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad }
+	public enum EaseType { linear, easeInQuad, easeOutQuad }
 
 	float from;
 	float to;
@@ -57,7 +57,6 @@ public class iTween : MonoBehaviour
 		switch (type) {
 		case EaseType.easeInQuad: return t * t;
 		case EaseType.easeOutQuad: return t * (2 - t);
-		case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
 		default: return t;
 		}
 	}

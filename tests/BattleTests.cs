@@ -12,18 +12,6 @@ public class BattleTests
         return UnityEngine.Object.FindObjectsOfType<Bullet>().Where(b => b.name == name + "(Clone)").ToArray();
     }
 
-    // A played save, the game launched at the title, then stageSea with the intro and start banner
-    // over (Battle) and the generator still.
-    static Player Battle(Action<GameData> setUp = null)
-    {
-        Play.Played(setUp);
-        Play.Load("title");
-        Play.Load("stageSea");
-        Play.Wait(5.1f);
-        Play.Find<EnemyGenerator>().running = false;
-        return Play.Find<Stage>().player;
-    }
-
     [Fact]
     public void AStageLaysItsMapPlacesTheEquippedPlayerRunsTheIntroThenTheBattle()
     {
@@ -34,7 +22,7 @@ public class BattleTests
         Assert.Equal((25f, 1.9f), (player.maxLife, (float)Math.Round(player.power, 4)));
         Assert.Equal(("GunDouble", "BulletLaser", "SkillBurst"), (player.gun.name, player.bullet.name, player.skill.name));
         Assert.Equal(new[] { "icon_GunDouble", "icon_BulletLaser", "icon_SkillBurst" },
-            new[] { "ShotIcon", "BulletIcon", "SkillIcon" }.Select(n => GameObject.Find(n).GetComponent<Image>().sprite.texture.name));
+            new[] { "ShotIcon", "BulletIcon", "SkillIcon" }.Select(n => Play.Get<Image>(n).sprite.texture.name));
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Pod(Clone)"));
         Assert.Equal(121, GameObject.Find("MapChips").transform.childCount);
         var pcls = GameObject.Find("MapPcls").transform.Cast<Transform>().ToList();
@@ -54,7 +42,7 @@ public class BattleTests
     [Fact]
     public void TheSticksMoveAndAimTheMouseAimsAtTheCursorAndTheButtonsFireAndUseTheSkill()
     {
-        var player = Battle();
+        var player = Play.Battle().player;
         Play.Do("axis Horizontal 1");
         Play.Wait(1);
         Assert.True(player.transform.position.x > 10);
@@ -95,7 +83,7 @@ public class BattleTests
         Environment.SetEnvironmentVariable("GAME_CONTROLLER", controller);
         try
         {
-            var player = Battle();
+            var player = Play.Battle().player;
             foreach (var command in move.Split('|')) Play.Do(command);
             Play.Wait(0.5f);
             Assert.True(player.transform.position.x > 5);
@@ -113,7 +101,7 @@ public class BattleTests
     [Fact]
     public void EachGunFiresItsPatternOfTheBulletAlongTheAim()
     {
-        var player = Battle();
+        var player = Play.Battle().player;
         foreach (var (gun, pattern) in new[] {
             ("GunSingle", "0/0"), ("GunDouble", "0/-0.75 0/0.75"), ("GunTriple", "0/-1.5 0/0 0/1.5"),
             ("GunFiveWay", "0/-2.4 0/-1.2 0/0 0/1.2 0/2.4"), ("GunTwoWay", "-0.15/0 0.15/0"),
@@ -141,7 +129,7 @@ public class BattleTests
     [Fact]
     public void PowerLevelsScaleTheShotsAndThePodsFollowAndFireTheirGun()
     {
-        var player = Battle(d => { d.runPower = 2; d.runBullet = "BulletSplit"; d.childCount = 2; });
+        var player = Play.Battle(d => { d.runPower = 2; d.runBullet = "BulletSplit"; d.childCount = 2; }).player;
         Assert.Equal((96f, 0.12f), ((float)Math.Round(player.gun.velocity, 3), (float)Math.Round(player.gun.interval, 3)));
         Play.Do("axis RightHorizontal 1");
         Play.Wait(0.99f);
@@ -162,7 +150,7 @@ public class BattleTests
     [Fact]
     public void EachBulletMovesAsItsClassDoesAndDiesAfterItsLifetime()
     {
-        var player = Battle();
+        var player = Play.Battle().player;
         var target = new GameObject("target");
         target.tag = "Enemy";
         target.transform.position = new Vector3(20f, 20f, 0f);

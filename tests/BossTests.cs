@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 // The boss fight, the stage clear, the result panel, the story scenes, pause and the ending, played
@@ -204,7 +203,7 @@ public class BossTests
         Play.Do("press Pause");
         Play.Do("release Pause");
         Assert.Equal((0f, false, true), (Time.timeScale, controller.enabled, Play.Active("PausePanel")));
-        Assert.Equal("ShowShot", EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal("ShowShot", Play.Selected);
         var content = GameObject.Find("EquipScrollView/Viewport/Content").transform;
         Assert.Equal((1, 3, 1), (content.Find("ShotNode").childCount, content.Find("BulletNode").childCount, content.Find("SkillNode").childCount));
         Play.Do("click ShowBullet");
@@ -216,7 +215,7 @@ public class BossTests
         Play.Do("press Pause");
         Play.Do("click TitleButton");
         Assert.True(Play.Active("YesNoDialog"));
-        Assert.Equal("No", EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal("No", Play.Selected);
         Play.Data.souls = 7;
         Play.Do("click Yes");
         Play.Wait(1);

@@ -10,18 +10,6 @@ using Object = UnityEngine.Object;
 // parts around them, played through the host.
 public class CombatTests
 {
-    // A stage of a played save, run until the battle has begun; maxEnemies 0 keeps the generator quiet.
-    static Stage Battle(Action<GameData> setUp = null, int maxEnemies = 20)
-    {
-        Play.Played(setUp);
-        Play.Load("stageSea");
-        Play.Find<EnemyGenerator>().maxEnemyCount = maxEnemies;
-        Play.Wait(5.2f);
-        var stage = Play.Find<Stage>();
-        Assert.Equal(StageState.Battle, stage.state);
-        return stage;
-    }
-
     // Runs frames until the condition holds (at most `seconds`).
     static void Until(Func<bool> condition, float seconds = 5f)
     {
@@ -37,7 +25,7 @@ public class CombatTests
     [Fact]
     public void TouchingEachItemUsesItAndAnItemLeftAloneGoes()
     {
-        var stage = Battle(d => d.lifeLevel = 10, 0);
+        var stage = Play.Battle(d => d.lifeLevel = 10);
         var p = stage.player;
         Action<string> take = name => { Spawn<DropItem>(name, p.transform.position); Play.Wait(0.1f); };
 
@@ -65,7 +53,7 @@ public class CombatTests
         Assert.Equal("0 / 10", Play.Text("ItemNum"));
         take("ItemBullet");
         Assert.Contains(Play.Data.runBullet, Play.Data.unlockedBullets);
-        Assert.Same(p.bullet.icon, GameObject.Find("BulletIcon").GetComponent<Image>().sprite.texture);
+        Assert.Same(p.bullet.icon, Play.Get<Image>("BulletIcon").sprite.texture);
         Assert.Equal(Play.Data.runBullet, p.bullet.name);
 
         var left = Spawn<DropItem>("ItemLife", p.transform.position + new Vector3(30f, 0f, 0f));
@@ -79,7 +67,7 @@ public class CombatTests
     [Fact]
     public void HitsFillTheGaugeAndTheSkillButtonUsesEachSkillWhenFull()
     {
-        var stage = Battle(d => d.lifeLevel = 10, 0);
+        var stage = Play.Battle(d => d.lifeLevel = 10);
         var p = stage.player;
         var ready = GameObject.Find("SkillSlider").transform.Find("Ready").gameObject;
         Func<string, Skill> use = name =>
@@ -96,7 +84,7 @@ public class CombatTests
 
         p.addGage(1); p.addGage(1); p.addGage(1);
         Assert.Equal(2, p.gage);
-        Assert.Equal(2f / 50f, GameObject.Find("SkillSlider").GetComponent<Slider>().value, 3);
+        Assert.Equal(2f / 50f, Play.Get<Slider>("SkillSlider").value, 3);
         Play.Do("press Skill");
         Play.Do("release Skill");
         Assert.Equal(2, p.gage);
@@ -146,7 +134,7 @@ public class CombatTests
     [Fact]
     public void HitsTakePodsThenPowerAndOutOfBoundsDeathEndsTheRun()
     {
-        var stage = Battle(d => { d.childCount = 2; d.runPower = 2; d.runBullet = "BulletBomb"; }, 0);
+        var stage = Play.Battle(d => { d.childCount = 2; d.runPower = 2; d.runBullet = "BulletBomb"; });
         var p = stage.player;
         var deaths = AchievementController.AchieveProperties.First(a => a.PropertyType == EnumAchievePropertyType.DeadCount);
         int? deadCount = deaths.CurrentCount;
@@ -177,9 +165,9 @@ public class CombatTests
         Assert.Equal(-1, Play.Data.runPower);
         Assert.False(Play.Active("OutOfBoundsWarning"));
         Play.Wait(3f);
-        Assert.True(GameObject.Find("Lose/text").GetComponent<Image>().color.a > 0.5f);
+        Assert.True(Play.Get<Image>("Lose/text").color.a > 0.5f);
         Play.Wait(4f);
-        Assert.Equal("WinContinueButton", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal("WinContinueButton", Play.Selected);
         Play.Relaunch();
         Assert.Equal(stage.coin, Play.Data.souls);
         Assert.Empty(Engine.errors);
@@ -188,7 +176,7 @@ public class CombatTests
     [Fact]
     public void ShotsDamageTintAndKillEnemiesForRewardsAndCancelEnemyBullets()
     {
-        var stage = Battle(d => { d.lifeLevel = 10; d.killCount = 7; }, 0);
+        var stage = Play.Battle(d => { d.lifeLevel = 10; d.killCount = 7; });
         var p = stage.player;
         stage.PowerUpDropRate = 1;
         var enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 25f, 0f));
@@ -244,7 +232,7 @@ public class CombatTests
     public void TheGeneratorSendsLevelledWavesUpToItsCapAndGroupsReleaseTeams()
     {
         UnityEngine.Random.InitState(1);
-        var stage = Battle(d => d.lifeLevel = 40, 4);
+        var stage = Play.Battle(d => d.lifeLevel = 40, 4);
         var p = stage.player;
         var gen = stage.enemyGen;
         Until(() => gen.enemies.transform.childCount > 0, 2.5f);
@@ -293,7 +281,7 @@ public class CombatTests
     [Fact]
     public void EachEnemyMotionMovesItsEnemyAndEachEnemyBulletFliesAndHurts()
     {
-        var stage = Battle(d => d.lifeLevel = 40, 0);
+        var stage = Play.Battle(d => d.lifeLevel = 40);
         var p = stage.player;
         string[] kinds = { "Target", "TargetBack", "TargetLine", "TargetLineBack", "TargetSpiral", "TargetWave", "Wander", "WanderShot", "StopGoShot" };
         var enemies = kinds.Select((k, i) => Spawn<Enemy>("Enemy_EnemyMotion" + k, new Vector3(60f * Mathf.Cos(i * 0.7f), 60f * Mathf.Sin(i * 0.7f), 0f))).ToArray();
@@ -350,7 +338,7 @@ public class CombatTests
     [Fact]
     public void ParticlesComeFromThePoolAndGoBackAndTheDeveloperPartsRun()
     {
-        var stage = Battle(null, 0);
+        var stage = Play.Battle();
         var prefab = Prefabs.Get("Pcl_EnemyDeath");
         Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(30f, 0f, 0f)).kill();
         var pcl = GameObject.Find("Pcl_EnemyDeath(Clone)");
@@ -365,7 +353,7 @@ public class CombatTests
         Assert.Equal(0, prefab.CountPooled());
 
         Assert.Equal("FPS 60", Play.Text("FPSLabel"));
-        var rigid = GameObject.Find("testRigid").GetComponent<Rigidbody2D>();
+        var rigid = Play.Get<Rigidbody2D>("testRigid");
         var velocity = rigid.velocity;
         var log = new System.IO.StringWriter();
         var stdout = Console.Out;

@@ -6,18 +6,10 @@ public class DataTests
 {
     static string SaveFile => DataManager.savePath + DataManager.saveName;
 
-    // DataManager loads once, in its static constructor; a fresh launch is that Load run again.
-    static void Relaunch()
-    {
-        typeof(DataManager).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-    }
-
     [Fact]
     public void NoSaveGivesDefaultsAndASaveComesBack()
     {
-        if (File.Exists(SaveFile)) File.Delete(SaveFile);
-        Relaunch();
-        var data = DataManager.GameData;
+        var data = Play.Fresh();
         Assert.Equal(1, data.lifeLevel);
         Assert.Equal("GunSingle", data.equippedShot);
         Assert.Equal(new[] { "BulletNormal", "BulletBomb", "BulletGiant" }, data.unlockedBullets);
@@ -32,22 +24,20 @@ public class DataTests
         data.tutorialTitle = false;
         data.useStamina();
         data.save();
-        Relaunch();
-        Assert.NotSame(data, DataManager.GameData);
-        Assert.Equal(1234, DataManager.GameData.souls);
-        Assert.Equal(3, DataManager.GameData.stages);
-        Assert.Equal(new[] { "GunSingle", "GunDouble" }, DataManager.GameData.unlockedGuns);
-        Assert.False(DataManager.GameData.tutorialTitle);
+        Play.Relaunch();
+        Assert.NotSame(data, Play.Data);
+        Assert.Equal(1234, Play.Data.souls);
+        Assert.Equal(3, Play.Data.stages);
+        Assert.Equal(new[] { "GunSingle", "GunDouble" }, Play.Data.unlockedGuns);
+        Assert.False(Play.Data.tutorialTitle);
         // The stamina timer is private, and it comes back too.
         var timer = typeof(GameData).GetField("staminaTimerBegin", BindingFlags.NonPublic | BindingFlags.Instance);
-        Assert.NotEqual(0L, timer.GetValue(DataManager.GameData));
-        Assert.Equal(timer.GetValue(data), timer.GetValue(DataManager.GameData));
+        Assert.NotEqual(0L, timer.GetValue(Play.Data));
+        Assert.Equal(timer.GetValue(data), timer.GetValue(Play.Data));
 
         File.WriteAllText(SaveFile, "not a save");
-        Relaunch();
-        Assert.Equal(0, DataManager.GameData.souls);
-        Assert.True(DataManager.GameData.tutorialTitle);
-        File.Delete(SaveFile);
-        Relaunch();
+        Play.Relaunch();
+        Assert.Equal(0, Play.Data.souls);
+        Assert.True(Play.Data.tutorialTitle);
     }
 }

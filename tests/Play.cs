@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -61,6 +62,20 @@ static class Play
         GameHost.Load(scene);
     }
 
+    // A played save launched at the title (so the GameManager's guns have started), then stageSea
+    // run until the battle has begun; the generator keeps at most maxEnemies (0: none).
+    public static Stage Battle(Action<GameData> setUp = null, int maxEnemies = 0)
+    {
+        Played(setUp);
+        Load("title");
+        Load("stageSea");
+        Find<EnemyGenerator>().maxEnemyCount = maxEnemies;
+        Wait(5.2f);
+        var stage = Find<Stage>();
+        Assert.Equal(StageState.Battle, stage.state);
+        return stage;
+    }
+
     // Runs a typed command and fails on any error it, or the frames it ran, printed.
     public static string Do(string command)
     {
@@ -81,8 +96,15 @@ static class Play
     // The text of the active object of that name.
     public static string Text(string name)
     {
-        return GameObject.Find(name).GetComponent<Text>().text;
+        return Get<Text>(name).text;
     }
+
+    public static T Get<T>(string name) where T : Component
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    public static string Selected => EventSystem.current.currentSelectedGameObject?.name;
 
     public static bool Active(string name)
     {

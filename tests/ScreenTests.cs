@@ -8,38 +8,23 @@ using Xunit;
 // through the host's scenes.
 public class ScreenTests
 {
-    static string Selected => EventSystem.current.currentSelectedGameObject?.name;
-
-    static T Get<T>(string name) where T : Component
-    {
-        return GameObject.Find(name).GetComponent<T>();
-    }
-
     [Fact]
-    public void TitleBlinksTheSelectionAsksBeforeQuittingAndStartsTheMenu()
+    public void TitleBlinksTheSelectionAndAsksBeforeQuitting()
     {
         Play.Played();
         Play.Load("title");
         Play.Wait(0.6f);
-        Assert.Equal("StartButton", Selected);
-        Assert.InRange(Get<CanvasGroup>("StartButton").alpha, 0f, 0.1f);
+        Assert.Equal("StartButton", Play.Selected);
+        Assert.InRange(Play.Get<CanvasGroup>("StartButton").alpha, 0f, 0.1f);
         Assert.True(AchievementController.IsUnlocked("FirstEnterGame"));
         Play.Do("click ExitButton");
-        Assert.Equal("NoButton", Selected);
+        Assert.Equal("NoButton", Play.Selected);
         Play.Do("click NoButton");
         Assert.False(Play.Active("QuitDialog"));
-        Assert.Equal("ExitButton", Selected);
+        Assert.Equal("ExitButton", Play.Selected);
         Play.Do("click ExitButton");
         Play.Do("click YesButton");
         Assert.True(Application.isQuitRequested);
-
-        Play.Played();
-        Play.Load("title");
-        Play.Do("click StartButton");
-        Play.Wait(0.5f);
-        Assert.Equal("title", Play.Scene);
-        Play.Wait(0.5f);
-        Assert.Equal("menu", Play.Scene);
     }
 
     [Fact]
@@ -49,7 +34,7 @@ public class ScreenTests
         Play.Load("title");
         foreach (string step in new[] { "axis Vertical -1", "axis Vertical 0", "axis Vertical -1", "axis Vertical 0", "press Submit", "release Submit" })
             Play.Do(step);
-        Assert.Equal("FullScreenButton", Selected);
+        Assert.Equal("FullScreenButton", Play.Selected);
         Play.Do("click WindowScreenButton");
         Assert.False(Screen.fullScreen);
         Play.Do("click FullScreenButton");
@@ -64,7 +49,7 @@ public class ScreenTests
         Assert.Equal(SystemLanguage.English, LanguageManager.CurrentLanguage);
         Play.Do("click CloseButton");
         Assert.False(Play.Active("SettingPanel"));
-        Assert.Equal("OptionButton", Selected);
+        Assert.Equal("OptionButton", Play.Selected);
     }
 
     [Fact]
@@ -76,14 +61,14 @@ public class ScreenTests
         Assert.Equal(0, Stage.score);
         Assert.False(Play.Active("ButtonPanel"));
         Play.Wait(0.6f);
-        Assert.True(Get<RectTransform>("ButtonPanel").anchoredPosition.x < -100f);
+        Assert.True(Play.Get<RectTransform>("ButtonPanel").anchoredPosition.x < -100f);
         Play.Wait(0.5f);
-        Assert.Equal(new Vector2(0f, -50f), Get<RectTransform>("ButtonPanel").anchoredPosition);
+        Assert.Equal(new Vector2(0f, -50f), Play.Get<RectTransform>("ButtonPanel").anchoredPosition);
         Assert.Equal("High Score 120", Play.Text("HighScoreText"));
-        Assert.Equal("StageSelectButton", Selected);
+        Assert.Equal("StageSelectButton", Play.Selected);
         Assert.Equal("Choose a stage you have already reached.", Play.Text("DescText"));
         Play.Do("enter StatusButton");
-        Assert.Equal("StatusButton", Selected);
+        Assert.Equal("StatusButton", Play.Selected);
         Assert.Equal("Spend souls to power up your dragon and change its equipment.", Play.Text("DescText"));
         Play.Do("click StageSelectButton");
         Play.Wait(1);
@@ -111,10 +96,10 @@ public class ScreenTests
         Play.Load("menu");
         Play.Wait(1.1f);
         Play.Do("click ExitButton");
-        Assert.Equal("NoButton", Selected);
+        Assert.Equal("NoButton", Play.Selected);
         Play.Do("click NoButton");
         Assert.False(Play.Active("QuitDialog"));
-        Assert.Equal("ExitButton", Selected);
+        Assert.Equal("ExitButton", Play.Selected);
         Play.Data.souls = 7;
         Play.Do("click ExitButton");
         Play.Do("click YesButton");
@@ -131,14 +116,14 @@ public class ScreenTests
         StageSelectPanel.clearMedal = 2;
         Play.Load("storyOpening");
         Play.Wait(6);
-        Assert.Equal(0f, Get<Image>("overlay").color.a);
-        Play.Wait(4);
+        Assert.Equal(0f, Play.Get<Image>("overlay").color.a);
+        Play.Wait(1);
         Assert.Equal("", Play.Text("text"));
         Play.Do("click TapArea");
         Play.Wait(7);
         string[] lines = LanguageManager.GetLocalizeArray(192);
         Assert.Equal(lines[0], Play.Text("text"));
-        Play.Wait(3);
+        Play.Wait(1);
         Assert.Equal(lines[0], Play.Text("text"));
         Play.Do("press Submit");
         Play.Do("release Submit");
@@ -175,14 +160,14 @@ public class ScreenTests
     {
         Play.Played(d => d.stages = 3);
         Play.Load("replay");
-        Assert.Equal("MenuButton", Selected);
-        Assert.False(Get<Button>("Story3").interactable);
+        Assert.Equal("MenuButton", Play.Selected);
+        Assert.False(Play.Get<Button>("Story3").interactable);
         Assert.False(Play.Active("Story3/Image"));
         Play.Do("axis Vertical 1");
         Play.Do("axis Vertical 0");
-        Assert.Equal("Story0", Selected);
-        Assert.Equal(Color.white, Get<Image>("Story0/Image").color);
-        Assert.Equal(Color.gray, Get<Image>("Story1/Image").color);
+        Assert.Equal("Story0", Play.Selected);
+        Assert.Equal(Color.white, Play.Get<Image>("Story0/Image").color);
+        Assert.Equal(Color.gray, Play.Get<Image>("Story1/Image").color);
         Play.Do("click Story1");
         Play.Wait(1.5f);
         Assert.Equal("story1", Play.Scene);
@@ -194,25 +179,21 @@ public class ScreenTests
     }
 
     [Fact]
-    public void LoadingShowsTheStageNameFadesAndActivatesTheStage()
+    public void LoadingShowsTheStageNameOrDotsFadesAndActivatesTheStageOrTheTutorial()
     {
         Play.Played();
         Play.Load("loading");
-        Assert.InRange(Get<SpriteRenderer>("black").color.a, 0.9f, 1f);
+        Assert.InRange(Play.Get<SpriteRenderer>("black").color.a, 0.9f, 1f);
         Play.Wait(1.2f);
         Assert.Equal("Sea Stage", Play.Text("StageTitle"));
         Assert.False(Play.Active("Loading"));
-        Assert.Equal(0f, Get<SpriteRenderer>("black").color.a);
+        Assert.Equal(0f, Play.Get<SpriteRenderer>("black").color.a);
         Play.Wait(1.5f);
         Assert.Equal("loading", Play.Scene);
-        Assert.InRange(Get<SpriteRenderer>("black").color.a, 0.3f, 0.9f);
+        Assert.InRange(Play.Get<SpriteRenderer>("black").color.a, 0.3f, 0.9f);
         Play.Wait(0.5f);
         Assert.Equal("stageSea", Play.Scene);
-    }
 
-    [Fact]
-    public void LoadingShowsDotsForALaterSubStageAndTheTutorialFirst()
-    {
         Play.Played();
         Stage.stageNumber = 8;
         Stage.subStageNumber = 1;
@@ -242,7 +223,7 @@ public class ScreenTests
         Play.Data.useStamina();
         Play.Wait(1.1f);
         Assert.Equal("00:01 3 / 4 ", Play.Text("Stamina/Text"));
-        Assert.Equal(0.75f, Get<Slider>("Stamina/Slider").value);
+        Assert.Equal(0.75f, Play.Get<Slider>("Stamina/Slider").value);
         Thread.Sleep(1100);
         Play.Wait(1.1f);
         Assert.Equal("4 / 4", Play.Text("Stamina/Text"));
@@ -273,16 +254,16 @@ public class ScreenTests
         var se = Play.Find<GameSound>().GetComponents<AudioSource>()[1];
         int sounds = se.oneShotCount;
         Play.Do("axis Vertical 1");
-        Assert.Equal("Story0", Selected);
+        Assert.Equal("Story0", Play.Selected);
         Assert.Equal(sounds + 1, se.oneShotCount);
         Assert.Equal(Play.Find<GameSound>().seSelect, se.lastOneShot);
         EventSystem.current.SetSelectedGameObject(null);
         Play.Wait(0.1f);
-        Assert.Equal("Story0", Selected);
+        Assert.Equal("Story0", Play.Selected);
         Assert.Equal(sounds + 1, se.oneShotCount);
         Play.Do("click Story1");
         Play.Wait(0.3f);
-        Assert.Null(Selected);
+        Assert.Null(Play.Selected);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -7,8 +6,6 @@ using Xunit;
 // The stage select screen and the upgrade shop (issue #5).
 public class ShopTests
 {
-    static GameObject Selected => EventSystem.current.currentSelectedGameObject;
-
     static Transform Content(string list)
     {
         return Play.Find<UpgradePanel>().transform.Find(list + "ScrollView/Viewport/Content");
@@ -29,18 +26,18 @@ public class ShopTests
         Assert.False(Play.Active("Stage4Button"));
         var stage3 = Play.Find<StageSelectPanel>().transform.Find("Stage3Button");
         Assert.Equal(stage3.localPosition + new Vector3(0, 75, 0), Play.Find<StageSelectPanel>().transform.Find("New").localPosition);
-        Play.Wait(6);
+        Play.Wait(5.1f);
         Assert.False(Play.Data.firstNewStage);
         Assert.True(AchievementController.IsUnlocked("stageDesert"));
         Play.Relaunch();
         Assert.False(Play.Data.firstNewStage);
-        Assert.Equal("Stage3Button", Selected.name);
+        Assert.Equal("Stage3Button", Play.Selected);
         Assert.Equal(LanguageManager.GetLocalizeArray(EnumText.TEXT_081.ToInt())[2], Play.Text("Baroon/Text"));
         Assert.Equal(stage3.localPosition + new Vector3(-100, 100, 0), GameObject.Find("Cursor").transform.localPosition);
         foreach (var (button, text) in new[] { ("UpgradeButton", EnumText.TEXT_078), ("StatusButton", EnumText.TEXT_079), ("ReturnButton", EnumText.TEXT_080) })
         {
             Right();
-            Assert.Equal(button, Selected.name);
+            Assert.Equal(button, Play.Selected);
             Assert.Equal(LanguageManager.GetLocalize(text.ToInt()), Play.Text("Baroon/Text"));
         }
         Assert.False(Play.Active("Cursor"));
@@ -60,9 +57,9 @@ public class ShopTests
         Assert.True(Play.Active("Stage3Button"));
         Assert.False(Play.Active("Stage4Button"));
         Play.Wait(1);
-        Assert.Null(Selected);
+        Assert.Null(Play.Selected);
         Play.Wait(1);
-        Assert.Equal("Stage3Button", Selected.name);
+        Assert.Equal("Stage3Button", Play.Selected);
         Play.Do("click Stage3Button");
         Assert.Equal(9, Stage.stageNumber);
         Play.Wait(1.5f);
@@ -80,17 +77,17 @@ public class ShopTests
         Play.Load("stageSelect");
         Play.Do("click MedalButton");
         Assert.Equal(1, StageSelectPanel.clearMedal);
-        Assert.Equal("num1", GameObject.Find("ClearMedal/num0").GetComponent<Image>().sprite.texture.name);
+        Assert.Equal("num1", Play.Get<Image>("ClearMedal/num0").sprite.texture.name);
         Assert.True(Play.Active("Stage1Button/Boss1"));
         Assert.True(Play.Active("Stage2Button/Boss0"));
         Assert.True(Play.Active("Stage3Button/lock"));
-        Assert.False(GameObject.Find("Stage3Button").GetComponent<Button>().enabled);
-        Assert.Equal(new Color(153f / 255, 182f / 255, 229f / 255, 1f), GameObject.Find("Background").GetComponent<Image>().color);
+        Assert.False(Play.Get<Button>("Stage3Button").enabled);
+        Assert.Equal(new Color(153f / 255, 182f / 255, 229f / 255, 1f), Play.Get<Image>("Background").color);
         Play.Do("click MedalButton");
         Assert.Equal(0, StageSelectPanel.clearMedal);
-        Assert.Equal("num0", GameObject.Find("ClearMedal/num0").GetComponent<Image>().sprite.texture.name);
-        Assert.True(GameObject.Find("Stage3Button").GetComponent<Button>().enabled);
-        Assert.Equal(Color.white, GameObject.Find("Background").GetComponent<Image>().color);
+        Assert.Equal("num0", Play.Get<Image>("ClearMedal/num0").sprite.texture.name);
+        Assert.True(Play.Get<Button>("Stage3Button").enabled);
+        Assert.Equal(Color.white, Play.Get<Image>("Background").color);
     }
 
     [Fact]
@@ -103,17 +100,16 @@ public class ShopTests
         Assert.Equal("14 (Lv. 1)", Play.Text("powerNum"));
         Assert.Equal("321", Play.Text("soulNum"));
         Assert.Equal("45", Play.Text("killNum"));
-        Assert.Equal("close", Selected.name);
+        Assert.Equal("close", Play.Selected);
         Play.Do("click close");
         Assert.False(Play.Active("StatusPanel"));
-        Assert.Equal("StatusButton", Selected.name);
+        Assert.Equal("StatusButton", Play.Selected);
     }
 
     [Fact]
     public void TheDebugGridLoadsTheStageOfTheButton()
     {
         Play.Played();
-        GameHost.Boot();
         SceneManager.LoadScene("stageSelect");
         Play.Find<StageSelectPanel>().transform.Find("Debug").gameObject.SetActive(true);
         Play.Wait(0.1f);
@@ -157,7 +153,7 @@ public class ShopTests
         Assert.Equal(LanguageManager.GetLocalize(267), Play.Text("DescText"));
         Util.selectGameObject(Content("Bullet").GetChild(gm.bullets.Length - 1).gameObject);
         Play.Wait(1);
-        Assert.Equal(1f, GameObject.Find("BulletScrollView").GetComponent<ScrollRect>().horizontalScrollbar.value);
+        Assert.Equal(1f, Play.Get<ScrollRect>("BulletScrollView").horizontalScrollbar.value);
         Play.Do("click TitleButton");
         Play.Wait(1.5f);
         Assert.Equal("menu", Play.Scene);
@@ -191,7 +187,7 @@ public class ShopTests
         Assert.Equal(40, Play.Data.souls);
         Assert.Equal(2, Play.Data.powerLevel);
         Assert.Contains("LifeUpButton is not interactable", Play.Do("click LifeUpButton"));
-        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), GameObject.Find("LifeUpButton/Image").GetComponent<Image>().color);
+        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Play.Get<Image>("LifeUpButton/Image").color);
     }
 
     [Fact]
@@ -203,7 +199,7 @@ public class ShopTests
         Play.Do("press Submit");
         Play.Do("release Submit");
         Assert.Equal("Would you like to unlock \"Double\"?", Play.Text("UnlockDialog/Text"));
-        Assert.Equal("NoButton", Selected.name);
+        Assert.Equal("NoButton", Play.Selected);
         Play.Do("click YesButton");
         Assert.False(Play.Active("UnlockDialog"));
         Assert.Equal("GunDouble", Play.Data.equippedShot);

@@ -86,7 +86,7 @@ public class TutorialTests
         }
         Play.Wait(1.1f);
         Assert.Equal(L(232), Says);
-        Assert.False(GameObject.Find("WinNextButton").GetComponent<Button>().interactable);
+        Assert.False(Play.Get<Button>("WinNextButton").interactable);
 
         Tap(5);
         Assert.Equal(L(238), Says);
@@ -108,7 +108,7 @@ public class TutorialTests
         Assert.False(Play.Data.tutorialTitle);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Play.Active("TutorialPanel"));
-        Assert.Equal("NewGameButton", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal("NewGameButton", Play.Selected);
     }
 
     // Nothing in the code starts it (a scene's button would): texts 258 to 262, then the flag is cleared.

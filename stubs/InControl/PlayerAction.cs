@@ -27,21 +27,12 @@ namespace InControl
 				if (button != null) return Input.GetButtonDown(button);
 				return Input.GetKeyDown(key);
 			}
-
-			public bool up()
-			{
-				if (axis != null) return false;
-				if (button != null) return Input.GetButtonUp(button);
-				return Input.GetKeyUp(key);
-			}
 		}
 
-		public readonly string Name;
 		readonly List<Binding> bindings = new List<Binding>();
 
 		public PlayerAction(string name, PlayerActionSet owner)
 		{
-			Name = name;
 			owner.Actions.Add(this);
 		}
 
@@ -73,11 +64,7 @@ namespace InControl
 			}
 		}
 
-		public bool IsPressed { get { return Value != 0; } }
-
 		public bool WasPressed { get { return bindings.Exists(b => b.down()); } }
-
-		public bool WasReleased { get { return !IsPressed && bindings.Exists(b => b.up()); } }
 
 		/// <summary>The kind of the last binding in use now, or None when none is.</summary>
 		public BindingSourceType ActiveSource

@@ -3,14 +3,6 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-
-        readonly EventSystem eventSystem;
-
-        public GameObject selectedObject
-        {
-            get { return eventSystem.currentSelectedGameObject; }
-            set { eventSystem.SetSelectedGameObject(value, this); }
-        }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 }

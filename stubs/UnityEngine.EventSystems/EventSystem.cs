@@ -18,15 +18,12 @@ namespace UnityEngine.EventSystems
             get { return enabledSystems.Count > 0 ? enabledSystems[enabledSystems.Count - 1] : null; }
         }
 
-        public GameObject firstSelectedGameObject;
-        public bool sendNavigationEvents = true;
-
         GameObject selected;
         bool wasPushed;
 
         public GameObject currentSelectedGameObject { get { return selected; } }
 
-        public bool alreadySelecting { get; private set; }
+        bool alreadySelecting;
 
         protected override void OnEnable()
         {
@@ -39,28 +36,16 @@ namespace UnityEngine.EventSystems
             enabledSystems.Remove(this);
         }
 
-        protected override void Start()
-        {
-            if (firstSelectedGameObject != null && selected == null)
-                SetSelectedGameObject(firstSelectedGameObject);
-        }
-
+        // Sends OnSelect to the new object; selecting the selected object does nothing.
         public void SetSelectedGameObject(GameObject selected)
-        {
-            SetSelectedGameObject(selected, new BaseEventData(this));
-        }
-
-        // Sends OnDeselect to the old object and OnSelect to the new one; selecting the selected object does nothing.
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
         {
             if (alreadySelecting) return;
             if (ReferenceEquals(selected, this.selected) || (selected == null && this.selected == null)) return;
             alreadySelecting = true;
             try
             {
-                Send<IDeselectHandler>(this.selected, h => h.OnDeselect(pointer));
                 this.selected = selected;
-                Send<ISelectHandler>(selected, h => h.OnSelect(pointer));
+                Send<ISelectHandler>(selected, h => h.OnSelect(new BaseEventData(this)));
             }
             finally
             {
@@ -69,7 +54,7 @@ namespace UnityEngine.EventSystems
         }
 
         // Calls `call` on every enabled component of `target` (active in the hierarchy) that implements T.
-        public static void Send<T>(GameObject target, Action<T> call) where T : class
+        static void Send<T>(GameObject target, Action<T> call) where T : class
         {
             if (target == null || !target.activeInHierarchy) return;
             foreach (MonoBehaviour component in target.GetComponents<MonoBehaviour>())
@@ -82,7 +67,7 @@ namespace UnityEngine.EventSystems
 
         void Update()
         {
-            if (current != this || !sendNavigationEvents) return;
+            if (current != this) return;
             float h = Input.GetAxis("Horizontal"), v = Input.GetAxis("Vertical");
             bool pushed = Math.Abs(h) > 0.5f || Math.Abs(v) > 0.5f;
             bool newPush = pushed && !wasPushed;

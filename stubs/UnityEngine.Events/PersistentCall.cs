@@ -12,15 +12,12 @@ namespace UnityEngine.Events
         public string methodName;
 
         // The fixed argument given in the inspector, kept by kind as Unity's serializer keeps it (so Instantiate
-        // copies it): an int, float, string, bool or UnityEngine.Object. None: the call passes the event's own
+        // copies it): an int or a bool, the kinds the host wires. None: the call passes the event's own
         // argument, or nothing.
-        public enum ArgumentKind { None, Int, Float, String, Bool, Object }
+        public enum ArgumentKind { None, Int, Bool }
         public ArgumentKind argumentKind;
         public int intArgument;
-        public float floatArgument;
-        public string stringArgument;
         public bool boolArgument;
-        public Object objectArgument;
 
         public object argument
         {
@@ -29,21 +26,15 @@ namespace UnityEngine.Events
                 switch (argumentKind)
                 {
                     case ArgumentKind.Int: return intArgument;
-                    case ArgumentKind.Float: return floatArgument;
-                    case ArgumentKind.String: return stringArgument;
                     case ArgumentKind.Bool: return boolArgument;
-                    case ArgumentKind.Object: return objectArgument;
                     default: return null;
                 }
             }
             set
             {
                 if (value is int) { argumentKind = ArgumentKind.Int; intArgument = (int)value; }
-                else if (value is float || value is double) { argumentKind = ArgumentKind.Float; floatArgument = System.Convert.ToSingle(value); }
-                else if (value is string) { argumentKind = ArgumentKind.String; stringArgument = (string)value; }
                 else if (value is bool) { argumentKind = ArgumentKind.Bool; boolArgument = (bool)value; }
-                else if (value is Object || value == null) { argumentKind = ArgumentKind.Object; objectArgument = (Object)value; }
-                else throw new ArgumentException("A persistent call's argument is an int, float, string, bool or UnityEngine.Object, not " + value.GetType().Name);
+                else throw new ArgumentException("A persistent call's argument is an int or a bool here, not " + value.GetType().Name);
             }
         }
 
@@ -58,7 +49,7 @@ namespace UnityEngine.Events
             {
                 object value = argument;
                 method = Find(1, value);
-                args = new object[] { Convert(method, value) };
+                args = new object[] { value };
             }
             else
             {
@@ -76,7 +67,7 @@ namespace UnityEngine.Events
         }
 
         // A public or private instance method of the target's class or its bases, with `count` parameters
-        // that take `arg` (or a number convertible to the parameter's type).
+        // that take `arg`.
         MethodInfo Find(int count, object arg)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -89,18 +80,11 @@ namespace UnityEngine.Events
                     if (ps.Length != count) continue;
                     if (count == 0) return m;
                     Type p = ps[0].ParameterType;
-                    if (arg == null ? !p.IsValueType : p.IsInstanceOfType(arg) || (p.IsPrimitive && arg is IConvertible && !(arg is string)))
+                    if (arg == null ? !p.IsValueType : p.IsInstanceOfType(arg))
                         return m;
                 }
             }
             return null;
-        }
-
-        static object Convert(MethodInfo method, object arg)
-        {
-            if (method == null || arg == null) return arg;
-            Type p = method.GetParameters()[0].ParameterType;
-            return p.IsInstanceOfType(arg) ? arg : System.Convert.ChangeType(arg, p);
         }
     }
 }

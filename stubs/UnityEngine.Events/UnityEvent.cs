@@ -16,17 +16,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            if (calls != null) calls.Remove(call);
-        }
-
-        // Removes the runtime listeners only; persistent calls stay, as in Unity.
-        public void RemoveAllListeners()
-        {
-            if (calls != null) calls.Clear();
-        }
-
         public void Invoke()
         {
             InvokePersistent(false, null);

@@ -16,17 +16,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            if (calls != null) calls.Remove(call);
-        }
-
-        // Removes the runtime listeners only; persistent calls stay, as in Unity.
-        public void RemoveAllListeners()
-        {
-            if (calls != null) calls.Clear();
-        }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(true, arg0);

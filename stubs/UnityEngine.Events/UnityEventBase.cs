@@ -17,15 +17,11 @@ namespace UnityEngine.Events
             Persistent().Add(new PersistentCall { target = target, methodName = methodName });
         }
 
-        // The same with a fixed argument (int, float, string, bool or an object, as the inspector allows).
+        // The same with a fixed argument (an int or a bool here).
         public void AddPersistentListener(Object target, string methodName, object argument)
         {
             Persistent().Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
-
-        public int GetPersistentEventCount() { return Persistent().Count; }
-        public Object GetPersistentTarget(int index) { return Persistent()[index].target; }
-        public string GetPersistentMethodName(int index) { return Persistent()[index].methodName; }
 
         List<PersistentCall> Persistent()
         {

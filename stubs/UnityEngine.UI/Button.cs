@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.UI.Button. A click (pointer or Submit, or the host's Press) invokes
+// Stands in for the Unity engine: UnityEngine.UI.Button. A click (Submit, or the host's Press) invokes
 // onClick when the button is active, enabled and interactable.
 using System;
 using UnityEngine.Events;
@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, ISubmitHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
@@ -18,12 +18,6 @@ namespace UnityEngine.UI
         {
             if (!IsActive() || !IsInteractable()) return;
             onClick.Invoke();
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
         }
 
         public virtual void OnSubmit(BaseEventData eventData)

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.UI.CanvasScaler. No scaling is done: it holds its settings.
+// Stands in for the Unity engine: UnityEngine.UI.CanvasScaler. No scaling is done: it holds its scale factor.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -6,6 +6,5 @@ namespace UnityEngine.UI
     public class CanvasScaler : UIBehaviour
     {
         public float scaleFactor = 1f;
-        public Vector2 referenceResolution = new Vector2(800f, 600f);
     }
 }

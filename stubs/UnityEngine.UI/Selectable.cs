@@ -1,16 +1,15 @@
 // Stands in for the Unity engine: UnityEngine.UI.Selectable, the base of the UI controls that take the
-// selection (Button, Slider, Toggle, Scrollbar). State only: interactable, navigation, the target graphic.
+// selection (Button, Slider, Toggle, Scrollbar). State only: interactable and navigation.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour
     {
         [SerializeField]
         internal bool m_Interactable = true;
 
         public Navigation navigation = Navigation.defaultNavigation;
-        public Graphic targetGraphic;
 
         // Turning it off while it is selected clears the selection, as in Unity.
         public bool interactable
@@ -39,8 +38,7 @@ namespace UnityEngine.UI
 
         public virtual void Select()
         {
-            if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
-            EventSystem.current.SetSelectedGameObject(gameObject);
+            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
         }
 
         // Explicit navigation gives the linked Selectable; the other modes give none here.
@@ -48,9 +46,5 @@ namespace UnityEngine.UI
         public virtual Selectable FindSelectableOnDown() { return navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnDown : null; }
         public virtual Selectable FindSelectableOnLeft() { return navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnLeft : null; }
         public virtual Selectable FindSelectableOnRight() { return navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnRight : null; }
-
-        // Unity changes the look here; there is nothing to draw.
-        public virtual void OnSelect(BaseEventData eventData) { }
-        public virtual void OnDeselect(BaseEventData eventData) { }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: UnityEngine.UI.Toggle. isOn fires onValueChanged when it changes; in a
-// ToggleGroup, turning one on turns the others off, and the last one on stays on unless the group allows none.
+// ToggleGroup, turning one on turns the others off, and the last one on stays on.
 // A click (pointer or Submit) flips it when it is active and interactable.
 using System;
 using UnityEngine.Events;
@@ -22,7 +22,14 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return m_IsOn; }
-            set { Set(value, true); }
+            set
+            {
+                if (m_IsOn == value) return;
+                if (!value && m_Group != null && IsActive() && !m_Group.AnyOtherToggleOn(this)) return;
+                m_IsOn = value;
+                if (value && m_Group != null && IsActive()) m_Group.NotifyToggleOn(this);
+                onValueChanged.Invoke(m_IsOn);
+            }
         }
 
         public ToggleGroup group
@@ -35,7 +42,7 @@ namespace UnityEngine.UI
                 if (m_Group != null && IsActive())
                 {
                     m_Group.RegisterToggle(this);
-                    if (m_IsOn) m_Group.NotifyToggleOn(this, true);
+                    if (m_IsOn) m_Group.NotifyToggleOn(this);
                 }
             }
         }
@@ -50,15 +57,6 @@ namespace UnityEngine.UI
             if (m_Group != null) m_Group.UnregisterToggle(this);
         }
 
-        internal void Set(bool value, bool sendCallback)
-        {
-            if (m_IsOn == value) return;
-            if (!value && m_Group != null && IsActive() && !m_Group.allowSwitchOff && !m_Group.AnyOtherToggleOn(this)) return;
-            m_IsOn = value;
-            if (value && m_Group != null && IsActive()) m_Group.NotifyToggleOn(this, sendCallback);
-            if (sendCallback) onValueChanged.Invoke(m_IsOn);
-        }
-
         void InternalToggle()
         {
             if (!IsActive() || !IsInteractable()) return;
@@ -67,7 +65,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
             InternalToggle();
         }
 

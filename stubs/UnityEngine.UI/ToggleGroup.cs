@@ -6,8 +6,6 @@ namespace UnityEngine.UI
 {
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
-
         readonly List<Toggle> toggles = new List<Toggle>();
 
         internal void RegisterToggle(Toggle toggle)
@@ -20,10 +18,10 @@ namespace UnityEngine.UI
             toggles.Remove(toggle);
         }
 
-        internal void NotifyToggleOn(Toggle toggle, bool sendCallback)
+        internal void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle other in toggles.ToArray())
-                if (other != toggle) other.Set(false, sendCallback);
+                if (other != toggle) other.isOn = false;
         }
 
         internal bool AnyOtherToggleOn(Toggle toggle)

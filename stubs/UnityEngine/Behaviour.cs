@@ -16,7 +16,5 @@ namespace UnityEngine
                 Engine.Refresh(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 }

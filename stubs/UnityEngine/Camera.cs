@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         // The first enabled camera on an active object tagged "MainCamera".

@@ -5,7 +5,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         // The nearest Rigidbody2D on this object or up its parents.
         public Rigidbody2D attachedRigidbody
@@ -23,7 +22,7 @@ namespace UnityEngine
 
         // The shape's centre in world space, and where a local axis points in world space (scaled
         // and turned with the transform).
-        internal Vector2 WorldCenter { get { return transform.TransformPoint(offset); } }
+        internal Vector2 WorldCenter { get { return transform.position; } }
         internal Vector2 WorldAxis(Vector3 local)
         {
             return transform.TransformPoint(local) - transform.TransformPoint(Vector3.zero);

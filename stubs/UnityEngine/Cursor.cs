@@ -1,21 +1,17 @@
 // Stands in for the Unity engine: UnityEngine.Cursor and CursorMode, as state.
 namespace UnityEngine
 {
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { ForceSoftware }
 
     public static class Cursor
     {
         public static bool visible = true;
-        // The cursor image last set (null is the system arrow), its hotspot and mode.
+        // The cursor image last set (null is the system arrow).
         public static Texture2D texture;
-        public static Vector2 hotspot;
-        public static CursorMode mode;
 
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
         {
             Cursor.texture = texture;
-            Cursor.hotspot = hotspot;
-            mode = cursorMode;
         }
     }
 }

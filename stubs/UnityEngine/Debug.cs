@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.Debug. Log and LogWarning print to standard output only
+// Stands in for the Unity engine: UnityEngine.Debug. Log prints to standard output only
 // when the environment variable GAME_DEBUG_LOG is set; errors and exceptions go to standard error.
 using System;
 
@@ -11,11 +11,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             if (Verbose) Console.Out.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            if (Verbose) Console.Out.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }

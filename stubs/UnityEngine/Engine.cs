@@ -3,7 +3,7 @@
 //   Engine.Build(() => { ... })  builds objects without messages; when it returns, the objects made in
 //                                it that are not registered assets (Resources.Register) join the scene:
 //                                Awake then OnEnable for each component of each active object, in
-//                                creation order. Build<T>(Func<T>) returns what the function returns.
+//                                creation order.
 //   Engine.Step()                one frame of 1/60 s, in this order: Time advances; Input.NewFrame();
 //                                Start for behaviours not yet started; Physics2D.Step(deltaTime); Update;
 //                                coroutines; LateUpdate; Renderer.UpdateVisibility(); the Destroys that
@@ -35,8 +35,6 @@ namespace UnityEngine
 
         internal static bool InFrame { get; private set; }
 
-        public static int frameCount { get { return Time.frameCount; } }
-
         internal static void Report(Exception e)
         {
             Debug.LogException(e);
@@ -56,13 +54,6 @@ namespace UnityEngine
             buildDepth++;
             try { build(); }
             finally { EndBuild(); }
-        }
-
-        public static T Build<T>(Func<T> build)
-        {
-            T result = default(T);
-            Build(() => { result = build(); });
-            return result;
         }
 
         internal static void BeginBuild() { buildDepth++; }

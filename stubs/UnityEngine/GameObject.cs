@@ -56,8 +56,6 @@ namespace UnityEngine
             if (before != activeInHierarchy) Engine.RefreshTree(this);
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform) || type == typeof(Transform))
@@ -79,23 +77,11 @@ namespace UnityEngine
             components[components.IndexOf(old)] = now;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T GetComponent<T>()
         {
             foreach (var c in components)
                 if (c is T) return (T)(object)c;
             return default(T);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
         }
 
         public T[] GetComponents<T>()
@@ -122,16 +108,6 @@ namespace UnityEngine
             }
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            foreach (var go in Tree(includeInactive))
-            {
-                var c = go.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (var go in Tree(includeInactive))
@@ -142,38 +118,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var found = new List<Component>();
-            foreach (var go in Tree(includeInactive)) found.AddRange(go.GetComponents(type));
-            return found.ToArray();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
             foreach (var go in Tree(includeInactive)) found.AddRange(go.GetComponents<T>());
             return found.ToArray();
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (var t = transformField; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transformField; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
 
         // Calls the method on every component of this object that has it (public or not, enabled or not).
@@ -206,14 +155,6 @@ namespace UnityEngine
             }
             return !rooted || t == null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            var all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -64,7 +64,6 @@ namespace UnityEngine
                     if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
                     var s = t;
                     s.phase = TouchPhase.Stationary;
-                    s.deltaPosition = Vector2.zero;
                     next.Add(s);
                 }
                 touchesNow = next.ToArray();
@@ -81,7 +80,6 @@ namespace UnityEngine
             if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
             return 0f;
         }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         public static bool GetButton(string buttonName) { return buttonsNow.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return buttonsNow.Contains(buttonName) && !buttonsBefore.Contains(buttonName); }
@@ -95,13 +93,9 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-        public static bool anyKey { get { return keysNow.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (var k in keysNow) if (!keysBefore.Contains(k)) return true; return false; } }
-
         public static Vector3 mousePosition { get { return mouseNow; } }
 
         public static int touchCount { get { return touchesNow.Length; } }
-        public static Touch[] touches { get { return (Touch[])touchesNow.Clone(); } }
         public static Touch GetTouch(int index) { return touchesNow[index]; }
     }
 }

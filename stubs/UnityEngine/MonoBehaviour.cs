@@ -33,12 +33,6 @@ namespace UnityEngine
             if (routine != null && routine.owner == this) routine.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            var co = routines.Find(r => r.root == routine);
-            if (co != null) co.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             if (routines.Count == 0) return;

@@ -69,11 +69,6 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent, false, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, false, true, position, rotation);
@@ -97,22 +92,15 @@ namespace UnityEngine
                 if (!c.destroyed && c.gameObject.InScene && c.gameObject.activeInHierarchy && type.IsInstanceOfType(c)) yield return c;
         }
 
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Active(type)).ToArray(); }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var o in Active(type)) return o;
-            return null;
+            return new List<Object>(Active(typeof(T))).ConvertAll(o => (T)o).ToArray();
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
+            foreach (var o in Active(typeof(T))) return (T)o;
+            return null;
         }
     }
 }

@@ -35,15 +35,5 @@ namespace UnityEngine
             if (min < max) return min + (int)(Next() % (uint)(max - min));
             return min - (int)(Next() % (uint)(min - max));
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(value);
-                return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a));
-            }
-        }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: UnityEngine.Renderer, without pixels. At the end of each frame the
-// engine loop calls UpdateVisibility: an enabled renderer on an active object is visible while its
+// engine loop calls UpdateVisibility: a renderer on an active object is visible while its
 // bounds overlap the main camera's view, and OnBecameVisible / OnBecameInvisible are sent to its
 // object by SendMessage when that changes (a renderer starts invisible, without a message).
 using System.Collections.Generic;
@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public bool isVisible { get; private set; }
+        bool isVisible;
         public Material sharedMaterial;
         bool ownMaterial;
 
@@ -47,7 +46,7 @@ namespace UnityEngine
             foreach (var renderer in FindObjectsOfType<Renderer>())
             {
                 bool visible = false;
-                if (renderer.enabled && camera != null)
+                if (camera != null)
                 {
                     Bounds b = renderer.bounds;
                     visible = b.max.x >= view.xMin && b.min.x <= view.xMax && b.max.y >= view.yMin && b.min.y <= view.yMax;

@@ -21,8 +21,6 @@ namespace UnityEngine
             if (go != null) Engine.MakeAsset(go);
         }
 
-        public static Object Load(string path) { return Load<Object>(path); }
-
         // The asset at path as a T (a component of a prefab for a component type); null when missing.
         public static T Load<T>(string path) where T : Object
         {

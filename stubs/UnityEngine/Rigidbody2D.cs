@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class Rigidbody2D : Component
     {
-        public float mass = 1f;
         public float drag;
         public Vector2 velocity { get; set; }
         Vector2 force;
@@ -13,7 +12,7 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            var v = velocity + force / mass * dt;
+            var v = velocity + force * dt;
             force = Vector2.zero;
             v *= 1f / (1f + drag * dt);
             velocity = v;

@@ -1,12 +1,8 @@
-// Stands in for the Unity engine: UnityEngine.SystemLanguage.
+// Stands in for the Unity engine: UnityEngine.SystemLanguage (the languages the game names), with Unity's values.
 namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-        ChineseTraditional, Unknown
+        English = 10, Japanese = 22, Russian = 30, ChineseTraditional = 41
     }
 }

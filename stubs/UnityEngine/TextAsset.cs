@@ -6,7 +6,5 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
 
         public string text { get; }
-
-        public override string ToString() { return text; }
     }
 }

@@ -18,12 +18,6 @@ namespace UnityEngine
         public Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
         public Vector3 localScale { get { return localScaleField; } set { localScaleField = value; } }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotationField.eulerAngles; }
-            set { localRotationField = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return parentField == null ? localPositionField : parentField.TransformPoint(localPositionField); }
@@ -34,12 +28,6 @@ namespace UnityEngine
         {
             get { return parentField == null ? localRotationField : parentField.rotation * localRotationField; }
             set { localRotationField = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale
