@@ -1,5 +1,7 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class DataTests
@@ -39,5 +41,21 @@ public class DataTests
         Play.Relaunch();
         Assert.Equal(0, Play.Data.souls);
         Assert.True(Play.Data.tutorialTitle);
+    }
+
+    [Fact]
+    public void StartingRestoresTheAchievementsAndQuittingEndsTheRun()
+    {
+        Play.Played(d => { d.stages = 7; d.killCount = 12; d.runBullet = "BulletBomb"; d.runPower = 2; d.childCount = 1; });
+        Application.targetFrameRate = -1;
+        QualitySettings.vSyncCount = 1;
+        Play.Load("title");
+        Assert.Equal((60, 0), (Application.targetFrameRate, QualitySettings.vSyncCount));
+        foreach (var id in new[] { "stageMine", "GameFinish", "stageSea_boss", "stageHell_boss", "stageBlueMine_boss" })
+            Assert.True(AchievementController.IsUnlocked(id), id);
+        Assert.Equal(12, AchievementController.AchieveProperties.First(p => p.PropertyType == EnumAchievePropertyType.KillEnemyCount).CurrentCount);
+        Play.Do("quit");
+        Assert.True(Application.isQuitRequested);
+        Assert.Equal(("", -1, 0), (Play.Data.runBullet, Play.Data.runPower, Play.Data.childCount));
     }
 }

@@ -32,6 +32,7 @@ static class Play
         }
         LanguageManager.CurrentLanguage = DataManager.GameData.currentLanguage;
         ((HashSet<string>)typeof(AchievementController).GetField("unlocked", Statics).GetValue(null)).Clear();
+        foreach (var property in AchievementController.AchieveProperties) property.CurrentCount = 0;
         Stage.score = 0;
         Stage.stageNumber = 0;
         Stage.subStageNumber = 0;
