@@ -155,6 +155,7 @@ public class StageSelectPanel : MonoBehaviour {
 
 			int stageNum = getStageNumber(i);
 
+			buttons[i].SetActive(true);
 			boss.SetActive(lastStage == stageNum);
 			gaveParts.SetActive(stageNum < lastStage);
 			lockObj.SetActive(stageNum > lastStage);

@@ -71,23 +71,31 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheMedalButtonStepsThroughTheLapsAndBack()
+    public void TheMedalButtonStepsThroughTheLapsAndAReachedStageOfAnyLapCanBeChosen()
     {
-        Play.Played(d => d.stages = 8);
-        Play.Load("stageSelect");
-        Play.Do("click MedalButton");
+        Play.Played(d => { d.stages = 8; d.enabledStageSelect = true; });
+        Play.Load("menu");
+        Play.Wait(1.1f);
+        Play.Do("click StageSelectButton");
+        Play.Wait(1.5f);
         Assert.Equal(1, StageSelectPanel.clearMedal);
+        Assert.False(Play.Active("Stage3Button"));
+        Play.Do("click MedalButton");
+        Assert.Equal(0, StageSelectPanel.clearMedal);
+        Assert.Equal("num0", Play.Get<Image>("ClearMedal/num0").sprite.texture.name);
+        Assert.Equal(Color.white, Play.Get<Image>("Background").color);
+        Play.Do("click MedalButton");
         Assert.Equal("num1", Play.Get<Image>("ClearMedal/num0").sprite.texture.name);
         Assert.True(Play.Active("Stage1Button/Boss1"));
         Assert.True(Play.Active("Stage2Button/Boss0"));
         Assert.True(Play.Active("Stage3Button/lock"));
-        Assert.False(Play.Get<Button>("Stage3Button").enabled);
+        Assert.Contains("Stage3Button is not interactable", Play.Do("click Stage3Button"));
         Assert.Equal(new Color(153f / 255, 182f / 255, 229f / 255, 1f), Play.Get<Image>("Background").color);
         Play.Do("click MedalButton");
-        Assert.Equal(0, StageSelectPanel.clearMedal);
-        Assert.Equal("num0", Play.Get<Image>("ClearMedal/num0").sprite.texture.name);
-        Assert.True(Play.Get<Button>("Stage3Button").enabled);
-        Assert.Equal(Color.white, Play.Get<Image>("Background").color);
+        Play.Do("click Stage5Button");
+        Play.Wait(1.5f);
+        Assert.Equal("stageBlueMine", Play.Scene);
+        Assert.Equal(4, Stage.stageNumber);
     }
 
     [Fact]
