@@ -145,6 +145,24 @@ public class BossTests
     }
 
     [Fact]
+    public void AVolleyThatDownsTheBossClearsTheStageAndBanksItsCoinOnce()
+    {
+        var stage = Enter("stageSea", 0, 0, d => { d.souls = 1000; d.equippedShot = "GunFiveWay"; });
+        var boss = ToBoss(stage);
+        Engine.Step();  // the boss's Start sets its life
+        boss.damage(boss.getLife() - 0.01f);
+        boss.transform.position = stage.player.transform.position + new Vector3(15f, 0f, 0f);
+        Play.Do("axis RightHorizontal 1");
+        Play.Wait(0.5f);
+        Play.Do("axis RightHorizontal 0");
+        Assert.False(boss.gameObject.activeSelf);
+        Play.Wait(12f);
+        Assert.Equal(StageState.Result, stage.state);
+        Assert.Equal("" + stage.coin, Play.Text("ResultPanel/Soul/SoulNum"));
+        Assert.Equal((1000 + stage.coin, 1000 + stage.coin), (Play.Data.souls, Saved.souls));
+    }
+
+    [Fact]
     public void TheResultBanksTheCoinAndItsButtonsLeadOn()
     {
         foreach (var (sub, button, scene) in new[] {

@@ -2,8 +2,10 @@
 // each live Rigidbody2D moves by its velocity, then every pair of enabled colliders on active objects
 // that overlap (circles, and boxes turned with their transform) gets OnTriggerEnter2D in the first
 // frame, OnTriggerStay2D in the next ones and OnTriggerExit2D when they part, on both sides, by
-// SendMessage. As in Unity a pair needs a Rigidbody2D on at least one side (not the same one) and a
-// trigger on at least one side. Colliders are visited in creation order, so the order is fixed.
+// SendMessage. A pair one of whose colliders an earlier message of the step disabled or hid gets no
+// more messages and counts as parted. As in Unity a pair needs a Rigidbody2D on at least one side
+// (not the same one) and a trigger on at least one side. Colliders are visited in creation order, so
+// the order is fixed.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -30,20 +32,29 @@ namespace UnityEngine
                 }
 
             var before = new HashSet<(Collider2D, Collider2D)>(contacts, new PairComparer());
+            var touching = new List<(Collider2D, Collider2D)>();
             foreach (var (a, b) in now)
             {
+                // As in Unity, a collider disabled or hidden by an earlier message of this step has left its contacts.
+                if (!Live(a) || !Live(b)) continue;
+                touching.Add((a, b));
                 string message = before.Contains((a, b)) || before.Contains((b, a)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
                 Send(a, b, message);
                 Send(b, a, message);
             }
-            var after = new HashSet<(Collider2D, Collider2D)>(now, new PairComparer());
+            var after = new HashSet<(Collider2D, Collider2D)>(touching, new PairComparer());
             foreach (var (a, b) in contacts)
             {
                 if (after.Contains((a, b)) || after.Contains((b, a))) continue;
                 Send(a, b, "OnTriggerExit2D");
                 Send(b, a, "OnTriggerExit2D");
             }
-            contacts = now;
+            contacts = touching;
+        }
+
+        static bool Live(Collider2D c)
+        {
+            return c != null && c.enabled && c.gameObject.activeInHierarchy;
         }
 
         // To the collider's object, and to its rigidbody's object when that is another one.
