@@ -151,9 +151,10 @@ public class BattleTests
     public void EachBulletMovesAsItsClassDoesAndDiesAfterItsLifetime()
     {
         var player = Play.Battle().player;
-        var target = new GameObject("target");
-        target.tag = "Enemy";
-        target.transform.position = new Vector3(20f, 20f, 0f);
+        // An enemy of the program's, kept still and silent, for the homing bullets.
+        var target = UnityEngine.Object.Instantiate(Prefabs.Get("Enemy_EnemyMotionWander"), new Vector3(20f, 20f, 0f), Quaternion.identity).GetComponent<Enemy>();
+        Play.Wait(1 / 60f);
+        target.stop(true);
         Func<Vector2[], bool> straight = v => v.All(x => x == new Vector2(80f, 0f));
         foreach (var (name, moves) in new (string, Func<Vector2[], bool>)[] {
             ("BulletNormal", straight), ("BulletLaser", straight), ("BulletSplit", straight), ("BulletBomb", straight),
@@ -169,11 +170,14 @@ public class BattleTests
             Play.Do("axis RightHorizontal 1");
             var bullet = Shots(name).Single();
             float lifetime = bullet.lifetime;
+            float life = target.getLife();
             Play.Do("axis RightHorizontal 0");
             var velocities = new System.Collections.Generic.List<Vector2>();
             for (; bullet != null; Play.Wait(1 / 60f)) velocities.Add(bullet.GetComponent<Rigidbody2D>().velocity);
             Assert.True(moves(velocities.ToArray()), name);
-            Assert.Equal(lifetime, velocities.Count / 60f, 1);
+            // It dies at the end of its lifetime, or sooner on the enemy it hits.
+            if (target.getLife() == life) Assert.Equal(lifetime, velocities.Count / 60f, 1);
+            else Assert.True(velocities.Count / 60f < lifetime, name);
         }
     }
 

@@ -41,6 +41,11 @@ public class DataTests
         Play.Relaunch();
         Assert.Equal(0, Play.Data.souls);
         Assert.True(Play.Data.tutorialTitle);
+
+        // A new save starts in the machine's language.
+        Application.systemLanguage = SystemLanguage.Russian;
+        try { Assert.Equal(SystemLanguage.Russian, Play.Fresh().currentLanguage); }
+        finally { Application.systemLanguage = SystemLanguage.English; }
     }
 
     [Fact]

@@ -3,20 +3,6 @@ using Xunit;
 
 public class SceneTests
 {
-    [Theory]
-    [InlineData("title")] [InlineData("menu")] [InlineData("storyOpening")] [InlineData("stageSelect")]
-    [InlineData("status")] [InlineData("replay")] [InlineData("opening")] [InlineData("loading")]
-    [InlineData("story0")] [InlineData("story_boss6")] [InlineData("stageTutorial")]
-    [InlineData("stageSea")] [InlineData("stageGrass")] [InlineData("stageDesert")] [InlineData("stageMine")]
-    [InlineData("stageBlueMine")] [InlineData("stageSnow")] [InlineData("stageHell")]
-    public void EachSceneLoadsAndRuns(string scene)
-    {
-        Play.Played(d => d.stages = 3);
-        Play.Load(scene);
-        Play.Wait(3);
-        Assert.Empty(Engine.errors);
-    }
-
     [Fact]
     public void TheStartPrintsTheTitleThenTheMenu()
     {

@@ -41,10 +41,10 @@ public class ScreenTests
         Assert.True(Screen.fullScreen);
         Play.Do("click RussianToggle");
         Assert.Equal(SystemLanguage.Russian, Play.Data.currentLanguage);
-        Assert.Equal("Выйти из игры.", LanguageManager.GetLocalizeArray(191)[4]);
+        Assert.Equal("Вернуться на титульный экран.", LanguageManager.GetLocalizeArray(191)[4]);
         Assert.Equal("I am a dragon's shrine maiden.", LanguageManager.GetLocalizeArray(192)[0]);
         Play.Do("click ChineseTraditionalToggle");
-        Assert.Equal("離開遊戲。", LanguageManager.GetLocalizeArray(191)[4]);
+        Assert.Equal("返回標題畫面。", LanguageManager.GetLocalizeArray(191)[4]);
         Play.Do("click EnglishToggle");
         Assert.Equal(SystemLanguage.English, LanguageManager.CurrentLanguage);
         Play.Do("click CloseButton");

@@ -4,7 +4,8 @@ using System.Runtime.CompilerServices;
 using Xunit;
 
 // Static state (DataManager, singletons, Stage's statics) lives for the whole process, as in the
-// Unity player, so the tests run one at a time against a save folder of their own.
+// Unity player, so the tests run one at a time against a save folder of their own, on a machine
+// set to English.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 static class TestEnv
@@ -16,5 +17,6 @@ static class TestEnv
     {
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+        UnityEngine.Application.systemLanguage = UnityEngine.SystemLanguage.English;
     }
 }
