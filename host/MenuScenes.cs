@@ -135,21 +135,14 @@ public static partial class MenuScenes
         var opening = canvas.AddComponent<Opening2Canvas>();
         var tap = Button("TapArea", canvas.transform, opening, "tapScreen");
         tap.GetComponent<Image>().color = Color.clear;
-        Alpha(Image("chara", canvas.transform), 0f);
+        Util.setImageAlpha(Image("chara", canvas.transform), 0f);
         var frame = Image("frame", canvas.transform);
-        Alpha(frame, 0f);
+        Util.setImageAlpha(frame, 0f);
         var text = Text("text", frame.transform);
         text.color = new Color(1f, 1f, 1f, 0f);
         Image("carret", frame.transform).gameObject.SetActive(false);
-        Alpha(Image("text0", canvas.transform), 0f);
+        Util.setImageAlpha(Image("text0", canvas.transform), 0f);
         Image("overlay", canvas.transform).color = Color.black;
-    }
-
-    static void Alpha(Image image, float alpha)
-    {
-        var color = image.color;
-        color.a = alpha;
-        image.color = color;
     }
 
     static void Opening()

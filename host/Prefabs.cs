@@ -1,7 +1,7 @@
 // The game's prefabs, which lived in the Unity project's assets and are not in the repo, built in
 // code with plain values and registered with the stand-in's Resources, so they stay dormant assets.
 //
-// Names that Prefabs.Get(name) knows:
+// Names that Prefabs.Get(name) knows, each also its Resources path:
 //   Player, Pod (a player pod), PlayerDeath (the shrinking body of Stage.playerDeath)
 //   guns:    GunSingle GunDouble GunTriple GunFiveWay GunTwoWay GunThreeWay GunRandom GunRotary
 //            GunCrossRotary GunCharge
@@ -18,7 +18,7 @@
 //            Enemy_EnemyMotionTargetWave Enemy_EnemyMotionWander Enemy_EnemyMotionWanderShot
 //            Enemy_EnemyMotionStopGoShot
 //   bosses:  Boss_<Stage> and MidBoss_<Stage> for Sea Grass Desert Mine BlueMine Snow Hell
-//   enemy groups: EnemyGroup/Stage<s>_<sub> for s 1..7, sub 1..2 (also their Resources paths);
+//   enemy groups: EnemyGroup/Stage<s>_<sub> for s 1..7, sub 1..2;
 //            their teams come out at 3, 10 and 18 defeats
 //   particles (ParticleSystem + PclHelper):
 //            Pcl_Giant Pcl_BonusVelocity (Player), Pcl_EnemyDeath Pcl_BossDeath (Enemy),
@@ -27,7 +27,8 @@
 //            Pcl_Item (EnemyGenerator.pclItem), Pcl_PlayerDeath Pcl_PlayerDeath2 Pcl_VanishEnemy
 //            Pcl_VanishEnemyBullet Pcl_OutOfBounds (Stage); Pcl_BonusVelocity, Pcl_Item and Pcl_OutOfBounds loop
 //   TeamMotion_Line, TeamMotion_Circle (the team motion templates of the groups' teams)
-//   GameManagerPrefab, GameSound (also their Resources paths)
+//   GameManagerPrefab, GameSound
+// Also registered: the Manual's translated pages, sprites manual_<language>.
 // Missing art and sound are blank placeholders (Blank).
 using System.Collections.Generic;
 using System.Linq;
@@ -36,12 +37,13 @@ using UnityEngine;
 public static partial class Prefabs
 {
     static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-    static bool registered;
 
+    // Called once, by GameHost.Boot.
     public static void Register()
     {
-        if (registered) return;
-        registered = true;
+        // The Manual's translated second page, which it loads by language (blank, as all the art).
+        foreach (var language in new[] { "English", "Russian", "ChineseTraditional" })
+            Resources.Register("manual_" + language, Blank.Sprite("manual_" + language));
         Engine.Build(() =>
         {
             BuildParticles();
@@ -67,12 +69,12 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// Registers a prefab under Resources path `path` and under `key` for Get.
+    /// Registers a prefab under `key` (its name unless given), as its Resources path and for Get.
     /// </summary>
-    static GameObject Keep(GameObject go, string key = null, string path = null)
+    static GameObject Keep(GameObject go, string key = null)
     {
         key = key ?? go.name;
-        Resources.Register(path ?? "Prefabs/" + key, go);
+        Resources.Register(key, go);
         prefabs[key] = go;
         return go;
     }
@@ -139,7 +141,7 @@ public static partial class Prefabs
         manager.bullets = bulletNames.Select(Get).ToArray();
         manager.skills = skillNames.Select(Get).ToArray();
         manager.loadingImages = new[] { Blank.Texture("loading0"), Blank.Texture("loading1"), Blank.Texture("loading2") };
-        Keep(go, null, "GameManagerPrefab");
+        Keep(go);
     }
 
     static void BuildGameSound()
@@ -160,6 +162,6 @@ public static partial class Prefabs
         sound.bgmStatus = Blank.Clip("bgmStatus");
         sound.bgmStageSelect = Blank.Clip("bgmStageSelect");
         sound.bgmTitle = Blank.Clip("bgmTitle");
-        Keep(go, null, "GameSound");
+        Keep(go);
     }
 }

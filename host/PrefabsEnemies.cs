@@ -238,8 +238,8 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// Sea, Mine and Snow have no gun class of their own in src: Sea uses the Laser gun, Mine and
-    /// Snow the plain EnemyGunBoss, whose patterns are empty.
+    /// Sea, Mine and Snow have no gun class of their own in src: Sea and Snow use the Laser gun,
+    /// Mine the BlueMine gun.
     /// </summary>
     static void BuildBosses()
     {
@@ -255,20 +255,16 @@ public static partial class Prefabs
                 "EnemyBulletBomb", "EnemyBulletNormal", "EnemyBulletNormal", null);
             desert.nearRange = 20f;
             desert.farRange = 45f;
-            MakeBoss<EnemyMotionBossMine, EnemyGunBoss>(3, mid,
+            MakeBoss<EnemyMotionBossMine, EnemyGunBossBlueMine>(3, mid,
                 "EnemyBulletAccel", "EnemyBulletNormal", "EnemyBulletAccel", "EnemyBulletStop");
             var blueMine = MakeBoss<EnemyMotionBossBlueMine, EnemyGunBossBlueMine>(4, mid,
                 "EnemyBulletSplit", "EnemyBulletNormal", "EnemyBulletAccel", "EnemyBulletTargetGravity");
             blueMine.nearRange = 20f;
             blueMine.farRange = 45f;
-            var snow = MakeBoss<EnemyMotionBossSnow, EnemyGunBoss>(5, mid,
+            MakeBoss<EnemyMotionBossSnow, EnemyGunBossLaser>(5, mid,
                 "EnemyBulletStopGo", "EnemyBulletRandom", null, null);
-            snow.nearRange = 20f;
-            snow.farRange = 45f;
-            var hell = MakeBoss<EnemyMotionBossHell, EnemyGunBossHell>(6, mid,
+            MakeBoss<EnemyMotionBossHell, EnemyGunBossHell>(6, mid,
                 "EnemyBulletHorming", "EnemyBulletBossGravity", "EnemyBulletNormal", "EnemyBulletSpin");
-            hell.nearRange = 20f;
-            hell.farRange = 45f;
         }
     }
 
@@ -303,7 +299,7 @@ public static partial class Prefabs
                 group.groupDatas.Add(Team(root, 3, new Vector2(0f, -60f), count, motionKinds[k % motionKinds.Length], line));
                 group.groupDatas.Add(Team(root, 10, new Vector2(70f, 0f), count, motionKinds[(k + 3) % motionKinds.Length], circle));
                 group.groupDatas.Add(Team(root, 18, new Vector2(-50f, 50f), count, motionKinds[(k + 6) % motionKinds.Length], line));
-                Keep(root, path, path);
+                Keep(root, path);
             }
         }
     }

@@ -74,7 +74,7 @@ public static class GameHost
                 output.Append(Click(arg));
                 break;
             case "enter":
-                output.Append(Enter(arg));
+                Enter(arg);
                 break;
             case "press":
             case "release":
@@ -102,8 +102,7 @@ public static class GameHost
                 Application.Quit();
                 return;
             default:
-                output.AppendLine("unknown command: " + w[0] + " (verbs: " + Verbs + ")");
-                return;
+                throw new ArgumentException("unknown command: " + w[0] + " (verbs: " + Verbs + ")");
         }
         // One frame, so the command's effect shows.
         Engine.Step();
@@ -119,24 +118,22 @@ public static class GameHost
     static string Click(string name)
     {
         Selectable found = null;
+        bool named = false;
         foreach (var go in ActiveObjects())
         {
+            if (!Matches(go, name)) continue;
+            named = true;
             var selectable = go.GetComponent<Selectable>();
-            if (selectable != null && Matches(go, name) && (found == null || (!found.interactable && selectable.interactable)))
+            if (selectable != null && (found == null || (!found.interactable && selectable.interactable)))
             {
                 found = selectable;
             }
         }
-        if (found == null)
-        {
-            var go = GameObject.Find(name);
-            if (go == null) return "no active object " + name + "\n";
-            found = go.GetComponent<Selectable>();
-            if (found == null) return name + " has no Button\n";
-        }
+        if (!named) throw new ArgumentException("no active object " + name);
+        if (found == null) throw new ArgumentException(name + " has no Button");
         if (!found.interactable || !found.enabled) return name + " is not interactable\n";
         // A pointer press selects what it hits, as in the player.
-        if (found.navigation.mode != Navigation.Mode.None) found.Select();
+        found.Select();
         var button = found as Button;
         if (button != null)
         {
@@ -152,20 +149,15 @@ public static class GameHost
     }
 
     // Sends pointer enter to the active object named NAME.
-    static string Enter(string name)
+    static void Enter(string name)
     {
-        GameObject target = null;
-        foreach (var go in ActiveObjects())
-        {
-            if (target == null && Matches(go, name)) target = go;
-        }
-        if (target == null) return "no active object " + name + "\n";
+        var target = GameObject.Find(name);
+        if (target == null) throw new ArgumentException("no active object " + name);
         var data = new PointerEventData(EventSystem.current);
         foreach (var handler in target.GetComponents<IPointerEnterHandler>())
         {
             handler.OnPointerEnter(data);
         }
-        return "";
     }
 
     static void Press(string name, bool down)
@@ -293,7 +285,6 @@ public static class GameHost
 
     public static void Main(string[] args)
     {
-        Boot();
         Load(args.Length > 0 ? args[0] : "title");
         Engine.Run(1f);
         var start = new StringBuilder();
@@ -303,7 +294,6 @@ public static class GameHost
         while (!Application.isQuitRequested && (line = Console.ReadLine()) != null)
         {
             Console.Write(Exec(line));
-            if (line.Trim() == "quit") break;
         }
     }
 }

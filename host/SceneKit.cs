@@ -29,11 +29,10 @@ public static class SceneKit
         return cam;
     }
 
-    // A root canvas (Canvas, CanvasScaler) of 1920x1080.
+    // A root canvas (its CanvasScaler) of 1920x1080.
     public static GameObject Canvas(string name)
     {
         var go = Node(name, null);
-        go.AddComponent<Canvas>();
         go.AddComponent<CanvasScaler>();
         go.GetComponent<RectTransform>().sizeDelta = new Vector2(1920f, 1080f);
         return go;
@@ -116,12 +115,7 @@ public static class SceneKit
     // Sets an inspector field (public or [SerializeField] private) by name.
     public static void Set(Object component, string field, object value)
     {
-        var type = component.GetType();
-        System.Reflection.FieldInfo info = null;
-        for (; info == null && type != null; type = type.BaseType)
-        {
-            info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-        }
+        var info = component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
         info.SetValue(component, value);
     }
 

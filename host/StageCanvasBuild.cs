@@ -71,9 +71,7 @@ public static class StageCanvasBuild
         manual.disappearable = true;
         Text("Text", Image("image0", manual.transform).transform, "Manual page 1");
         Text("Text", Image("image1", manual.transform).transform, "Manual page 2");
-        // The translated second page, which Manual loads by language (blank, as all the art).
-        foreach (var language in new[] { "English", "Russian", "ChineseTraditional" })
-            Resources.Register("manual_" + language, Blank.Sprite("manual_" + language));
+        // Manual loads its translated second page, manual_<language>, which Prefabs.Register registers at boot.
 
         Button("PauseButton", t, canvas, "togglePaused");
         Ending(t);

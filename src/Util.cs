@@ -25,9 +25,7 @@ public static class Util {
 	/// Unsigned angle between a and b in radians, 0 to π; 0 when either is a zero vector.
 	/// </summary>
 	public static float angle(Vector2 a, Vector2 b) {
-		float m = a.magnitude * b.magnitude;
-		if (m == 0) return 0;
-		return Mathf.Acos(Mathf.Clamp(Vector2.Dot(a, b) / m, -1f, 1f));
+		return Vector2.Angle(a, b) * Mathf.Deg2Rad;
 	}
 
 	/// <summary>
@@ -66,8 +64,7 @@ public static class Util {
 	/// Eases 0 to 1 as 3t² - 2t³; t is clamped to 0..1 first.
 	/// </summary>
 	public static float smoothStep(float t) {
-		t = Mathf.Clamp01(t);
-		return t * t * (3f - 2f * t);
+		return Mathf.SmoothStep(0f, 1f, t);
 	}
 
 	// ==== effects and colours ====
@@ -78,7 +75,7 @@ public static class Util {
 	/// </summary>
 	public static void playParticleSystem(GameObject prefab, Vector3 pos, GameObject parent) {
 		if (prefab == null) return;
-		GameObject obj = parent == null ? prefab.Spawn(pos) : prefab.Spawn(parent.transform, pos);
+		GameObject obj = prefab.Spawn(parent == null ? null : parent.transform, pos);
 		foreach (ParticleSystem p in obj.GetComponentsInChildren<ParticleSystem>()) {
 			p.Play();
 		}

@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad }
+	public enum EaseType { easeInQuad, easeOutQuad }
 
 	float from;
 	float to;
@@ -30,18 +30,15 @@ public class iTween : MonoBehaviour
 		return table;
 	}
 
-	public static void ValueTo(GameObject target, Hashtable args)
+	// args comes from Hash, so its keys match whatever their case.
+	public static void ValueTo(GameObject target, Hashtable a)
 	{
-		// Keys match whatever their case.
-		Hashtable a = new Hashtable(StringComparer.OrdinalIgnoreCase);
-		foreach (DictionaryEntry e in args) a[e.Key] = e.Value;
-
 		iTween tween = target.AddComponent<iTween>();
 		tween.from = number(a["from"]);
 		tween.to = number(a["to"]);
 		tween.time = number(a["time"]);
 		tween.delay = number(a["delay"]);
-		tween.easeType = a["easetype"] == null ? EaseType.linear : (EaseType)a["easetype"];
+		tween.easeType = (EaseType)a["easetype"];
 		tween.onupdate = (string)a["onupdate"];
 		tween.oncomplete = (string)a["oncomplete"];
 	}
@@ -54,11 +51,7 @@ public class iTween : MonoBehaviour
 
 	static float ease(EaseType type, float t)
 	{
-		switch (type) {
-		case EaseType.easeInQuad: return t * t;
-		case EaseType.easeOutQuad: return t * (2 - t);
-		default: return t;
-		}
+		return type == EaseType.easeInQuad ? t * t : t * (2 - t);
 	}
 
 	void Update()

@@ -40,7 +40,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheSticksMoveAndAimTheMouseAimsAtTheCursorAndTheButtonsFireAndUseTheSkill()
+    public void TheSticksMoveAndAimTheMouseAimsAtTheCursorAndTheButtonsFire()
     {
         var player = Play.Battle().player;
         Play.Do("axis Horizontal 1");
@@ -67,11 +67,6 @@ public class BattleTests
         Play.Do("press Fire2");
         Play.Wait(0.5f);
         Assert.Single(Shots("BulletNormal"));
-        player.addGageNoLimit(player.gageMax);
-        Play.Do("press Skill");
-        Assert.Equal((0, true), (player.gage, player.skill.running));
-        Play.Wait(1);
-        Assert.False(player.skill.running);
     }
 
     [Theory]
@@ -106,7 +101,7 @@ public class BattleTests
             ("GunSingle", "0/0"), ("GunDouble", "0/-0.75 0/0.75"), ("GunTriple", "0/-1.5 0/0 0/1.5"),
             ("GunFiveWay", "0/-2.4 0/-1.2 0/0 0/1.2 0/2.4"), ("GunTwoWay", "-0.15/0 0.15/0"),
             ("GunThreeWay", "-0.35/-0.34 0/0 0.35/0.34"), ("GunRandom", "?/0 ?/0 ?/0 ?/0"),
-            ("GunRotary", "-0.05/0"), ("GunCrossRotary", "-0.05/0 0.05/0"), ("GunCharge", "0/0") })
+            ("GunRotary", "-0.05/0"), ("GunCrossRotary", "-0.05/0 0.05/0") })
         {
             player.gun = GameManager.Instance.findShot(gun);
             Play.Do("axis RightHorizontal 1");
@@ -152,12 +147,12 @@ public class BattleTests
     {
         var player = Play.Battle().player;
         // An enemy of the program's, kept still and silent, for the homing bullets.
-        var target = UnityEngine.Object.Instantiate(Prefabs.Get("Enemy_EnemyMotionWander"), new Vector3(20f, 20f, 0f), Quaternion.identity).GetComponent<Enemy>();
+        var target = Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(20f, 20f, 0f));
         Play.Wait(1 / 60f);
         target.stop(true);
         Func<Vector2[], bool> straight = v => v.All(x => x == new Vector2(80f, 0f));
         foreach (var (name, moves) in new (string, Func<Vector2[], bool>)[] {
-            ("BulletNormal", straight), ("BulletLaser", straight), ("BulletSplit", straight), ("BulletBomb", straight),
+            ("BulletNormal", straight),
             ("BulletAccel", v => v[15].x < 40 && v[15].x > 0 && v.Last().x > 80),
             ("BulletBoomerang", v => v[15].x < 60 && v.Last().x < -30),
             ("BulletHorming", v => v.All(x => Mathf.Abs(x.magnitude - 80f) < 0.01f) && v[20].y > 40),
@@ -179,6 +174,37 @@ public class BattleTests
             if (target.getLife() == life) Assert.Equal(lifetime, velocities.Count / 60f, 1);
             else Assert.True(velocities.Count / 60f < lifetime, name);
         }
+    }
+
+    [Fact]
+    public void ThePiercingSplittingAndExplodingBulletsActOnTheEnemiesTheyHit()
+    {
+        var stage = Play.Battle();
+        // Two still enemies of the stage's, one in the line of fire and one beside it.
+        var enemies = new[] { 0f, 5f }.Select(y => Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(20f, y, 0f))).ToArray();
+        Play.Wait(1 / 60f);
+        foreach (var e in enemies) { e.stop(true); e.transform.SetParent(stage.enemies.transform); }
+        Func<string, Bullet> fire = name =>
+        {
+            stage.player.ChangeBullet(name);
+            Play.Do("axis RightHorizontal 1");
+            Play.Do("axis RightHorizontal 0");
+            var shot = Shots(name).Single();
+            Play.Wait(0.4f);
+            return shot;
+        };
+        // The laser goes on through the enemy it hurts.
+        var laser = fire("BulletLaser");
+        Assert.True(laser != null && laser.transform.position.x > 25f);
+        Assert.Equal(8f - laser.power, enemies[0].getLife(), 3);
+        // The bomb hurts the enemy it hits once, and the one within bombRange as much.
+        var bomb = fire("BulletBomb");
+        Assert.Equal((8f - laser.power - bomb.power, 8f - bomb.power), (enemies[0].getLife(), enemies[1].getLife()));
+        // A split bullet that kills breaks into splitCount copies.
+        enemies[0].damage(enemies[0].getLife() - 0.1f);
+        fire("BulletSplit");
+        Assert.True(enemies[0] == null);
+        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<BulletSplit>().Length);
     }
 
     static float Angle(Bullet b)

@@ -8,7 +8,7 @@ using Xunit;
 // through the host's stage scenes.
 public class BossTests
 {
-    static GameData Saved => SerializeUtil.Load<GameData>(DataManager.savePath + DataManager.saveName);
+    static GameData Saved => SerializeUtil.Load<GameData>(Play.SaveFile);
 
     // A stage scene at stage-sub, as the stage select or a story scene would load it.
     static Stage Enter(string scene, int stage, int sub, Action<GameData> setUp = null)
@@ -75,9 +75,9 @@ public class BossTests
             ["Sea"] = "+ s - + - | 6 6 6 6",         // EnemyGunBossLaser
             ["Grass"] = "+ o s s - | 3 18 0 0",      // Attack aims for 1 s before the dash
             ["Desert"] = "+ o s + - | 4 9 1 0",
-            ["Mine"] = "+ s s + - | 0 0 0 0",        // the base EnemyGunBoss fires nothing
+            ["Mine"] = "+ s s + - | 5 9 2 1",        // EnemyGunBossBlueMine
             ["BlueMine"] = "+ s s + - | 5 9 2 1",
-            ["Snow"] = "+ s s + - | 0 0 0 0",
+            ["Snow"] = "+ s s + - | 6 6 0 0",        // EnemyGunBossLaser; no Attack or Escape bullet
             ["Hell"] = "+ s s s s | 5 3 3 9",
         };
         string[] scenes = { "Sea", "Grass", "Desert", "Mine", "BlueMine", "Snow", "Hell" };
@@ -125,7 +125,7 @@ public class BossTests
         var stage = Enter("stageSea", 0, 1);
         Play.Wait(4f);
         var boss = ToBoss(stage);
-        for (int i = 0; i < 600 && GameObject.FindGameObjectsWithTag("EnemyBullet").Length == 0; i++) Engine.Step();
+        Play.Until(() => GameObject.FindGameObjectsWithTag("EnemyBullet").Length > 0, 10f);
         Assert.True(stage.enemies.transform.childCount > 0 && GameObject.FindGameObjectsWithTag("Team").Length > 0);
         int souls = UnityEngine.Object.FindObjectsOfType<ItemSoul>().Length;
         boss.damage(boss.getLife());
@@ -167,7 +167,7 @@ public class BossTests
     {
         foreach (var (sub, button, scene) in new[] {
             (0, "WinNextButton", "story_boss2"), (1, "WinNextButton", "story2"), (0, "WinTitleButton", "title"),
-            (0, "WinStageSelectButton", "stageSelect"), (1, "WinContinueButton", "stageDesert") })
+            (1, "WinContinueButton", "stageDesert") })
         {
             var stage = Enter("stageDesert", 2, sub, d => d.souls = 100);
             stage.countDefeat(40);

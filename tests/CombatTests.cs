@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Lv1;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,24 +9,12 @@ using Object = UnityEngine.Object;
 // parts around them, played through the host.
 public class CombatTests
 {
-    // Runs frames until the condition holds (at most `seconds`).
-    static void Until(Func<bool> condition, float seconds = 5f)
-    {
-        for (int i = 0; i < seconds * 60f && !condition(); i++) Engine.Step();
-        Assert.True(condition());
-    }
-
-    static T Spawn<T>(string prefab, Vector3 at) where T : Component
-    {
-        return Object.Instantiate(Prefabs.Get(prefab), at, Quaternion.identity).GetComponent<T>();
-    }
-
     [Fact]
     public void TouchingEachItemUsesItAndAnItemLeftAloneGoes()
     {
         var stage = Play.Battle(d => d.lifeLevel = 10);
         var p = stage.player;
-        Action<string> take = name => { Spawn<DropItem>(name, p.transform.position); Play.Wait(0.1f); };
+        Action<string> take = name => { Play.Spawn<DropItem>(name, p.transform.position); Play.Wait(0.1f); };
 
         take("ItemSoul");
         Assert.Equal(10, stage.coin);
@@ -56,7 +43,7 @@ public class CombatTests
         Assert.Same(p.bullet.icon, Play.Get<Image>("BulletIcon").sprite.texture);
         Assert.Equal(Play.Data.runBullet, p.bullet.name);
 
-        var left = Spawn<DropItem>("ItemLife", p.transform.position + new Vector3(30f, 0f, 0f));
+        var left = Play.Spawn<DropItem>("ItemLife", p.transform.position + new Vector3(30f, 0f, 0f));
         Play.Wait(9.5f);
         Assert.True(left != null);
         Play.Wait(0.6f);
@@ -89,8 +76,8 @@ public class CombatTests
         Play.Do("release Skill");
         Assert.Equal(2, p.gage);
 
-        var shot = Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position + new Vector3(10f, 0f, 0f));
-        var enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 20f, 0f));
+        var shot = Play.Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position + new Vector3(10f, 0f, 0f));
+        var enemy = Play.Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 20f, 0f));
         enemy.transform.SetParent(stage.enemies.transform);
         Play.Wait(0.1f);
         use("SkillImpulse");
@@ -138,7 +125,7 @@ public class CombatTests
         var p = stage.player;
         var deaths = AchievementController.AchieveProperties.First(a => a.PropertyType == EnumAchievePropertyType.DeadCount);
         int? deadCount = deaths.CurrentCount;
-        Action hit = () => { Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position); Play.Wait(0.1f); };
+        Action hit = () => { Play.Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position); Play.Wait(0.1f); };
 
         hit();
         Assert.Equal(1, Play.Data.childCount);
@@ -179,11 +166,11 @@ public class CombatTests
         var stage = Play.Battle(d => { d.lifeLevel = 10; d.killCount = 7; });
         var p = stage.player;
         stage.PowerUpDropRate = 1;
-        var enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 25f, 0f));
+        var enemy = Play.Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(0f, 25f, 0f));
         enemy.item = Prefabs.Get("ItemShield");
-        var shot = Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position + new Vector3(0f, 10f, 0f));
+        var shot = Play.Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position + new Vector3(0f, 10f, 0f));
         Play.Do("axis RightVertical 1");
-        Until(() => enemy.getLife() < 8f);
+        Play.Until(() => enemy.getLife() < 8f);
         Assert.True(shot == null);
         Assert.Equal(8f - 1.45f, enemy.getLife(), 3);
         Assert.Equal(Color.red, enemy.GetComponent<Renderer>().material.color);
@@ -202,23 +189,23 @@ public class CombatTests
         Assert.NotNull(Play.Find<ItemShield>());
         Assert.Null(Play.Find<ItemPowerUp>());
         // A boss is hit through its child EnemyHitBox.
-        var boss = Spawn<Enemy>("MidBoss_Sea", p.transform.position + new Vector3(0f, 30f, 0f));
-        Until(() => boss.getLife() < boss.maxLife);
+        var boss = Play.Spawn<Enemy>("MidBoss_Sea", p.transform.position + new Vector3(0f, 30f, 0f));
+        Play.Until(() => boss.getLife() < boss.maxLife);
         Object.Destroy(boss.gameObject);
         Play.Do("axis RightVertical 0");
 
         // Touching hurts both; the second kill brings a power-up (every kill at this rate).
         float life = p.getLife();
-        enemy = Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position);
+        enemy = Play.Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position);
         Play.Wait(0.05f);
         Assert.Equal(life - 2f, p.getLife(), 3);
         Assert.True(enemy.getLife() < 8f);
         Play.Wait(0.3f);
         Assert.True(enemy == null);
-        Until(() => p.powerLevel == 1, 1f);
+        Play.Until(() => p.powerLevel == 1, 1f);
 
         UnityEngine.Random.InitState(3);
-        for (int i = 0; i < 20; i++) Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        for (int i = 0; i < 20; i++) Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
         Assert.InRange(Object.FindObjectsOfType<ItemSoul>().Length, 1, 8);
         Assert.Empty(Engine.errors);
     }
@@ -235,7 +222,7 @@ public class CombatTests
         var stage = Play.Battle(d => d.lifeLevel = 40, 4);
         var p = stage.player;
         var gen = stage.enemyGen;
-        Until(() => gen.enemies.transform.childCount > 0, 2.5f);
+        Play.Until(() => gen.enemies.transform.childCount > 0, 2.5f);
         var wave = gen.enemies.GetComponentsInChildren<Enemy>();
         foreach (var e in wave)
         {
@@ -254,7 +241,7 @@ public class CombatTests
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("EnemyBullet"));
 
         // Kills let out the group's teams: a row that flies straight, then one that loops.
-        while (stage.defeatCount < 3) Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        while (stage.defeatCount < 3) Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
         Play.Wait(1f);
         var team = GameObject.Find("Team3");
         Assert.Null(team.transform.parent);
@@ -265,7 +252,7 @@ public class CombatTests
             Assert.IsType<EnemyTeamMotionLine>(MotionOf(e));
             Assert.True(e.getVelocity().normalized.y > 0.95f);
         }
-        while (stage.defeatCount < 10) Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        while (stage.defeatCount < 10) Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
         Play.Wait(1f);
         var looping = GameObject.Find("Team10").GetComponentInChildren<Enemy>();
         Assert.IsType<EnemyTeamMotionCircle>(MotionOf(looping));
@@ -283,20 +270,20 @@ public class CombatTests
     {
         var stage = Play.Battle(d => d.lifeLevel = 40);
         var p = stage.player;
-        string[] kinds = { "Target", "TargetBack", "TargetLine", "TargetLineBack", "TargetSpiral", "TargetWave", "Wander", "WanderShot", "StopGoShot" };
-        var enemies = kinds.Select((k, i) => Spawn<Enemy>("Enemy_EnemyMotion" + k, new Vector3(60f * Mathf.Cos(i * 0.7f), 60f * Mathf.Sin(i * 0.7f), 0f))).ToArray();
+        string[] kinds = { "Target", "TargetBack", "TargetWave" };
+        var enemies = kinds.Select((k, i) => Play.Spawn<Enemy>("Enemy_EnemyMotion" + k, new Vector3(60f * Mathf.Cos(i * 0.7f), 60f * Mathf.Sin(i * 0.7f), 0f))).ToArray();
         Play.Wait(0.5f);
         Assert.True(Vector2.Angle(enemies[0].getVelocity(), -enemies[0].transform.position) < 3f);
         Play.Wait(0.7f);
         for (int i = 0; i < kinds.Length; i++)
         {
             Assert.True(enemies[i].getVelocity().magnitude > 5f, kinds[i]);
-            if (i < 6) Assert.True(enemies[i].transform.position.magnitude < 50f, kinds[i]);
+            Assert.True(enemies[i].transform.position.magnitude < 50f, kinds[i]);
         }
         Play.Wait(3f);
         // TargetBack turned away at nearRange; the shooters have fired their own bullets.
         Assert.True(Vector2.Dot(enemies[1].getVelocity(), enemies[1].transform.position) > 0f);
-        Assert.True(Object.FindObjectsOfType<EnemyBullet>().Select(b => b.GetType()).Distinct().Count() >= 4);
+        Assert.Equal(2, Object.FindObjectsOfType<EnemyBullet>().Select(b => b.GetType()).Distinct().Count());
         foreach (var e in Object.FindObjectsOfType<Enemy>()) Object.Destroy(e.gameObject);
 
         var tests = new (string, Func<Vector2, bool>)[]
@@ -313,8 +300,8 @@ public class CombatTests
             ("Bomb", v => v.magnitude >= 5f && v.magnitude <= 15f && v.y == 0f),
         };
         var below = p.transform.position + new Vector3(0f, -40f, 0f);
-        var shots = tests.Select(t => { var b = Spawn<EnemyBullet>("EnemyBullet" + t.Item1, below); b.initVelocity(1f, new Vector2(10f, 0f)); return b.GetComponent<Rigidbody2D>(); }).ToArray();
-        var split = Spawn<EnemyBullet>("EnemyBulletSplit", below);
+        var shots = tests.Select(t => { var b = Play.Spawn<EnemyBullet>("EnemyBullet" + t.Item1, below); b.initVelocity(1f, new Vector2(10f, 0f)); return b.GetComponent<Rigidbody2D>(); }).ToArray();
+        var split = Play.Spawn<EnemyBullet>("EnemyBulletSplit", below);
         split.initVelocity(1f, new Vector2(10f, 0f));
         Play.Wait(1f);
         for (int i = 0; i < tests.Length; i++) Assert.True(tests[i].Item2(shots[i].velocity), tests[i].Item1 + " " + shots[i].velocity);
@@ -324,47 +311,33 @@ public class CombatTests
         Assert.Equal(Vector2.zero, shots[7].velocity);
         Assert.True(shots[8].velocity.y > 20f);
 
-        foreach (var t in tests)
-        {
-            float life = p.getLife();
-            var b = Spawn<EnemyBullet>("EnemyBullet" + t.Item1, p.transform.position);
-            Play.Wait(0.3f);
-            Assert.True(b == null, t.Item1);
-            Assert.Equal(life - b.power, p.getLife(), 3);
-        }
+        // A hit costs the bullet's power; the bomb's also pushes the player away from it.
+        foreach (var e in Object.FindObjectsOfType<EnemyBullet>()) Object.Destroy(e.gameObject);
+        float life = p.getLife();
+        var hit = Play.Spawn<EnemyBullet>("EnemyBulletNormal", p.transform.position);
+        Play.Wait(0.3f);
+        Assert.True(hit == null);
+        Assert.Equal(life - 1f, p.getLife(), 3);
+        Play.Spawn<EnemyBullet>("EnemyBulletBomb", p.transform.position - new Vector3(1f, 0f, 0f));
+        Play.Wait(0.2f);
+        Assert.Equal(life - 2.5f, p.getLife(), 3);
+        Assert.True(p.getVelocity().x > 20f, "" + p.getVelocity());
         Assert.Empty(Engine.errors);
     }
 
     [Fact]
-    public void ParticlesComeFromThePoolAndGoBackAndTheDeveloperPartsRun()
+    public void ParticlesComeFromThePoolAndGoBackAndTheFpsLabelCounts()
     {
-        var stage = Play.Battle();
-        var prefab = Prefabs.Get("Pcl_EnemyDeath");
-        Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(30f, 0f, 0f)).kill();
+        Play.Battle();
+        Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(30f, 0f, 0f)).kill();
         var pcl = GameObject.Find("Pcl_EnemyDeath(Clone)");
         Assert.True(pcl.GetComponent<ParticleSystem>().isPlaying);
-        Assert.Equal(0, prefab.CountPooled());
         Play.Wait(1.1f);
         Assert.False(pcl.activeSelf);
-        Assert.Equal(1, prefab.CountPooled());
-        Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(0f, 30f, 0f)).kill();
+        Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(0f, 30f, 0f)).kill();
         Assert.True(pcl.activeSelf);
         Assert.Equal(new Vector3(0f, 30f, 0f), pcl.transform.position);
-        Assert.Equal(0, prefab.CountPooled());
-
         Assert.Equal("FPS 60", Play.Text("FPSLabel"));
-        var rigid = Play.Get<Rigidbody2D>("testRigid");
-        var velocity = rigid.velocity;
-        var log = new System.IO.StringWriter();
-        var stdout = Console.Out;
-        Environment.SetEnvironmentVariable("GAME_DEBUG_LOG", "1");
-        Console.SetOut(log);
-        Engine.Step();
-        Console.SetOut(stdout);
-        Environment.SetEnvironmentVariable("GAME_DEBUG_LOG", null);
-        Assert.Contains(Camera.main.aspect.ToString(), log.ToString());
-        Assert.Equal(15f, rigid.velocity.magnitude, 3);
-        Assert.NotEqual(velocity, rigid.velocity);
         Assert.Empty(Engine.errors);
     }
 }

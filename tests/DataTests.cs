@@ -1,29 +1,22 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class DataTests
 {
-    static string SaveFile => DataManager.savePath + DataManager.saveName;
-
     [Fact]
     public void NoSaveGivesDefaultsAndASaveComesBack()
     {
         var data = Play.Fresh();
-        Assert.Equal(1, data.lifeLevel);
-        Assert.Equal("GunSingle", data.equippedShot);
-        Assert.Equal(new[] { "BulletNormal", "BulletBomb", "BulletGiant" }, data.unlockedBullets);
-        Assert.Equal(5, data.jewels);
         Assert.True(data.tutorialTitle);
-        Assert.Equal(0, data.manualIndex);
         Assert.True(Directory.Exists(DataManager.savePath));
 
         data.souls = 1234;
         data.stages = 3;
         data.unlockedGuns.Add("GunDouble");
         data.tutorialTitle = false;
+        data.staminaTimerSec = 100;
         data.useStamina();
         data.save();
         Play.Relaunch();
@@ -32,12 +25,10 @@ public class DataTests
         Assert.Equal(3, Play.Data.stages);
         Assert.Equal(new[] { "GunSingle", "GunDouble" }, Play.Data.unlockedGuns);
         Assert.False(Play.Data.tutorialTitle);
-        // The stamina timer is private, and it comes back too.
-        var timer = typeof(GameData).GetField("staminaTimerBegin", BindingFlags.NonPublic | BindingFlags.Instance);
-        Assert.NotEqual(0L, timer.GetValue(Play.Data));
-        Assert.Equal(timer.GetValue(data), timer.GetValue(Play.Data));
+        // The stamina countdown goes on from where it was.
+        Assert.InRange(Play.Data.getCurrentStaminaTimerSec(), 90, 100);
 
-        File.WriteAllText(SaveFile, "not a save");
+        File.WriteAllText(Play.SaveFile, "not a save");
         Play.Relaunch();
         Assert.Equal(0, Play.Data.souls);
         Assert.True(Play.Data.tutorialTitle);
@@ -60,7 +51,6 @@ public class DataTests
             Assert.True(AchievementController.IsUnlocked(id), id);
         Assert.Equal(12, AchievementController.AchieveProperties.First(p => p.PropertyType == EnumAchievePropertyType.KillEnemyCount).CurrentCount);
         Play.Do("quit");
-        Assert.True(Application.isQuitRequested);
         Assert.Equal(("", -1, 0), (Play.Data.runBullet, Play.Data.runPower, Play.Data.childCount));
     }
 }

@@ -14,6 +14,8 @@ static class Play
 {
     const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
 
+    public static string SaveFile => DataManager.savePath + DataManager.saveName;
+
     // A new launch: every object gone, input cleared, the save deleted and loaded afresh (then
     // changed by setUp and saved), and the statics that live for the process back at their start.
     public static GameData Fresh(Action<GameData> setUp = null)
@@ -22,8 +24,7 @@ static class Play
         Engine.Reset();
         Input.Reset();
         UnityEngine.Random.InitState(0);
-        string file = DataManager.savePath + DataManager.saveName;
-        if (File.Exists(file)) File.Delete(file);
+        if (File.Exists(SaveFile)) File.Delete(SaveFile);
         Relaunch();
         if (setUp != null)
         {
@@ -88,6 +89,18 @@ static class Play
     public static void Wait(float seconds)
     {
         Do("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    // Runs frames until the condition holds (at most `seconds`).
+    public static void Until(Func<bool> condition, float seconds = 5f)
+    {
+        for (int i = 0; i < seconds * 60f && !condition(); i++) Engine.Step();
+        Assert.True(condition());
+    }
+
+    public static T Spawn<T>(string prefab, Vector3 at) where T : Component
+    {
+        return UnityEngine.Object.Instantiate(Prefabs.Get(prefab), at, Quaternion.identity).GetComponent<T>();
     }
 
     public static string Scene => SceneManager.GetActiveScene().name;

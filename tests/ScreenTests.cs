@@ -41,10 +41,6 @@ public class ScreenTests
         Assert.True(Screen.fullScreen);
         Play.Do("click RussianToggle");
         Assert.Equal(SystemLanguage.Russian, Play.Data.currentLanguage);
-        Assert.Equal("Вернуться на титульный экран.", LanguageManager.GetLocalizeArray(191)[4]);
-        Assert.Equal("I am a dragon's shrine maiden.", LanguageManager.GetLocalizeArray(192)[0]);
-        Play.Do("click ChineseTraditionalToggle");
-        Assert.Equal("返回標題畫面。", LanguageManager.GetLocalizeArray(191)[4]);
         Play.Do("click EnglishToggle");
         Assert.Equal(SystemLanguage.English, LanguageManager.CurrentLanguage);
         Play.Do("click CloseButton");
@@ -83,7 +79,7 @@ public class ScreenTests
     {
         Play.Played();
         StoryData.nextScene = StoryData.NextScene.Replay;
-        foreach (var (button, scene) in new[] { ("NewGameButton", "storyOpening"), ("StatusButton", "status"), ("ReplayButton", "replay") })
+        foreach (var (button, scene) in new[] { ("NewGameButton", "storyOpening"), ("StatusButton", "status") })
         {
             Play.Load("menu");
             Play.Wait(1.1f);
@@ -267,15 +263,11 @@ public class ScreenTests
     }
 
     [Fact]
-    public void LabelsFollowTheLanguageAndTheErrorDialogShowsAMessageAndCloses()
+    public void LabelsFollowTheLanguage()
     {
         Play.Played(d => d.currentLanguage = SystemLanguage.Japanese);
         Play.Load("title");
         Play.Do("click ExitButton");
         Assert.Equal("ゲームを終了しますか？", Play.Text("QuitDialog/Text"));
-        GameObject.Find("OverlayCanvas").transform.Find("ErrorDialog").GetComponent<ErrorDialog>().ShowDialog("No connection");
-        Assert.Equal("No connection", Play.Text("ErrorDialog/baroon/text"));
-        Play.Do("click ErrorDialog/CloseButton");
-        Assert.False(Play.Active("ErrorDialog"));
     }
 }

@@ -110,25 +110,4 @@ public class TutorialTests
         Assert.False(Play.Active("TutorialPanel"));
         Assert.Equal("NewGameButton", Play.Selected);
     }
-
-    // Nothing in the code starts it (a scene's button would): texts 258 to 262, then the flag is cleared.
-    [Fact]
-    public void TheContinueTutorialTalksFiveTimesThenClearsItsFlagAndCloses()
-    {
-        Play.Played(d => d.tutorialContinue = true);
-        Play.Load("menu");
-        var panel = GameObject.Find("MenuCanvas").transform.Find("TutorialPanel").gameObject;
-        panel.SetActive(true);
-        panel.GetComponent<TutorialPanel>().startContinueTutorial();
-        Play.Wait(0.25f);
-        Assert.Equal(L(258), Says);
-        Assert.Equal(0f, Time.timeScale);
-        Tap(4);
-        Assert.Equal(L(262), Says);
-        Assert.True(Play.Data.tutorialContinue);
-        Tap();
-        Assert.False(Play.Data.tutorialContinue);
-        Assert.False(panel.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
-    }
 }

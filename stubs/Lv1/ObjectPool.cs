@@ -15,11 +15,6 @@ namespace Lv1
 		// spawned instance -> its prefab
 		static Dictionary<GameObject, GameObject> prefabs = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
 
-		public static GameObject Spawn(this GameObject prefab, Vector3 position)
-		{
-			return Spawn(prefab, null, position);
-		}
-
 		public static GameObject Spawn(this GameObject prefab, Transform parent, Vector3 position)
 		{
 			List<GameObject> list = pool(prefab);

@@ -12,8 +12,7 @@ namespace UnityEngine.Events
         public string methodName;
 
         // The fixed argument given in the inspector, kept by kind as Unity's serializer keeps it (so Instantiate
-        // copies it): an int or a bool, the kinds the host wires. None: the call passes the event's own
-        // argument, or nothing.
+        // copies it): an int or a bool, the kinds the host wires. None: the call passes nothing.
         public enum ArgumentKind { None, Int, Bool }
         public ArgumentKind argumentKind;
         public int intArgument;
@@ -38,37 +37,20 @@ namespace UnityEngine.Events
             }
         }
 
-        // Calls target.methodName with the fixed argument when there is one, else with the event's argument
-        // when the method takes one, else with none. A destroyed or missing target is skipped.
-        internal void Invoke(bool eventHasArg, object eventArg)
+        // Calls target.methodName with the fixed argument when there is one, else with none. A destroyed or
+        // missing target is skipped.
+        internal void Invoke()
         {
             if (target == null) return;
-            MethodInfo method;
-            object[] args;
-            if (argumentKind != ArgumentKind.None)
-            {
-                object value = argument;
-                method = Find(1, value);
-                args = new object[] { value };
-            }
-            else
-            {
-                method = eventHasArg ? Find(1, eventArg) : null;
-                args = new object[] { eventArg };
-                if (method == null)
-                {
-                    method = Find(0, null);
-                    args = new object[0];
-                }
-            }
+            object[] args = argumentKind != ArgumentKind.None ? new object[] { argument } : new object[0];
+            MethodInfo method = Find(args);
             if (method == null)
                 throw new MissingMethodException(target.GetType().Name, methodName);
             method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        // A public or private instance method of the target's class or its bases, with `count` parameters
-        // that take `arg`.
-        MethodInfo Find(int count, object arg)
+        // A public or private instance method of the target's class or its bases that takes `args`.
+        MethodInfo Find(object[] args)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -77,10 +59,7 @@ namespace UnityEngine.Events
                 {
                     if (m.Name != methodName) continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length != count) continue;
-                    if (count == 0) return m;
-                    Type p = ps[0].ParameterType;
-                    if (arg == null ? !p.IsValueType : p.IsInstanceOfType(arg))
+                    if (ps.Length == args.Length && (args.Length == 0 || ps[0].ParameterType.IsInstanceOfType(args[0])))
                         return m;
                 }
             }

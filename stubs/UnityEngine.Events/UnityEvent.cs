@@ -18,7 +18,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            InvokePersistent(false, null);
+            InvokePersistent();
             if (calls == null) return;
             foreach (UnityAction call in calls.ToArray())
                 call();

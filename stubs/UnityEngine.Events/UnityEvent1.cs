@@ -18,7 +18,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            InvokePersistent(true, arg0);
+            InvokePersistent();
             if (calls == null) return;
             foreach (UnityAction<T0> call in calls.ToArray())
                 call(arg0);

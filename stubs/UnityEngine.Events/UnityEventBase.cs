@@ -11,29 +11,23 @@ namespace UnityEngine.Events
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
         // Wires target.methodName as the editor's inspector would: called by reflection (public or private),
-        // with the event's argument when the method takes one.
+        // without an argument.
         public void AddPersistentListener(Object target, string methodName)
         {
-            Persistent().Add(new PersistentCall { target = target, methodName = methodName });
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
         // The same with a fixed argument (an int or a bool here).
         public void AddPersistentListener(Object target, string methodName, object argument)
         {
-            Persistent().Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
-        }
-
-        List<PersistentCall> Persistent()
-        {
-            if (persistentCalls == null) persistentCalls = new List<PersistentCall>();
-            return persistentCalls;
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
 
         // Persistent calls first, then runtime listeners, as in Unity.
-        protected void InvokePersistent(bool hasArg, object arg)
+        protected void InvokePersistent()
         {
-            foreach (PersistentCall call in Persistent().ToArray())
-                call.Invoke(hasArg, arg);
+            foreach (PersistentCall call in persistentCalls.ToArray())
+                call.Invoke();
         }
     }
 }

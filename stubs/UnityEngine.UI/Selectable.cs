@@ -24,16 +24,9 @@ namespace UnityEngine.UI
             }
         }
 
-        // Interactable, and no CanvasGroup on it or above it turns interaction off.
         public virtual bool IsInteractable()
         {
-            if (!m_Interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled && !group.interactable) return false;
-            }
-            return true;
+            return m_Interactable;
         }
 
         public virtual void Select()
