@@ -9,8 +9,6 @@ namespace UnityEngine
 
         internal AsyncOperation(string sceneName) { this.sceneName = sceneName; }
 
-        public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -22,14 +22,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool placed, Vector3 position, Quaternion rotation)
         {
             if ((object)original == null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-            var component = original as Component;
-            var source = original as GameObject ?? (component != null ? component.gameObject : null);
-            if (source == null)
-            {
-                var copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var source = (GameObject)original;
 
             var map = new Dictionary<Object, Object>();
             var pairs = new List<KeyValuePair<Component, Component>>();
@@ -49,7 +42,7 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, pair.Key.GetType(), remap, 0);
                     var behaviour = pair.Key as Behaviour;
                     if (behaviour != null) ((Behaviour)pair.Value).isEnabled = behaviour.isEnabled;
-                    pair.Value.CopyFrom(pair.Key, remap);
+                    pair.Value.CopyFrom(pair.Key);
                 }
                 var t = root.transform;
                 if (parent != null) t.Attach(parent);
@@ -68,7 +61,7 @@ namespace UnityEngine
             {
                 Engine.EndBuild();
             }
-            return component != null ? map[component] : root;
+            return root;
         }
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -171,9 +164,7 @@ namespace UnityEngine
             }
             var classType = value != null ? value.GetType() : type;
             if (!IsSerializableClass(classType) || !type.IsAssignableFrom(classType)) return false;
-            var instance = classType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(classType, true)
-                : RuntimeHelpers.GetUninitializedObject(classType);
+            var instance = Activator.CreateInstance(classType, true);
             if (value != null) CopyFields(value, instance, classType, remap, depth + 1);
             result = instance;
             return true;

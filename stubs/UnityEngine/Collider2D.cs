@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.Collider2D, the base of the 2D collider shapes.
+// Stands in for the Unity engine: UnityEngine.Collider2D, the base of the 2D collider shape.
 // Physics2D.Step finds the overlaps and sends the trigger messages.
 namespace UnityEngine
 {

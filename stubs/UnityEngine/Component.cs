@@ -26,7 +26,7 @@ namespace UnityEngine
         }
 
         // Instantiate's hook for engine state kept outside copyable fields (see Object.cs).
-        internal virtual void CopyFrom(Component source, Func<Object, Object> remap) { }
+        internal virtual void CopyFrom(Component source) { }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }

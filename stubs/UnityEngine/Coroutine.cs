@@ -40,8 +40,6 @@ namespace UnityEngine
             {
                 if (waitingFor is WaitForSeconds) return Time.now + 1e-6 >= resumeAt;
                 if (waitingFor is CustomYieldInstruction) return !((CustomYieldInstruction)waitingFor).keepWaiting;
-                if (waitingFor is Coroutine) return ((Coroutine)waitingFor).done;
-                if (waitingFor is AsyncOperation) return ((AsyncOperation)waitingFor).isDone;
                 return true;
             }
             catch (Exception e)

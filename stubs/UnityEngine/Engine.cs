@@ -69,7 +69,6 @@ namespace UnityEngine
                 {
                     if (!go.pending) continue;
                     go.pending = false;
-                    if (go.transform.root.gameObject.asset) go.asset = true;
                 }
                 foreach (var go in made)
                     if (go.InScene)

@@ -145,15 +145,14 @@ namespace UnityEngine
         bool Matches(string path)
         {
             if (path.IndexOf('/') < 0) return name == path;
-            bool rooted = path.StartsWith("/");
-            var parts = (rooted ? path.Substring(1) : path).Split('/');
+            var parts = path.Split('/');
             var t = transformField;
             for (int i = parts.Length - 1; i >= 0; i--)
             {
                 if (t == null || t.gameObject.name != parts[i]) return false;
                 t = t.parent;
             }
-            return !rooted || t == null;
+            return true;
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

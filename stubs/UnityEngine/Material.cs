@@ -7,10 +7,5 @@ namespace UnityEngine
 
         internal Material() { }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            color = source.color;
-        }
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal const int Awake = 0, OnEnable = 1, Start = 2, Update = 3, LateUpdate = 4, OnDisable = 5, OnDestroy = 6, OnApplicationQuit = 7;
         static readonly string[] names = { "Awake", "OnEnable", "Start", "Update", "LateUpdate", "OnDisable", "OnDestroy", "OnApplicationQuit" };
 
-        static readonly Dictionary<Type, MethodInfo[]> lifecycle = new Dictionary<Type, MethodInfo[]>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> found = new Dictionary<(Type, string, bool), MethodInfo>();
 
         // The method named `name` on the most derived class that declares one; with withArgument, one
@@ -42,16 +41,11 @@ namespace UnityEngine
         static MethodInfo[] For(Component c)
         {
             if (c.handlers != null) return c.handlers;
-            MethodInfo[] methods;
-            if (!lifecycle.TryGetValue(c.GetType(), out methods))
+            var methods = new MethodInfo[names.Length];
+            for (int i = 0; i < names.Length; i++)
             {
-                methods = new MethodInfo[names.Length];
-                for (int i = 0; i < names.Length; i++)
-                {
-                    var m = Find(c.GetType(), names[i], false);
-                    if (m != null && m.GetParameters().Length == 0) methods[i] = m;
-                }
-                lifecycle[c.GetType()] = methods;
+                var m = Find(c.GetType(), names[i], false);
+                if (m != null && m.GetParameters().Length == 0) methods[i] = m;
             }
             return c.handlers = methods;
         }

@@ -4,10 +4,9 @@
 //
 // Instantiate copies a whole hierarchy (see Cloner.cs). For engine state that is not kept in public or
 // [SerializeField] fields, a component overrides this hook, declared on Component:
-//     internal virtual void CopyFrom(Component source, Func<UnityEngine.Object, UnityEngine.Object> remap)
+//     internal virtual void CopyFrom(Component source)
 // Instantiate calls it on each new component after the fields are copied and before any message runs.
-// `source` is the original component; `remap` maps an object of the copied hierarchy (a GameObject or
-// a Component) to its copy and returns any other object unchanged.
+// `source` is the original component.
 using System;
 using System.Collections.Generic;
 
@@ -45,7 +44,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
         // At the end of the frame, or once t seconds of scaled time have passed.
         public static void Destroy(Object obj, float t = 0f) { Engine.QueueDestroy(obj, t); }

@@ -1,13 +1,11 @@
 // Stands in for the Unity engine: UnityEngine.Physics2D. Once a frame the engine loop calls Step:
-// each live Rigidbody2D moves by its velocity, then every pair of enabled colliders on active objects
-// that overlap (circles, and boxes turned with their transform) gets OnTriggerEnter2D in the first
-// frame, OnTriggerStay2D in the next ones and OnTriggerExit2D when they part, on both sides, by
-// SendMessage. A pair one of whose colliders an earlier message of the step disabled or hid gets no
-// more messages and counts as parted. As in Unity a pair needs a Rigidbody2D on at least one side
-// (not the same one) and a trigger on at least one side. Colliders are visited in creation order, so
-// the order is fixed.
+// each live Rigidbody2D moves by its velocity, then every pair of enabled circle colliders on active
+// objects that overlap gets OnTriggerEnter2D in the first frame and OnTriggerStay2D in the next ones,
+// on both sides, by SendMessage (no script here handles OnTriggerExit2D, so none is sent). A pair one
+// of whose colliders an earlier message of the step disabled or hid gets no more messages and counts
+// as parted. As in Unity a pair needs a Rigidbody2D on at least one side (not the same one) and a
+// trigger on at least one side. Colliders are visited in creation order, so the order is fixed.
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -31,7 +29,7 @@ namespace UnityEngine
                     if (Overlap(a, b)) now.Add((a, b));
                 }
 
-            var before = new HashSet<(Collider2D, Collider2D)>(contacts, new PairComparer());
+            var before = new HashSet<(Collider2D, Collider2D)>(contacts);
             var touching = new List<(Collider2D, Collider2D)>();
             foreach (var (a, b) in now)
             {
@@ -41,13 +39,6 @@ namespace UnityEngine
                 string message = before.Contains((a, b)) || before.Contains((b, a)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
                 Send(a, b, message);
                 Send(b, a, message);
-            }
-            var after = new HashSet<(Collider2D, Collider2D)>(touching, new PairComparer());
-            foreach (var (a, b) in contacts)
-            {
-                if (after.Contains((a, b)) || after.Contains((b, a))) continue;
-                Send(a, b, "OnTriggerExit2D");
-                Send(b, a, "OnTriggerExit2D");
             }
             contacts = touching;
         }
@@ -69,69 +60,8 @@ namespace UnityEngine
 
         static bool Overlap(Collider2D a, Collider2D b)
         {
-            var ca = a as CircleCollider2D;
-            var cb = b as CircleCollider2D;
-            if (ca != null && cb != null)
-                return (ca.WorldCenter - cb.WorldCenter).magnitude < ca.WorldRadius + cb.WorldRadius;
-            if (ca != null) return CircleBox(ca, (BoxCollider2D)b);
-            if (cb != null) return CircleBox(cb, (BoxCollider2D)a);
-            return BoxBox((BoxCollider2D)a, (BoxCollider2D)b);
-        }
-
-        // A box as its centre and its two half-axis vectors in world space.
-        static void Box(BoxCollider2D box, out Vector2 center, out Vector2 u, out Vector2 v)
-        {
-            center = box.WorldCenter;
-            u = box.WorldAxis(Vector3.right) * (box.size.x / 2f);
-            v = box.WorldAxis(Vector3.up) * (box.size.y / 2f);
-        }
-
-        static bool CircleBox(CircleCollider2D circle, BoxCollider2D box)
-        {
-            Vector2 c, u, v;
-            Box(box, out c, out u, out v);
-            Vector2 d = circle.WorldCenter - c;
-            // The box point nearest the circle's centre.
-            Vector2 nearest = c + Clamp(d, u) + Clamp(d, v);
-            return (circle.WorldCenter - nearest).magnitude < circle.WorldRadius;
-        }
-
-        // The part of d along the half axis h, clamped to the box.
-        static Vector2 Clamp(Vector2 d, Vector2 h)
-        {
-            float len = h.magnitude;
-            if (len == 0f) return Vector2.zero;
-            return h / len * Mathf.Clamp(Vector2.Dot(d, h) / len, -len, len);
-        }
-
-        // Separating axes: the normals of both boxes' edges.
-        static bool BoxBox(BoxCollider2D a, BoxCollider2D b)
-        {
-            Vector2 ca, ua, va, cb, ub, vb;
-            Box(a, out ca, out ua, out va);
-            Box(b, out cb, out ub, out vb);
-            foreach (var edge in new[] { ua, va, ub, vb })
-            {
-                var n = new Vector2(-edge.y, edge.x);
-                if (n.magnitude == 0f) continue;
-                n = n.normalized;
-                float ra = Mathf.Abs(Vector2.Dot(ua, n)) + Mathf.Abs(Vector2.Dot(va, n));
-                float rb = Mathf.Abs(Vector2.Dot(ub, n)) + Mathf.Abs(Vector2.Dot(vb, n));
-                if (Mathf.Abs(Vector2.Dot(cb - ca, n)) >= ra + rb) return false;
-            }
-            return true;
-        }
-
-        class PairComparer : IEqualityComparer<(Collider2D, Collider2D)>
-        {
-            public bool Equals((Collider2D, Collider2D) x, (Collider2D, Collider2D) y)
-            {
-                return ReferenceEquals(x.Item1, y.Item1) && ReferenceEquals(x.Item2, y.Item2);
-            }
-            public int GetHashCode((Collider2D, Collider2D) p)
-            {
-                return RuntimeHelpers.GetHashCode(p.Item1) * 31 + RuntimeHelpers.GetHashCode(p.Item2);
-            }
+            var ca = (CircleCollider2D)a; var cb = (CircleCollider2D)b;
+            return (ca.WorldCenter - cb.WorldCenter).magnitude < ca.WorldRadius + cb.WorldRadius;
         }
     }
 }

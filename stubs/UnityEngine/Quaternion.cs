@@ -56,7 +56,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees360(ex), Degrees360(ey), Degrees360(ez));
             }
-            set { this = Euler(value); }
         }
 
         static float Degrees360(float radians)

@@ -19,9 +19,9 @@ namespace UnityEngine
 
         public Rect rect { get { return new Rect(-sizeDeltaField.x / 2f, -sizeDeltaField.y / 2f, sizeDeltaField.x, sizeDeltaField.y); } }
 
-        internal override void CopyFrom(Component source, Func<Object, Object> remap)
+        internal override void CopyFrom(Component source)
         {
-            base.CopyFrom(source, remap);
+            base.CopyFrom(source);
             var r = source as RectTransform;
             if (r != null) sizeDeltaField = r.sizeDeltaField;
         }

@@ -9,22 +9,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         bool isVisible;
-        public Material sharedMaterial;
-        bool ownMaterial;
-
-        // The renderer's own material: the first use copies the shared one (or a blank one), as in Unity.
-        public Material material
-        {
-            get
-            {
-                if (!ownMaterial || sharedMaterial == null)
-                {
-                    sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
-                    ownMaterial = true;
-                }
-                return sharedMaterial;
-            }
-        }
+        Material materialField;
+        public Material material { get { return materialField ?? (materialField = new Material()); } }
 
         static HashSet<Renderer> shown = new HashSet<Renderer>();
 

@@ -43,13 +43,10 @@ namespace UnityEngine.SceneManagement
             {
                 LoadQueued();
                 if (!atFrameEnd) return;
-                foreach (var operation in operations) operation.progress = 0.9f;
                 var ready = operations.Find(o => o.allowSceneActivation);
                 if (ready == null) return;
                 operations.Remove(ready);
                 Load(ready.sceneName);
-                ready.progress = 1f;
-                ready.isDone = true;
                 LoadQueued();
             }
             finally

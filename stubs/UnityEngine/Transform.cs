@@ -103,7 +103,7 @@ namespace UnityEngine
         // Puts a new transform in this one's place (AddComponent<RectTransform> on a plain object).
         internal Transform ReplaceWith(Transform now)
         {
-            now.CopyFrom(this, o => o);
+            now.CopyFrom(this);
             if (parentField != null) parentField.children[parentField.children.IndexOf(this)] = now;
             now.parentField = parentField;
             foreach (var child in children) child.parentField = now;
@@ -135,7 +135,7 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        internal override void CopyFrom(Component source, Func<Object, Object> remap)
+        internal override void CopyFrom(Component source)
         {
             var t = (Transform)source;
             localPositionField = t.localPositionField;

@@ -41,11 +41,6 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
 
         // Treats a and b as directions: the angle between them is interpolated, and the length
         // goes linearly from a's to b's.
@@ -53,7 +48,7 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             float magA = a.magnitude, magB = b.magnitude;
-            if (magA < kEpsilon || magB < kEpsilon) return Lerp(a, b, t);
+            if (magA < kEpsilon || magB < kEpsilon) return a + (b - a) * t;
             Vector3 dirA = a / magA, dirB = b / magB;
             float dot = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
             Vector3 ortho = dirB - dirA * dot;
