@@ -13,9 +13,6 @@ public class BulletWave : Bullet {
 
     public override void init(float power, Vector2 velocity) {
         base.init(power, velocity);
-        // Power is added a second time after base.init, so this shot carries the passed power on
-        // top of whatever base.init sets.
-        this.power += power;
         // A random starting phase keeps shots fired together from weaving in step.
         this.waveTime = Random.Range(0, Mathf.PI);
         this.waveVelocity = velocity;

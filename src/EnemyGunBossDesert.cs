@@ -34,16 +34,16 @@ public class EnemyGunBossDesert : EnemyGunBoss {
         int shotCount = 10;
         float shotInterval = 2.0f;
         float shotDistance = 25.0f;
-        // After the 11th volley (counts 0 to 10) a new line is placed 25 units along the player's
-        // facing, at right angles to it.
-        if (this.attackShotCount > shotCount) {
+        // A new line starts at count 0 (each Attack resets it) and after the 11th volley: it is
+        // placed 25 units along the player's facing, at right angles to it.
+        if (this.attackShotCount == 0 || this.attackShotCount > shotCount) {
             this.attackShotCount = 0;
             Vector3 target = player.transform.position;
             Vector2 dir = player.getDirection().normalized;
             this.attackShotPoint = (Vector2)target + shotDistance * dir;
             this.attackShotDir = Util.rotate(dir,Mathf.PI * 0.5f);
         }
-        // The first volley uses attackShotPoint as set so far; only later resets re-aim the line.
+        // The first volley of a line places its centre bullet.
         if (this.attackShotCount == 0) {
             this.shotBullet(this.attackShotPoint, Vector2.zero, bullet,enemy.power);
         }else{

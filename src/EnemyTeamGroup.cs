@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Releases each enemy team once, when the stage kill count equals that team's defeatCount.
+/// Releases each enemy team once, when the stage kill count reaches that team's defeatCount.
 /// </summary>
 public class EnemyTeamGroup : MonoBehaviour
 {
@@ -44,9 +44,9 @@ public class EnemyTeamGroup : MonoBehaviour
 	{
 		this.transform.position = GameManager.Instance.stage.player.transform.position;
 		int count = GameManager.Instance.stage.defeatCount;
-		// Only the first entry with a matching defeatCount is used; a second entry with the same
-		// count is never released.
-		var groupData = this.groupDatas.FirstOrDefault(t => t.defeatCount == count);
+		// The first entry whose count has been reached and that has not come out yet is released,
+		// so kills that jump past a count in one frame still release its team.
+		var groupData = this.groupDatas.FirstOrDefault(t => t.defeatCount <= count && !this.defeatCountToTeam[t]);
 		if (groupData != null && !this.defeatCountToTeam[groupData])
 		{
 			this.defeatCountToTeam[groupData] = true;

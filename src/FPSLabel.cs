@@ -21,10 +21,9 @@ public class FPSLabel : MonoBehaviour {
 		deltaSum = 0;
 		deltas = new List<float>();
 		for(int i = 0; i < deltaCount; i++){
-			// Starts with a 60 second value per slot, so the FPS shown is near zero until real
-			// frame times replace them.
-			deltas.Add(60.0f);
-			deltaSum += 60.0f;
+			// Each slot starts at one frame's time at 60 FPS until real frame times replace them.
+			deltas.Add(1.0f / 60);
+			deltaSum += 1.0f / 60;
 		}
 		waitTime = 0;
 	}

@@ -43,9 +43,9 @@ public class GunThreeWay : Gun
 		base.PowerUp();
 		var pl = MBSingleton<GameManager>.Instance.stage.player;
 
-		// Each power-up lowers the needed turn by (powerLevel + 1) * angleRate, and the reductions
-		// add up across calls.
-		shotAngle -= (pl.powerLevel + 1)*angleRate;
+		// The needed turn is set from the current level, so raising and lowering both follow it:
+		// 30 degrees at level 0, less angleRate per level.
+		shotAngle = 30 - pl.powerLevel * angleRate;
 
 	}
 }

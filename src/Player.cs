@@ -266,9 +266,9 @@ public class Player : DragonBase
 		{
 			return;
 		}
-		// The angle steps by -π/5 per pod, in a cycle of 5: 0°, -36°, -72°, -108°, -144°. With
-		// radius 2, pod 1 sits at about (1.62, -1.18).
-		float angle = (-1f * 2f * Mathf.PI / 10) * (childIndex % 5);
+		// The slot is the number of pods already out, stepping by -π/5: 0°, -36°, -72°, -108°,
+		// -144°. With radius 2, the second pod sits at about (1.62, -1.18).
+		float angle = (-1f * 2f * Mathf.PI / 10) * childs.Count;
 		float size = 2f;
 		addChild(new Vector2(size * Mathf.Cos(angle), size * Mathf.Sin(angle)));
 		childIndex++;
@@ -367,8 +367,9 @@ public class Player : DragonBase
 		}
 		else
 		{
-			// A call that falls after the window only restarts the window; its value is not added.
-			intervalCount = 0;
+			// A call that falls after the window restarts it and counts as the first gain of the new one.
+			this.gage += value;
+			intervalCount = value;
 			countTime = Time.time;
 		}
 

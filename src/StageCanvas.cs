@@ -108,9 +108,6 @@ public class StageCanvas : MonoBehaviour {
         dirBoard.gameObject.SetActive(false);
 
         if (GameManager.Instance.data.tutorialTitle) pauseButton.SetActive(false);
-
-        // The button stays hidden at start for every stage, not only the tutorial.
-        transform.Find("PauseButton").gameObject.SetActive(false);
     }
 
     void Update() {
@@ -706,10 +703,6 @@ public class StageCanvas : MonoBehaviour {
         GameSound.Instance.playButton();
 
         Stage.resetScore();
-        // Retrying also banks the coins collected so far. When it follows showResult, the same
-        // coins are added a second time.
-        GameManager.Instance.data.souls += GameManager.Instance.stage.coin;
-        AchievementController.UpdateProperty(EnumAchievePropertyType.SoulCount, GameManager.Instance.stage.coin);
         GameManager.Instance.data.save();
         switcher.goToStage(Stage.stageNumber, Stage.subStageNumber);
     }

@@ -113,6 +113,17 @@ public class BattleTests
             Play.Do("axis RightHorizontal 0");
             Play.Wait(1.1f);
         }
+        // After a power-up and back down, the Three-Way again needs a turn of over 30 degrees.
+        player.gun = GameManager.Instance.findShot("GunThreeWay");
+        player.PowerUp();
+        player.PowerDown();
+        Play.Do("axis RightVertical 1");
+        Play.Do("axis RightHorizontal 0.53");
+        Play.Wait(0.3f);
+        Assert.Equal(3, Shots("BulletNormal").Length);
+        Play.Do("axis RightVertical 0");
+        Play.Do("axis RightHorizontal 0");
+        Play.Wait(1.1f);
         // Held, the rotary sweeps out to its angle and back.
         player.gun = GameManager.Instance.findShot("GunRotary");
         Play.Do("axis RightHorizontal 1");
@@ -164,6 +175,7 @@ public class BattleTests
             player.ChangeBullet(name);
             Play.Do("axis RightHorizontal 1");
             var bullet = Shots(name).Single();
+            Assert.Equal(Prefabs.Get(name).GetComponent<Bullet>().power * player.power, bullet.power, 3);
             float lifetime = bullet.lifetime;
             float life = target.getLife();
             Play.Do("axis RightHorizontal 0");

@@ -111,7 +111,10 @@ public class BossTests
                         float inward = Vector2.Dot(v.normalized, ((Vector2)(player - boss.transform.position)).normalized);
                         moves.Add(v.magnitude < 0.5f ? "s" : inward > 0.3f ? "+" : inward < -0.3f ? "-" : "o");
                     }
-                    volley = UnityEngine.Object.FindObjectsOfType<EnemyBullet>().Count(b => seen.Add(b));
+                    var fresh = UnityEngine.Object.FindObjectsOfType<EnemyBullet>().Where(b => seen.Add(b)).ToList();
+                    volley = fresh.Count;
+                    // The Desert boss lays its line of still bullets 25 units ahead of the player.
+                    if (n == 2 && state == BossState.Attack && volley > 0) Assert.InRange(Vector2.Distance(fresh[0].transform.position, stage.player.transform.position), 24f, 26f);
                 }
                 if (state != BossState.Approach) volleys.Add("" + volley);
             }
@@ -125,6 +128,7 @@ public class BossTests
         var stage = Enter("stageSea", 0, 1);
         Play.Wait(4f);
         var boss = ToBoss(stage);
+        Play.Wait(0.1f);  // the group lets out the teams whose counts the kills jumped past
         Play.Until(() => GameObject.FindGameObjectsWithTag("EnemyBullet").Length > 0, 10f);
         Assert.True(stage.enemies.transform.childCount > 0 && GameObject.FindGameObjectsWithTag("Team").Length > 0);
         int souls = UnityEngine.Object.FindObjectsOfType<ItemSoul>().Length;
@@ -181,8 +185,8 @@ public class BossTests
             if (sub == 0 && button == "WinNextButton") Assert.Equal((StoryData.NextScene.Boss, 2), (StoryData.nextScene, StoryData.stageNumber));
             if (sub == 1 && button == "WinNextButton") Assert.Equal(StoryData.NextScene.StageSelect, StoryData.nextScene);
         }
-        // Retry banks the coin once more, as its comment says, and restarts the same sub-stage.
-        Assert.Equal((180, 2, 1), (Play.Data.souls, Stage.stageNumber, Stage.subStageNumber));
+        // Retry keeps the banked souls and restarts the same sub-stage.
+        Assert.Equal((140, 140, 2, 1), (Play.Data.souls, Saved.souls, Stage.stageNumber, Stage.subStageNumber));
         Enter("stageDesert", 2, 0).showResult(true);
         Play.Do("click UpgradeButton");
         Assert.True(Play.Active("WinUpgradePanel"));
@@ -218,8 +222,7 @@ public class BossTests
         var stage = Enter("stageSea", 0, 0);
         Play.Wait(5.5f);
         var controller = Play.Find<Controller>();
-        Play.Do("press Pause");
-        Play.Do("release Pause");
+        Play.Do("click PauseButton");
         Assert.Equal((0f, false, true), (Time.timeScale, controller.enabled, Play.Active("PausePanel")));
         Assert.Equal("ShowShot", Play.Selected);
         var content = GameObject.Find("EquipScrollView/Viewport/Content").transform;

@@ -38,6 +38,12 @@ public class CombatTests
         for (int i = 0; i < 10; i++) take("ItemChild");
         Assert.Equal(1, Play.Data.childCount);
         Assert.Equal("0 / 10", Play.Text("ItemNum"));
+        // A lost pod's slot goes to the next one: five pods in five slots.
+        p.addChild();
+        p.damage(1f, Vector2.zero);
+        Play.Wait(0.1f);
+        for (int i = 0; i < 4; i++) p.addChild();
+        Assert.Equal(5, Object.FindObjectsOfType<Transform>().Where(t => t.name == "Pod(Clone)").Select(t => t.position).Distinct().Count());
         take("ItemBullet");
         Assert.Contains(Play.Data.runBullet, Play.Data.unlockedBullets);
         Assert.Same(p.bullet.icon, Play.Get<Image>("BulletIcon").sprite.texture);
@@ -183,9 +189,9 @@ public class CombatTests
         Assert.True(Stage.score > 0);
         Assert.Equal("" + Stage.score, Play.Text("ScoreNum"));
         Assert.Equal(8, Play.Data.killCount);
-        // Six hits a reload apart: addGage counts every other one (a late call only restarts its
-        // window), and the kill adds deadGage.
-        Assert.Equal(3 + 4, p.gage);
+        // Six hits a reload apart: each counts (a late one opens a new window), and the kill adds
+        // deadGage.
+        Assert.Equal(6 + 4, p.gage);
         Assert.NotNull(Play.Find<ItemShield>());
         Assert.Null(Play.Find<ItemPowerUp>());
         // A boss is hit through its child EnemyHitBox.
@@ -252,7 +258,8 @@ public class CombatTests
             Assert.IsType<EnemyTeamMotionLine>(MotionOf(e));
             Assert.True(e.getVelocity().normalized.y > 0.95f);
         }
-        while (stage.defeatCount < 10) Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
+        // Kills that jump past a team's count in one frame still let it out.
+        while (stage.defeatCount < 12) Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
         Play.Wait(1f);
         var looping = GameObject.Find("Team10").GetComponentInChildren<Enemy>();
         Assert.IsType<EnemyTeamMotionCircle>(MotionOf(looping));
@@ -337,7 +344,9 @@ public class CombatTests
         Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(0f, 30f, 0f)).kill();
         Assert.True(pcl.activeSelf);
         Assert.Equal(new Vector3(0f, 30f, 0f), pcl.transform.position);
-        Assert.Equal("FPS 60", Play.Text("FPSLabel"));
+        // The label reads the frame rate from a new stage's first frame.
+        Play.Load("stageGrass");
+        Assert.InRange(int.Parse(Play.Text("FPSLabel").Substring(4)), 59, 60);
         Assert.Empty(Engine.errors);
     }
 }
