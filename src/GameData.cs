@@ -221,6 +221,7 @@ public class GameData
 		if(stages < nextStage) {
 			stages = nextStage;
 			firstNewStage = true;
+			enabledStageSelect = true;
 		}
 	}
 	public int getLifeUpCost()

@@ -65,9 +65,7 @@ public class Opening2Canvas : MonoBehaviour {
 
     void Update()
     {
-        // GetButton is true on every frame the button is held, so holding Submit sets the flag
-        // each frame and can run through several lines in a row.
-        if (Input.GetButton("Submit"))
+        if (Input.GetButtonDown("Submit"))
         {
             this.tapScreen();
         }

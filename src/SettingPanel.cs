@@ -32,6 +32,7 @@ public class SettingPanel : MonoBehaviour {
     void OnEnable()
     {
         this.oldSelectedGameObject = Util.getSelectedGameObject();
+        Util.selectGameObject(this.fullScreenButton.gameObject);
     }
 
     void OnDisable()
@@ -41,8 +42,6 @@ public class SettingPanel : MonoBehaviour {
 
     void Start()
     {
-        Util.selectGameObject(this.fullScreenButton.gameObject);
-
         this.fullScreenButton.onClick.AddListener(() =>
         {
             Screen.fullScreen = true;

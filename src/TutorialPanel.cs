@@ -235,8 +235,8 @@ public class TutorialPanel : MonoBehaviour {
         yield return waitTap();
 
         setPause(false);
-        stage.enabledTap = true;
-        // This waits until the stage reaches its Result state. Taps are turned on again first so
+        stage.enabledStick = true;
+        // This waits until the stage reaches its Result state. Movement is given back first so
         // the player can finish the fight.
         yield return new WaitUntil(() => stage.state == StageState.Result);
 

@@ -35,11 +35,6 @@ public class UpgradePanel : MonoBehaviour {
 	private SceneSwitcher switcher;
 
 	void updateDescText() {
-		// Runs every frame, so it only rebuilds the text when the selection has changed since the
-		// last call.
-		if (currentSelected == Util.getSelectedGameObject())
-			return;
-
 		currentSelected = Util.getSelectedGameObject();
 
 		// Nothing selected leaves the previous description on screen.

@@ -46,12 +46,14 @@ public class ScreenTests
         Play.Do("click CloseButton");
         Assert.False(Play.Active("SettingPanel"));
         Assert.Equal("OptionButton", Play.Selected);
+        Play.Do("click OptionButton");
+        Assert.Equal("FullScreenButton", Play.Selected);
     }
 
     [Fact]
     public void MenuKeepsTheHighScoreSlidesInAndOpensStageSelectOnTheMedalPage()
     {
-        Play.Played(d => { d.highscore = 50; d.enabledStageSelect = true; d.stages = 15; });
+        Play.Played(d => { d.highscore = 50; d.setNextStage(15); });
         Stage.score = 120;
         Play.Load("menu");
         Assert.Equal(0, Stage.score);
@@ -124,11 +126,11 @@ public class ScreenTests
         Play.Do("press Submit");
         Play.Do("release Submit");
         Play.Wait(1);
-        Assert.Equal(lines[1], Play.Text("text"));
+        // A Submit held 0.2 s moves one line, even past a short one.
         for (int i = 1; i < lines.Length; i++)
         {
-            Play.Do("click TapArea");
-            Play.Wait(1);
+            Assert.Equal(lines[i], Play.Text("text"));
+            foreach (string step in new[] { "press Submit", "wait 0.2", "release Submit", "wait 1" }) Play.Do(step);
         }
         Play.Wait(2.1f);
         Assert.Equal("stageSelect", Play.Scene);

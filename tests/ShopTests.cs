@@ -244,6 +244,7 @@ public class ShopTests
         Play.Do("press Submit");
         Play.Do("release Submit");
         Assert.Equal("BulletBomb", Play.Data.equippedBullet);
+        Assert.Equal("「Bomb" + LanguageManager.GetLocalize(269), Play.Text("DescText"));
         Assert.True(Content("Bullet").GetChild(1).Find("EquipText").gameObject.activeSelf);
         Assert.True(Content("Bullet").GetChild(0).Find("EquipButton").gameObject.activeSelf);
         Assert.True(Content("Bullet").GetChild(2).Find("EquipButton").gameObject.activeSelf);

@@ -35,8 +35,7 @@ public class TutorialTests
     [Fact]
     public void ANewSaveIsTaughtInTheMenuTheTrainingBattleAndTheShopThenGetsTheMenu()
     {
-        // A new save with some upgrades, so the boss (fought standing still, as the tutorial leaves
-        // the stick off) falls first.
+        // A new save with some upgrades, so the boss falls first.
         Play.Fresh(d => d.lifeLevel = d.powerLevel = 5);
         Play.Load("menu");
         Play.Wait(1);
@@ -79,6 +78,12 @@ public class TutorialTests
         Assert.InRange(bossFromPlayer.y, -5f, 5f);
 
         Tap(4);
+        // The stick is given back for the boss fight.
+        float x = stage.player.transform.position.x;
+        Play.Do("axis Horizontal 1");
+        Play.Wait(0.3f);
+        Play.Do("axis Horizontal 0");
+        Assert.True(stage.player.transform.position.x > x + 1);
         for (int i = 0; i < 600 && stage.state != StageState.Result; i++)
         {
             if (stage.boss != null) AimAt(stage.boss.transform.position);
