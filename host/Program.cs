@@ -199,8 +199,9 @@ public static class GameHost
         return path == name || path.EndsWith("/" + name);
     }
 
-    // What the screen shows: the active scene (" (window)" when not full screen), each active Text in
-    // hierarchy order, the selection.
+    // What the screen shows: the active scene (" (window)" when not full screen), each active Text and
+    // Slider in hierarchy order, the selection; what the speakers play: the music and each other sound
+    // source's volume, by object.
     public static string Show()
     {
         var output = new StringBuilder();
@@ -212,10 +213,27 @@ public static class GameHost
             {
                 output.AppendLine("  " + go.name + ": " + (text.text ?? "").Replace("\r", "").Replace("\n", "\\n"));
             }
+            var slider = go.GetComponent<Slider>();
+            if (slider != null && slider.enabled) output.AppendLine("  " + go.name + ": " + Volume(slider.value));
         }
         var system = EventSystem.current;
         var selected = system != null ? system.currentSelectedGameObject : null;
         output.AppendLine("selected: " + (selected != null ? selected.name : "none"));
+        var effects = new List<string>();
+        foreach (var go in ActiveObjects())
+        {
+            var volumes = new List<string>();
+            foreach (var source in go.GetComponents<AudioSource>())
+            {
+                if (source.loop && go.GetComponent<GameSound>() != null)
+                {
+                    if (source.isPlaying) output.AppendLine("music: " + source.clip.name + " at " + Volume(source.volume));
+                }
+                else volumes.Add(Volume(source.volume));
+            }
+            if (volumes.Count > 0) effects.Add(go.name + " " + string.Join(" ", volumes));
+        }
+        if (effects.Count > 0) output.AppendLine("effects: " + string.Join(", ", effects));
         // The world: each kind of sprite or particle, counted, with its place when alone.
         var world = new SortedDictionary<string, List<Vector3>>();
         foreach (var go in ActiveObjects())
@@ -232,6 +250,11 @@ public static class GameHost
             output.AppendLine("  " + kind.Key + (kind.Value.Count > 1 ? " x" + kind.Value.Count : At(kind.Value[0])));
         }
         return output.ToString();
+    }
+
+    static string Volume(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     static string At(Vector3 p)

@@ -28,12 +28,16 @@ public class GameSound : MBSingleton<GameSound> {
     AudioSource bgm;
     AudioSource se;
     float bgmVolume = 1f;
+    // The music slider's factor on each scene's own music volume.
+    float musicVolume = 1f;
     Coroutine fade;
 
     void Awake() {
         bgm = gameObject.AddComponent<AudioSource>();
         bgm.loop = true;
         se = gameObject.AddComponent<AudioSource>();
+        DataManager.GameData.OnMusicVolumeChanged += v => { musicVolume = v; bgm.volume = bgmVolume * v; };
+        DataManager.GameData.OnSoundVolumeChanged += v => se.volume = v;
     }
 
     /// <summary>
@@ -47,7 +51,7 @@ public class GameSound : MBSingleton<GameSound> {
     public void playBgm(AudioClip clip, float volume) {
         stopFade();
         bgmVolume = volume;
-        bgm.volume = volume;
+        bgm.volume = volume * musicVolume;
         if (bgm.clip == clip && bgm.isPlaying) return;
         bgm.clip = clip;
         bgm.Play();
@@ -63,7 +67,7 @@ public class GameSound : MBSingleton<GameSound> {
 
     public void setBgmVolume(float volume) {
         bgmVolume = volume;
-        bgm.volume = volume;
+        bgm.volume = volume * musicVolume;
     }
 
     /// <summary>

@@ -50,15 +50,16 @@ public class SettingPanel : MonoBehaviour {
         {
             Screen.fullScreen = false;
         });
-        // Slider listeners are empty, so moving these sliders changes no volume here.
+        GameData gamedata = GameManager.Instance.data;
         this.musicSlider.onValueChanged.AddListener(value =>
         {
+            gamedata.SetMusicVolume(value);
         });
         this.soundSlider.onValueChanged.AddListener(value =>
         {
+            gamedata.SetSoundVolume(value);
         });
 
-        GameData gamedata = GameManager.Instance.data;
         // Only these three languages have toggles; any other stored language leaves all of them
         // off.
         switch (gamedata.currentLanguage)

@@ -138,7 +138,7 @@ public class Stage : MonoBehaviour
         var auSource = audioSourceObj.AddComponent<AudioSource>();
         auSource.clip = clip;
         auSource.loop = loop;
-        auSource.volume = volume;
+        auSource.volume = volume / 0.5f * MBSingleton<GameManager>.Instance.data.soundVolume;
         return auSource;
     }
 

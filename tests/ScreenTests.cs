@@ -35,6 +35,10 @@ public class ScreenTests
         foreach (string step in new[] { "axis Vertical -1", "axis Vertical 0", "axis Vertical -1", "axis Vertical 0", "press Submit", "release Submit" })
             Play.Do(step);
         Assert.Equal("FullScreenButton", Play.Selected);
+        // A push left moves a slider a tenth: music 1 -> 0.8 (the title's 0.4 -> 0.32), sound 1 -> 0.9.
+        foreach (string step in new[] { "Vertical -1", "Vertical 0", "Horizontal -1", "Horizontal 0", "Horizontal -1", "Horizontal 0", "Vertical -1", "Vertical 0", "Horizontal -1", "Horizontal 0" })
+            Play.Do("axis " + step);
+        Assert.Contains("music: bgmTitle at 0.32\neffects: GameSound(Clone) 0.9\n", Play.Do("show"));
         Play.Do("click WindowScreenButton");
         Assert.False(Screen.fullScreen);
         Play.Do("click FullScreenButton");
@@ -48,6 +52,10 @@ public class ScreenTests
         Assert.Equal("OptionButton", Play.Selected);
         Play.Do("click OptionButton");
         Assert.Equal("FullScreenButton", Play.Selected);
+        Play.Do("click CloseButton");
+        Play.Load("stageSea");
+        Play.Wait(1);
+        Assert.Contains("music: bgmStage0 at 0.4\neffects: GameSound(Clone) 0.9, New Game Object 0.9 0.9 0.9 0.9 0.72\n", Play.Do("show"));
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stands in for the Unity engine: UnityEngine.EventSystems.EventSystem with the part of the standalone input
 // module that keyboard and pad play use. It holds the selected object; each frame it moves the selection along
-// the Selectables' navigation when the Horizontal/Vertical axes are newly pushed past 0.5, and otherwise sends
-// Submit to the selected object when the "Submit" button goes down (a Button clicks).
+// the Selectables' navigation (a selected Slider's value, for a horizontal push) when the Horizontal/Vertical
+// axes are newly pushed past 0.5, and otherwise sends Submit to the selected object when the "Submit" button
+// goes down (a Button clicks).
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -89,6 +90,13 @@ namespace UnityEngine.EventSystems
             Selectable from = selected.GetComponent<Selectable>();
             if (from == null || !from.IsActive()) return;
             Selectable to;
+            // A slider takes a horizontal move as a tenth of its range.
+            Slider slider = from as Slider;
+            if (slider != null && Math.Abs(h) > Math.Abs(v))
+            {
+                slider.value += h > 0f ? 0.1f : -0.1f;
+                return;
+            }
             if (Math.Abs(h) > Math.Abs(v))
                 to = h > 0f ? from.FindSelectableOnRight() : from.FindSelectableOnLeft();
             else
