@@ -1,5 +1,5 @@
 // The stage scenes' "StageCanvas": the HUD, the state banners, the Result panel, the PausePanel with
-// its item prefabs, the YesNoDialog, the Manual, the ending panel (and the tutorial panel), with the
+// its item prefabs, the YesNoDialog, the Manual, the ending panel and the tutorial panel, with the
 // names StageCanvas, PausePanel, Stage and the Change*Button items look up, and the buttons wired.
 using UnityEngine;
 using UnityEngine.UI;
@@ -83,7 +83,8 @@ public static class StageCanvasBuild
         LabelButton("Yes", dialog.transform, "Yes", canvas, "toTitle");
         LabelButton("No", dialog.transform, "No", canvas, "showYesNoDialog", false);
 
-        if (tutorial) MenuScenes.BuildTutorialPanel(t);
+        // Hidden outside the tutorial stage until StageCanvas.showResult starts the continue tutorial.
+        MenuScenes.BuildTutorialPanel(t).SetActive(tutorial);
         return canvas;
     }
 

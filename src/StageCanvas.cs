@@ -656,7 +656,20 @@ public class StageCanvas : MonoBehaviour {
             // button receives focus.
             if (GameManager.Instance.data.tutorialTitle) win_next.GetComponent<Button>().interactable = false;
             else Util.selectGameObject(win_next);
-        } else Util.selectGameObject(win_continue);
+        } else if (GameManager.Instance.data.tutorialContinue && !GameManager.Instance.data.tutorialTitle) StartCoroutine(continueTutorial(win_continue));
+        else Util.selectGameObject(win_continue);
+    }
+
+    /// <summary>
+    /// The dragon's one-time hint after a loss. Nothing is selected while it talks, so a Submit
+    /// tap cannot press Retry behind it; the focus comes once the panel has turned itself off.
+    /// </summary>
+    IEnumerator continueTutorial(GameObject win_continue) {
+        var panel = transform.Find("TutorialPanel").gameObject;
+        panel.SetActive(true);
+        panel.GetComponent<TutorialPanel>().startContinueTutorial();
+        yield return new WaitUntil(() => !panel.activeSelf);
+        Util.selectGameObject(win_continue);
     }
 
     IEnumerator updateResultPanelScale() {

@@ -115,4 +115,32 @@ public class TutorialTests
         Assert.False(Play.Active("TutorialPanel"));
         Assert.Equal("NewGameButton", Play.Selected);
     }
+
+    [Fact]
+    public void AFirstLossGetsTheDragonsHintOverTheResultAndThenTheFocus()
+    {
+        Play.Battle(d => d.tutorialContinue = true);
+        Play.Do("axis Horizontal 1");
+        Play.Until(() => Says != null, 30f);
+        Assert.Equal(L(258), Says);
+        Assert.True(Play.Active("WinContinueButton"));
+        Assert.Equal(0f, Time.timeScale);
+        foreach (int id in new[] { 259, 260, 261, 262 })
+        {
+            Assert.Null(Play.Selected);
+            Play.Do("press Submit");
+            Play.Do("release Submit");
+            Play.Wait(0.25f);
+            Assert.Equal(L(id), Says);
+        }
+        Play.Do("press Submit");
+        Play.Do("release Submit");
+        Assert.False(Play.Active("TutorialPanel"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("WinContinueButton", Play.Selected);
+        Assert.False(Play.Data.tutorialContinue);
+        Play.Do("click WinContinueButton");
+        Play.Relaunch();
+        Assert.False(Play.Data.tutorialContinue);
+    }
 }
