@@ -15,7 +15,7 @@ public class DefaultController : Controller
 		// With no right-stick input, holding the left mouse button aims from the player toward the
 		// cursor in world space.
 		if((newStick2 == Vector2.zero)&&Input.GetMouseButton(0)){
-			newStick2 = (Camera.main.ScreenToWorldPoint(Input.mousePosition)-player.transform.position).normalized;
+			newStick2 = ((Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition)-player.transform.position)).normalized;
 		}
 		rstick = newStick2;
 		// The rotation callback fires every frame, even when rstick has not changed.

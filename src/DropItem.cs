@@ -45,8 +45,9 @@ public class DropItem : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D c)
 	{
-		// Touching the player starts the pull; several triggers can start several coroutines.
+		// Touching the player starts the pull; a later trigger restarts it, so one pull picks up.
 		if (c.gameObject.tag == "Player") {
+			StopAllCoroutines();
 			StartCoroutine(followToPlayer());
 		}
 	}

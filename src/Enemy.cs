@@ -139,6 +139,9 @@ public class Enemy : DragonBase {
     /// it.
     /// </summary>
     public virtual void damage(float value){
+        // An enemy that an earlier hit killed waits for its Destroy at the end of the frame; later
+        // hits of that frame find it at zero life and give no second kill.
+        if (!this.isBoss && this.getLife() <= 0) return;
         this.addLife(-value);
         
         GameManager.Instance.stage.showDamageNum(value, this.transform);

@@ -19,7 +19,6 @@ public class EnemyBulletSplit : EnemyBullet {
     }
     
     public override void finish() {
-        this.playExplode();
         // Each generation lives lifeFactor times as long as its parent; splitting stops once that
         // would fall to minLifeTime or below. With a factor below 1, e.g. 0.5, the chain always
         // ends.

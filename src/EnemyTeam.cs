@@ -18,6 +18,8 @@ public class EnemyTeam : MonoBehaviour
 	{
 		enemys.ToList().ForEach(t =>
         {
+            // Awake has already given this enemy its copy when the release calls this again.
+            if (t.GetComponent<EnemyTeamMotion>() != null) return;
             // A copy of the template component's runtime type is added to each child EnemyMotion
             // object, so subclass behavior is kept.
             EnemyTeamMotion result =  (EnemyTeamMotion)t.gameObject.AddComponent(teamMotion.GetType());

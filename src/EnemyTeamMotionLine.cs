@@ -51,5 +51,7 @@ public class EnemyTeamMotionLine : EnemyTeamMotion
 		this.lifetime = motion.lifetime;
 		this.maxV = motion.maxV;
 		this.maxAcc = motion.maxAcc;
+		this.followPlayer = motion.followPlayer;
+		this.trackPlayer = motion.trackPlayer;
 	}
 }

@@ -138,6 +138,8 @@ public class EquipPanel : MonoBehaviour {
 			if(!button.interactable){
 				Image image = unlock.GetComponent<Image>();
 				image.color = new Color(0.1f, 0.1f, 0.1f);
+			} else {
+				unlock.GetComponent<Image>().color = Color.white;
 			}
 
 			unlock.transform.Find("Text").gameObject.GetComponent<Text>().text = "" + getSoulCost();

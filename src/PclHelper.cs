@@ -39,8 +39,9 @@ public class PclHelper : MonoBehaviour
 
 	void Update()
 	{
-		// Looping systems never stop on their own, so they are never recycled here.
-		if (!main.main.loop && !main.isPlaying)
+		// Looping systems never stop on their own, so they are never recycled here; an object with
+		// no root system goes back at once each time it is spawned, as in Awake.
+		if (main == null || (!main.main.loop && !main.isPlaying))
 		{
 			this.gameObject.Recycle();
 		}

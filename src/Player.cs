@@ -237,13 +237,14 @@ public class Player : DragonBase
 			return;
 		}
 
+		bool changed = isGiant != enabled;
 		isGiant = enabled;
 		giantTime = 0f;
 		// The scale always comes from the size saved at startup, so toggling giant mode never
 		// compounds.
 		transform.localScale = enabled ? giantScale * normalScale : normalScale;
 		this.resetCharge();
-		GameSound.Instance.playSe(seGiant);
+		if (changed) GameSound.Instance.playSe(seGiant);
 
 		if (!isGiant)
 		{
@@ -251,7 +252,7 @@ public class Player : DragonBase
 		}
 
 		//巨大化ParticleSystem
-		Util.playParticleSystem(pclGiant, transform.position, this.gameObject);
+		if (changed) Util.playParticleSystem(pclGiant, transform.position, this.gameObject);
 
 		//色
 		this.GetComponent<SpriteRenderer>().color = (isGiant) ? giantColor : Color.white;
@@ -503,10 +504,11 @@ public class Player : DragonBase
 		}
 
 		//子機落とす
+		int childCountBeforeHit = childs.Count;
 		this.deleteChild();
 
 		//子機が0(本体維持時)
-		if (childs.Count <= 0)
+		if (childCountBeforeHit <= 0)
 		{
 			StageState state = GameManager.Instance.stage.state;
 			if (state == StageState.Battle || state == StageState.BossBattle)
@@ -687,9 +689,9 @@ public class Player : DragonBase
 				waitReload = gun.interval;
 			}
 		}
-		else if(isGiant)
+		else if(isGiant && !openFire)
 		{
-			// Stops the giant shot's loop sound in frames where no giant shot is fired.
+			// Stops the giant shot's loop sound once fire is released; it plays on between shots.
 			GameManager.Instance.stage.stopSeShotLoop();
 		}
 

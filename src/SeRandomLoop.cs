@@ -51,6 +51,7 @@ public class SeRandomLoop : MonoBehaviour {
         }
         if (clips_area.Count == 0)
         {
+            source.clip = null;
             source.Stop();
             return;
         }

@@ -351,7 +351,10 @@ public class StageCanvas : MonoBehaviour {
         Util.setImageAlpha(GameObject.Find("WarningLineBottom"), alpha);
     }
 
+    bool outOfBoundsVisible;
+
     public void showOutOfBoundsWarning(bool visible) {
+        outOfBoundsVisible = visible;
         var group = transform.Find("OutOfBoundsWarning").GetComponent<CanvasGroup>();
         if (visible) {
             group.gameObject.SetActive(true);
@@ -366,8 +369,8 @@ public class StageCanvas : MonoBehaviour {
             ));
         }
         else {
-            // The object is deactivated only once the fade out finishes. Hiding and then quickly
-            // showing again can leave that deactivation pending.
+            // The object is deactivated only once the fade out finishes, and only if no show has
+            // come since.
             iTween.ValueTo(gameObject, iTween.Hash(
                     "from", group.alpha,
                     "to", 0f,
@@ -385,7 +388,7 @@ public class StageCanvas : MonoBehaviour {
     }
 
     public void deactivateOutOfBoundsWarning() {
-        transform.Find("OutOfBoundsWarning").gameObject.SetActive(false);
+        if (!outOfBoundsVisible) transform.Find("OutOfBoundsWarning").gameObject.SetActive(false);
     }
 
     public void toWinState() {
@@ -394,9 +397,9 @@ public class StageCanvas : MonoBehaviour {
         pauseButton.SetActive(false);
         lifeSlider.gameObject.SetActive(false);
         dirSign.SetActive(false);
-        // The Win object is moved off screen before activation, so it never shows one frame at its
-        // resting place.
-        transform.Find("Win").GetComponent<RectTransform>().anchoredPosition = new Vector2(-canvasWidth, 0);
+        // The Win text, which winScroll moves, is put off screen before activation, so it never
+        // shows one frame at its resting place.
+        transform.Find("Win").Find("text").GetComponent<RectTransform>().anchoredPosition = new Vector2(-canvasWidth, 0);
         transform.Find("Win").gameObject.SetActive(true);
         transform.Find("Boss").gameObject.SetActive(false);
 

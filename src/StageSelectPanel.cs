@@ -73,9 +73,10 @@ public class StageSelectPanel : MonoBehaviour {
 			buttons[i].SetActive( getStageNumber(i) <= lastStage );
 		}
 
-		// Clamped to slot 6 because the unlocked stage count can exceed the seven slots.
+		// The last unlocked stage's slot on this page, clamped to slot 6 because the unlocked stage
+		// count can exceed the seven slots.
 		Util.setHorizontalNavi(
-			buttons[Mathf.Min(6,lastStage)].GetComponent<Button>(),
+			buttons[Mathf.Min(6,lastStage - getStageNumber(0))].GetComponent<Button>(),
 			transform.Find("UpgradeButton").GetComponent<Button>());
 
 		selectStage = 0;

@@ -46,7 +46,7 @@ public class TouchController2 : Controller
 				stickCenter = stickTouch.Value.position;
 				stickEnabled = true;
 			}
-			else if (stickTouch.Value.phase != TouchPhase.Canceled) {
+			else if (stickEnabled && stickTouch.Value.phase != TouchPhase.Canceled) {
             	newStick = (stickTouch.Value.position - stickCenter) / stickRadius;
             	// Clamped because the finger can drag any distance away from the floating center.
             	newStick = Vector2.ClampMagnitude(newStick, 1f);

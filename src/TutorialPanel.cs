@@ -40,7 +40,7 @@ public class TutorialPanel : MonoBehaviour {
     }
 
     public void startStatusTutorial() {
-        StartCoroutine(statusTutorial());
+        StartCoroutine(statusTutorial(true));
     }
 
     public void startContinueTutorial() {
@@ -276,7 +276,7 @@ public class TutorialPanel : MonoBehaviour {
         GameObject.Find("SceneSwitcher").GetComponent<SceneSwitcher>().goTo("menu", false);
     }
 
-    private IEnumerator statusTutorial() {
+    private IEnumerator statusTutorial(bool alone = false) {
         // This requires a "Result" object that has a WinUpgradePanel child. When it is started
         // from the battle tutorial, that object exists after the stage reaches the Result state.
         var upgradePanel = GameObject.Find("Result").transform.Find("WinUpgradePanel").gameObject.GetComponent<UpgradePanel>();
@@ -369,6 +369,9 @@ public class TutorialPanel : MonoBehaviour {
         GameManager.Instance.data.tutorialStatus = false;
         Util.selectGameObject("ChangeShotButton");
         upgradePanel.gameObject.SetActive(false);
+        // Started on its own, it gives time back and hides the dragon here; the battle tutorial
+        // does that after its closing hint.
+        if (alone) setPause(false);
     }
 
     private IEnumerator continueTutorial() {

@@ -86,6 +86,15 @@ public class BattleTests
             foreach (var command in fire.Split('|')) Play.Do(command);
             Play.Wait(0.5f);
             Assert.True(Shots("BulletNormal").Length >= 3);
+            if (controller != "TouchController2") return;
+            // A finger that lands on the right half and slides onto the left does not move the player.
+            Play.Do("touch none");
+            Play.Wait(2f);
+            var at = player.transform.position;
+            Play.Do("touch 1500 500 began");
+            Play.Do("touch 700 240 moved");
+            Play.Wait(0.5f);
+            Assert.True(Vector2.Distance(at, player.transform.position) < 0.5f);
         }
         finally
         {

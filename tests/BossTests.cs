@@ -142,7 +142,10 @@ public class BossTests
         Assert.True(AchievementController.IsUnlocked("stageSea_boss"));
         Play.Wait(3.1f);
         Assert.True(Play.Active("Win"));
-        Play.Wait(8f);
+        // The banner has scrolled in to the middle of the screen.
+        Play.Wait(1.5f);
+        Assert.Equal(0f, Play.Get<RectTransform>("Win").anchoredPosition.x + Play.Get<RectTransform>("Win/text").anchoredPosition.x, 1);
+        Play.Wait(6.5f);
         Assert.Equal(StageState.Result, stage.state);
         Assert.True(Play.Active("WinNextButton"));
         Assert.False(Play.Active("WinContinueButton"));

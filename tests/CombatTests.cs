@@ -142,16 +142,26 @@ public class CombatTests
         Assert.Equal(life, p.getLife());
         Play.Wait(0.2f);
         Assert.Equal(Color.white, p.GetComponent<Renderer>().material.color);
+        // The last pod takes the hit for the power; the next hit takes power.
         hit();
-        Assert.Equal(0, Play.Data.childCount);
+        Assert.Equal((0, 2), (Play.Data.childCount, p.powerLevel));
+        Play.Wait(0.2f);
+        hit();
         Assert.Equal(1, p.powerLevel);
         Assert.Equal(1, Play.Data.runPower);
 
+        // Out, back in and out again before the warning has faded: it stays.
+        Func<bool> outside = () => (bool)typeof(Stage).GetField("outOfBounds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(stage);
         Play.Do("axis Horizontal 1");
-        Play.Wait(5f);
+        Play.Until(outside, 6f);
+        Play.Do("axis Horizontal -1");
+        Play.Until(() => !outside());
+        Play.Do("axis Horizontal 1");
+        Play.Until(outside);
+        Play.Wait(1f);
         Assert.True(Play.Active("OutOfBoundsWarning"));
         Assert.True(p.getLife() < life - 1f);
-        Play.Wait(3f);
+        Play.Wait(4f);
         Assert.Equal(StageState.Lose, stage.state);
         Assert.Equal(deadCount + 1, deaths.CurrentCount);
         Assert.Equal("", Play.Data.runBullet);
@@ -210,6 +220,18 @@ public class CombatTests
         Assert.True(enemy == null);
         Play.Until(() => p.powerLevel == 1, 1f);
 
+        // Two shots that reach a dying enemy in one frame kill it once.
+        p.gun = GameManager.Instance.findShot("GunDouble");
+        enemy = Play.Spawn<Enemy>("Enemy_EnemyMotionWander", p.transform.position + new Vector3(20f, 0f, 0f));
+        Play.Wait(1 / 60f);
+        enemy.stop(true);
+        enemy.damage(enemy.getLife() - 0.1f);
+        int defeats = stage.defeatCount;
+        Play.Do("axis RightHorizontal 1");
+        Play.Until(() => enemy == null, 1f);
+        Assert.Equal(defeats + 1, stage.defeatCount);
+        Play.Do("axis RightHorizontal 0");
+
         UnityEngine.Random.InitState(3);
         for (int i = 0; i < 20; i++) Play.Spawn<Enemy>("Enemy_EnemyMotionWander", new Vector3(60f, 0f, 0f)).kill();
         Assert.InRange(Object.FindObjectsOfType<ItemSoul>().Length, 1, 8);
@@ -255,6 +277,7 @@ public class CombatTests
         var row = team.GetComponentsInChildren<Enemy>();
         foreach (var e in row)
         {
+            Assert.Single(e.GetComponents<EnemyTeamMotion>());
             Assert.IsType<EnemyTeamMotionLine>(MotionOf(e));
             Assert.True(e.getVelocity().normalized.y > 0.95f);
         }
