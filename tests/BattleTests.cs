@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The battle in a stage scene (issue #6): the stage start, the controls and the shots.
+// The battle in a stage scene: the stage start, the controls and the shots.
 public class BattleTests
 {
     static Bullet[] Shots(string name)

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The stage select screen and the upgrade shop (issue #5).
+// The stage select screen and the upgrade shop.
 public class ShopTests
 {
     static Transform Content(string list)
