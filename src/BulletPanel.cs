@@ -11,15 +11,15 @@ public class BulletPanel : EquipPanel {
 	}
 	
 	public override bool isEquipped() {
-		return MBSingleton<GameManager>.Instance.data.equippedBullet == bullet.name;
+		return GameManager.Instance.data.equippedBullet == bullet.name;
 	}
 	
 	public override bool isUnlocked() {
-		return MBSingleton<GameManager>.Instance.data.isUnlockedBullet(bullet.name);
+		return GameManager.Instance.data.isUnlockedBullet(bullet.name);
 	}
 	
 	public override void equip() {
-		MBSingleton<GameManager>.Instance.data.equippedBullet = bullet.name;
+		GameManager.Instance.data.equippedBullet = bullet.name;
 	}
 	
 	/// <summary>
@@ -27,7 +27,7 @@ public class BulletPanel : EquipPanel {
 	/// rely on canUnlock.
 	/// </summary>
 	public override void unlock() {
-		GameData gdata = MBSingleton<GameManager>.Instance.data;
+		GameData gdata = GameManager.Instance.data;
 		gdata.unlockedBullets.Add(bullet.name);
 		gdata.souls -= bullet.coin;
 		AchievementController.UnLockAchieve(bullet.name); // アチーブメントの開放

@@ -14,6 +14,6 @@ public class DebugStageButton : MonoBehaviour {
 	}
 
 	public void onClick(){
-		MBSingleton<GameManager>.Instance.loadStage(stage, substage);
+		GameManager.Instance.loadStage(stage, substage);
 	}
 }

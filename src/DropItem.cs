@@ -26,14 +26,14 @@ public class DropItem : MonoBehaviour
 	void Update()
 	{
 		// lifetime
-		this.lifetime -= MBSingleton<GameTime>.Instance.battle.delta;
+		this.lifetime -= GameTime.Instance.battle.delta;
 		if (lifetime <= 0.0f) {
 			this.deleteItem();
 			return;
 		}
 
 		// scale
-		float s = scale0 * (1.0f + Mathf.Cos(10.0f * MBSingleton<GameTime>.Instance.battle.time) * 0.1f);
+		float s = scale0 * (1.0f + Mathf.Cos(10.0f * GameTime.Instance.battle.time) * 0.1f);
 		this.gameObject.transform.localScale = new Vector3(s, s, 1.0f);
 	}
 
@@ -54,14 +54,14 @@ public class DropItem : MonoBehaviour
 
 	void pickItem()
 	{
-		MBSingleton<GameSound>.Instance.playSe(seUse);
+		GameSound.Instance.playSe(seUse);
 		this.useItem();
 		Destroy(this.gameObject);
 	}
 
 	IEnumerator followToPlayer()
 	{
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 		// Pulls toward the player at 100 units per second in unscaled frame time until within 2
 		// units, then picks up.
 		while (2f < Vector2.Distance(transform.position, pl.transform.position)) {

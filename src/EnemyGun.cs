@@ -32,7 +32,7 @@ public class EnemyGun : MonoBehaviour
 		if (bullet == null) {
 			return;
 		}
-		waitReload -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitReload -= GameTime.Instance.battle.delta;
 		if (waitReload <= 0) {
 			waitReload = interval;
 			shot(enemy, bullet);

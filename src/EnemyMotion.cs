@@ -36,7 +36,7 @@ public class EnemyMotion : MonoBehaviour
 
 	protected Vector2 targetPos
 	{
-		get { return MBSingleton<GameManager>.Instance.stage.player.transform.position; }
+		get { return GameManager.Instance.stage.player.transform.position; }
 	}
 
 	/// <summary>

@@ -27,7 +27,7 @@ public class EnemyMotionBossGrass : EnemyMotionBoss
 	public override void moveAttack(Enemy enemy)
 	{
 		if (0 < waitDash) {
-			waitDash -= MBSingleton<GameTime>.Instance.battle.delta;
+			waitDash -= GameTime.Instance.battle.delta;
 			enemy.lookAt(targetPos);
 		} else {
 			Vector2 currDir = enemy.getDirection();
@@ -35,7 +35,7 @@ public class EnemyMotionBossGrass : EnemyMotionBoss
 
 			// The dash heading turns toward the target by at most dashAngVelocity per second, so a
 			// fast player can sidestep it.
-			Vector2 newDir = Util.rotateToClamp(currDir, aimDir, dashAngVelocity * MBSingleton<GameTime>.Instance.battle.delta);
+			Vector2 newDir = Util.rotateToClamp(currDir, aimDir, dashAngVelocity * GameTime.Instance.battle.delta);
 			enemy.move(newDir);
 		}
 	}

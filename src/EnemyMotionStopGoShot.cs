@@ -46,7 +46,7 @@ public class EnemyMotionStopGoShot : EnemyMotion
 			}
 		}
 
-		waitTime -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitTime -= GameTime.Instance.battle.delta;
 		if (waitTime <= 0f) {
 			running = !running;
 			if (running) {

@@ -11,7 +11,7 @@ public class EnemyMotionTargetLine : EnemyMotion
 	{
 		// The direction is only changed once per interval; between changes the enemy keeps its
 		// last move.
-		waitInterval -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitInterval -= GameTime.Instance.battle.delta;
 		if (waitInterval <= 0) {
 			waitInterval = interval;
 			if (random) {

@@ -14,7 +14,7 @@ public class EnemyMotionTargetLineBack : EnemyMotion
 	public override void move(Enemy enemy)
 	{
 		// Distance and state are only checked once per interval, not every frame.
-		waitInterval -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitInterval -= GameTime.Instance.battle.delta;
 		if (waitInterval <= 0) {
 			waitInterval = interval;
 

@@ -11,7 +11,7 @@ public class EnemyMotionTargetWave : EnemyMotion
 	{
 		var pt = GameManager.Instance.stage.player.transform.position;
 		Vector2 dir = ((Vector2)(pt - this.transform.position)).normalized;
-		waveTime += MBSingleton<GameTime>.Instance.battle.delta;
+		waveTime += GameTime.Instance.battle.delta;
 		// Sways around the player direction by up to half of waveAngle each side, e.g. waveAngle 1
 		// gives plus or minus 0.5.
 		float v = 0.5f * waveAngle * Mathf.Cos(angVelocity * waveTime);

@@ -28,9 +28,9 @@ public class EnemyMotionWander : EnemyMotion
 
 	public override void move(Enemy enemy)
 	{
-		moveDir.update(MBSingleton<GameTime>.Instance.battle.delta);
+		moveDir.update(GameTime.Instance.battle.delta);
 
-		waitTime -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitTime -= GameTime.Instance.battle.delta;
 		if (waitTime <= 0) {
 			moveDir.look(randomDirection());
 			waitTime = interval;

@@ -29,8 +29,8 @@ public class EnemyMotionWanderShot : EnemyMotion
 
 	public override void move(Enemy enemy)
 	{
-		moveDir.update(MBSingleton<GameTime>.Instance.battle.delta);
-		waitTime -= MBSingleton<GameTime>.Instance.battle.delta;
+		moveDir.update(GameTime.Instance.battle.delta);
+		waitTime -= GameTime.Instance.battle.delta;
 
 		// Within radius the enemy stops wandering and faces the target; with fix it is also held
 		// still.

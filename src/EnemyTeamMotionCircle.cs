@@ -13,7 +13,7 @@ public class EnemyTeamMotionCircle : EnemyTeamMotion
 		// rate.
 		var dir = Util.rotate(enemy.getDirection(), Mathf.Deg2Rad * angle);
 		enemy.move(dir);
-		addVelocity += MBSingleton<GameTime>.Instance.battle.delta * maxV;
+		addVelocity += GameTime.Instance.battle.delta * maxV;
 		var maxVelocity = enemy.maxVelocity;
 		// Passes the current values back, so speed and acceleration stay as they are.
 		enemy.setMaxVelocity(maxVelocity, enemy.moveAcc);

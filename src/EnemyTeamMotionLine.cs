@@ -33,8 +33,8 @@ public class EnemyTeamMotionLine : EnemyTeamMotion
 			} 
 		}
 		enemy.move(dir);
-		addVelocity += MBSingleton<GameTime>.Instance.battle.delta * maxV;
-		addMoveAcc += MBSingleton<GameTime>.Instance.battle.delta * maxAcc;
+		addVelocity += GameTime.Instance.battle.delta * maxV;
+		addMoveAcc += GameTime.Instance.battle.delta * maxAcc;
 		var maxVelocity = enemy.maxVelocity;
 		// Speed and acceleration both grow by maxAcc per second; maxV adds to addVelocity, which
 		// is not read here.

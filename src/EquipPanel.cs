@@ -50,7 +50,7 @@ public class EquipPanel : MonoBehaviour {
 	// 開放可能かどうか
 	public bool canUnlock() {
 		// A cost equal to the current souls still counts as affordable.
-		return getSoulCost() <= MBSingleton<GameManager>.Instance.data.souls;
+		return getSoulCost() <= GameManager.Instance.data.souls;
 	}
 
 	// テキストフィールドに名前をセット
@@ -75,18 +75,18 @@ public class EquipPanel : MonoBehaviour {
 
 	// 装備項目を直接押下したとき
 	public void clickEquip() {
-		MBSingleton<GameSound>.Instance.playSe(MBSingleton<GameSound>.Instance.seEquip);
+		GameSound.Instance.playSe(GameSound.Instance.seEquip);
 		equip();
 		// Every sibling panel is refreshed, because equipping one item clears the equipped mark on
 		// the others.
 		updateAllEquips();
 		// Saved right away so the chosen item stays after a restart.
-		MBSingleton<GameManager>.Instance.data.save();
+		GameManager.Instance.data.save();
 	}
 	
 	// 開放項目を直接押下したとき(開放可能かによって処理変更がかかる)
 	public void clickUnlock() {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		upgradePanel.showUnlockDialog(this);
 	}
 

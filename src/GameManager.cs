@@ -144,7 +144,7 @@ public class GameManager : MBSingleton<GameManager>
         Stage.subStageNumber = subStage;
         // While the tutorial flag is set the tutorial scene loads whatever stage was asked for,
         // though the stage numbers are still stored first.
-        if (MBSingleton<GameManager>.Instance.data.tutorialTitle)
+        if (GameManager.Instance.data.tutorialTitle)
         {
             SceneManager.LoadScene("stageTutorial");
         }

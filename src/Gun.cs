@@ -43,8 +43,8 @@ public class Gun : MonoBehaviour
 	public void shotBullet(Vector2 pos, Vector2 dir, GameObject bullet)
 	{
 		var inst = Instantiate(bullet, pos, Quaternion.identity) as GameObject;
-		float power = MBSingleton<GameManager>.Instance.stage.player.power;
-		var playerVelocity = MBSingleton<GameManager>.Instance.stage.player.getVelocity();
+		float power = GameManager.Instance.stage.player.power;
+		var playerVelocity = GameManager.Instance.stage.player.getVelocity();
 
 		// The player velocity along the shot direction is added, so firing while moving forward
 		// gives faster bullets.
@@ -55,7 +55,7 @@ public class Gun : MonoBehaviour
 
 	public virtual void PowerUp()
 	{
-		Player pl = MBSingleton<GameManager>.Instance.stage.player;
+		Player pl = GameManager.Instance.stage.player;
 		// Looks up the row whose GunName occurs in this object name; the first match wins.
 		var data =
 			ConfigController.GetConfigs<Sys_GunPowerup>().Values.FirstOrDefault(t => name.Contains(t.GunName));

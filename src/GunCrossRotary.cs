@@ -10,14 +10,14 @@ public class GunCrossRotary : Gun
 	public override void shot(Vector2 pos, Vector2 dir, GameObject bullet)
 	{
 		if (toLeft) {
-			currentAngle += MBSingleton<GameTime>.Instance.battle.delta * angVelocity;
+			currentAngle += GameTime.Instance.battle.delta * angVelocity;
 			// currentAngle swings between -angle and angle at angVelocity per second, moving only
 			// while firing.
 			if (angle <= currentAngle) {
 				toLeft = false;
 			}
 		} else {
-			currentAngle -= MBSingleton<GameTime>.Instance.battle.delta * angVelocity;
+			currentAngle -= GameTime.Instance.battle.delta * angVelocity;
 			if (currentAngle <= -angle) {
 				toLeft = true;
 			}

@@ -11,12 +11,12 @@ public class GunRotary : Gun
 	{
 		// Same sweep as the cross rotary but with one bullet.
 		if (toLeft) {
-			currentAngle += MBSingleton<GameTime>.Instance.battle.delta * angVelocity;
+			currentAngle += GameTime.Instance.battle.delta * angVelocity;
 			if (angle <= currentAngle) {
 				toLeft = false;
 			}
 		} else {
-			currentAngle -= MBSingleton<GameTime>.Instance.battle.delta * angVelocity;
+			currentAngle -= GameTime.Instance.battle.delta * angVelocity;
 			if (currentAngle <= -angle) {
 				toLeft = true;
 			}

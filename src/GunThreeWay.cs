@@ -18,7 +18,7 @@ public class GunThreeWay : Gun
 
 	public override void shot(Vector2 pos, Vector2 dir, GameObject bullet)
 	{
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 		var plPos = (Vector2)pl.transform.position;
 		var diff = pos - plPos;
 		// The right stick sets the aim; while the mouse is held and the stick is idle, the mouse
@@ -41,7 +41,7 @@ public class GunThreeWay : Gun
 	public override void PowerUp()
 	{
 		base.PowerUp();
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 
 		// The needed turn is set from the current level, so raising and lowering both follow it:
 		// 30 degrees at level 0, less angleRate per level.

@@ -22,17 +22,17 @@ public class HeaderPanel : MonoBehaviour {
 
 	// スタミナを確認
 	void checkStamina(){
-		MBSingleton<GameManager>.Instance.data.checkStaminaTimer();
+		GameManager.Instance.data.checkStaminaTimer();
 		updateStamina();
 	}
 
 	// スタミナ部分の表示
 	void updateStamina(){
-		GameData data = MBSingleton<GameManager>.Instance.data;
+		GameData data = GameManager.Instance.data;
 
 		Transform staminaFrame = transform.Find("Stamina");
 		if(data.stamina < data.staminaMax){
-			long t = MBSingleton<GameManager>.Instance.data.getCurrentStaminaTimerSec();
+			long t = GameManager.Instance.data.getCurrentStaminaTimerSec();
 			// Shows the time left as mm:ss before the count, e.g. 125 s gives "02:05 3 / 5".
 			string str = string.Format("{2:00}:{3:00} {0} / {1} ", data.stamina, data.staminaMax, t / 60, t % 60);
 			staminaFrame.Find("Text").GetComponent<Text>().text = str;
@@ -44,7 +44,7 @@ public class HeaderPanel : MonoBehaviour {
 	}
 
 	public void updateHeader(){
-		GameData data = MBSingleton<GameManager>.Instance.data;
+		GameData data = GameManager.Instance.data;
 		transform.Find("Soul").Find("Text").GetComponent<Text>().text = "" + data.souls;
 		transform.Find("Jewel").Find("Text").GetComponent<Text>().text = "" + data.jewels;
 

@@ -6,7 +6,7 @@ public class ItemLife : DropItem
 
 	public override void useItem()
 	{
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 		// life is a fraction of max life, e.g. 0.25 heals a quarter.
 		pl.heal(pl.maxLife * life);
 	}

@@ -4,7 +4,7 @@ public class ItemPowerUp : DropItem
 {
 	public override void useItem()
 	{
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 		pl.PowerUp();
 		Debug.Log("Power Up!!");
 	}

@@ -7,7 +7,7 @@ public class ItemShield : DropItem
 
 	public override void useItem()
 	{
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 		pl.setItemShield(time);
 		// The effect is attached to the player so it follows them.
 		Util.playParticleSystem(pcls, pl.transform.position, pl.gameObject);

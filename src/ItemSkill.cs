@@ -6,7 +6,7 @@ public class ItemSkill : DropItem
 
 	public override void useItem()
 	{
-		var pl = MBSingleton<GameManager>.Instance.stage.player;
+		var pl = GameManager.Instance.stage.player;
 		// gage is a fraction of the full gauge, truncated to int; the add is not capped at the
 		// max.
 		pl.addGageNoLimit((int)(pl.gageMax * gage));

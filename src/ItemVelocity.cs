@@ -9,7 +9,7 @@ public class ItemVelocity : DropItem {
 	// プレイヤーがこのアイテムを使用した状態
 	public override void useItem(){
 		// The bonus is handed to the player along with its acceleration and duration.
-		Player player = MBSingleton<GameManager>.Instance.stage.player;
+		Player player = GameManager.Instance.stage.player;
 		player.addBonusMaxVelocity(bonusVelocity, bonusAcc, bonusTime);
 	}
 }

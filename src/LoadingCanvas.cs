@@ -41,7 +41,7 @@ public class LoadingCanvas : MonoBehaviour {
 	}
 
 	void Start () {
-		if(MBSingleton<GameManager>.Instance.data.tutorialTitle){
+		if(GameManager.Instance.data.tutorialTitle){
 			setLoadingScreen(false);
 			StartCoroutine(loadTutorialStage());
 		}else{

@@ -12,7 +12,7 @@ public class Manual : MonoBehaviour {
 		image0 = transform.Find("image0").gameObject;
 		image1 = transform.Find("image1").gameObject;
 
-		setIndex(MBSingleton<GameManager>.Instance.data.manualIndex);
+		setIndex(GameManager.Instance.data.manualIndex);
 		InitManualSprite();
 
 	}
@@ -32,13 +32,13 @@ public class Manual : MonoBehaviour {
 		i %= disappearable ? 3 : 2;
 		image0.SetActive(i == 0);
 		image1.SetActive(i == 1);
-		MBSingleton<GameManager>.Instance.data.manualIndex = i;
+		GameManager.Instance.data.manualIndex = i;
 	}
 
 	// Update is called once per frame
 	void Update () {
 		if(InputManagerExtension.PlayerActions.Manual.WasPressed){
-			setIndex(MBSingleton<GameManager>.Instance.data.manualIndex + 1);
+			setIndex(GameManager.Instance.data.manualIndex + 1);
 		}
 	}
 }

@@ -18,14 +18,14 @@ public class MenuCanvas : MonoBehaviour {
 
 	void Awake() {
 		// ハイスコア更新
-		if(MBSingleton<GameManager>.Instance.data.highscore < Stage.score){
-			MBSingleton<GameManager>.Instance.data.highscore = Stage.score;
-			MBSingleton<GameManager>.Instance.data.save();
+		if(GameManager.Instance.data.highscore < Stage.score){
+			GameManager.Instance.data.highscore = Stage.score;
+			GameManager.Instance.data.save();
 		}
 		Stage.resetScore();
 
 		Transform bt = transform.Find("ButtonPanel");
-		bt.Find("Frame").Find("HighScoreText").GetComponent<Text>().text = "High Score " + MBSingleton<GameManager>.Instance.data.highscore;
+		bt.Find("Frame").Find("HighScoreText").GetComponent<Text>().text = "High Score " + GameManager.Instance.data.highscore;
 		
 		// Resets timeScale in case a paused game was left for this menu.
 		Time.timeScale = 1; // ポーズ解除
@@ -48,7 +48,7 @@ public class MenuCanvas : MonoBehaviour {
 		currentSelected = null;
 		
 		// ステージセクすが未解禁なら開始してまもなくは開かない
-		if (!MBSingleton<GameManager>.Instance.data.enabledStageSelect) {
+		if (!GameManager.Instance.data.enabledStageSelect) {
 			// The button is only hidden; it stays in buttons so the text indices still match.
 			buttons[1].SetActive(false);
 		}
@@ -65,7 +65,7 @@ public class MenuCanvas : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmStageSelect, 0.5f);
+		GameSound.Instance.playBgm(GameSound.Instance.bgmStageSelect, 0.5f);
 		StartCoroutine(showPanelCr());
 	}
 	
@@ -94,7 +94,7 @@ public class MenuCanvas : MonoBehaviour {
 	}
 
 	void showPanel(){
-		if(MBSingleton<GameManager>.Instance.data.tutorialTitle){
+		if(GameManager.Instance.data.tutorialTitle){
 			// 初回起動ならチュートリアルを表示する
 			GameObject obj = transform.Find("TutorialPanel").gameObject;
 			obj.SetActive(true);
@@ -104,7 +104,7 @@ public class MenuCanvas : MonoBehaviour {
 		int width = Screen.width;
 		GameObject panel = transform.Find("ButtonPanel").gameObject;
 		// The slide-in only plays when there is no tutorial; otherwise the panel just appears.
-		if(!MBSingleton<GameManager>.Instance.data.tutorialTitle){
+		if(!GameManager.Instance.data.tutorialTitle){
 			panel.GetComponent<RectTransform>().anchoredPosition = new Vector2(-width, 0);
 			iTween.ValueTo (gameObject, iTween.Hash (
 				"from", -width,
@@ -125,8 +125,8 @@ public class MenuCanvas : MonoBehaviour {
 	}
 	
 	public void buttonPosComplete () {
-		if(!MBSingleton<GameManager>.Instance.data.tutorialTitle){
-			if(MBSingleton<GameManager>.Instance.data.enabledStageSelect){
+		if(!GameManager.Instance.data.tutorialTitle){
+			if(GameManager.Instance.data.enabledStageSelect){
 				Util.selectGameObject("StageSelectButton");
 			}else{
 				Util.selectGameObject("NewGameButton");
@@ -144,7 +144,7 @@ public class MenuCanvas : MonoBehaviour {
 	
 	void goToStageSelect(){
 		// Medal count is cleared stages over stages per round, e.g. 25 over 12 gives 2.
-		StageSelectPanel.clearMedal = MBSingleton<GameManager>.Instance.data.stages / (Stage.lastStageNumber + 1);
+		StageSelectPanel.clearMedal = GameManager.Instance.data.stages / (Stage.lastStageNumber + 1);
 		switcher.goTo("stageSelect", true);
 	}
 	
@@ -153,17 +153,17 @@ public class MenuCanvas : MonoBehaviour {
 	}
 
 	public void pushNewGame () {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		goToNewGame();
 	}
 	
 	public void pushStageSelect () {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		goToStageSelect();
 	}
 	
 	public void pushStatus () {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		switcher.goTo("status", false);
 	}
 	
@@ -171,17 +171,17 @@ public class MenuCanvas : MonoBehaviour {
 	/// This button opens the quit dialog.
 	/// </summary>
 	public void pushShop () {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		showQuitDialog();
 	}
 
 	public void pushReplay () {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		switcher.goTo("replay", false);
 	}
 	
 	public void pushMe () {
-		MBSingleton<GameSound>.Instance.playSe(MBSingleton<GameSound>.Instance.seStartButton);
+		GameSound.Instance.playSe(GameSound.Instance.seStartButton);
 		showPanel();
 	}
 
@@ -195,10 +195,10 @@ public class MenuCanvas : MonoBehaviour {
 	}
 
 	public void closeQuitDialog(bool yes){
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		if(yes){
 			// Data is saved before going back to the title.
-			MBSingleton<GameManager>.Instance.data.save();
+			GameManager.Instance.data.save();
 			transform.Find("QuitDialog").gameObject.SetActive(false);
 			goToTitle();
 		}else{

@@ -18,7 +18,7 @@ public class Skill : MonoBehaviour {
 	public bool running;
 	
 	public void playPclSkill() {
-		Player player = MBSingleton<GameManager>.Instance.stage.player;
+		Player player = GameManager.Instance.stage.player;
 		Util.playParticleSystem(pclSkill, player.transform.position, player.gameObject);
 	}
 

@@ -11,7 +11,7 @@ public class SkillBurst : Skill {
 		base.startSkill();
 		
 		// 弾の発射
-		Player player = MBSingleton<GameManager>.Instance.stage.player;
+		Player player = GameManager.Instance.stage.player;
 		for(int i = 0; i < fireSize; i++){
 			// Angle step is a full turn divided by the count, e.g. 8 bullets gives 45 degrees
 			// apart; fireSize 0 fires nothing.

@@ -18,9 +18,9 @@ public class SkillFire : Skill {
 	}
 
 	public override void use(){
-		Player player = MBSingleton<GameManager>.Instance.stage.player;
+		Player player = GameManager.Instance.stage.player;
 
-		time -= MBSingleton<GameTime>.Instance.battle.delta;
+		time -= GameTime.Instance.battle.delta;
 		if(time <= 0){
 			player.shot();
 			count--;

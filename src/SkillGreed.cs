@@ -6,7 +6,7 @@ public class SkillGreed : Skill {
 	public override void startSkill(){
 		base.startSkill();
 		
-		Stage stage = MBSingleton<GameManager>.Instance.stage;
+		Stage stage = GameManager.Instance.stage;
 		// Converts a share of the current coin into souls, truncated, e.g. 250 coin at rate 0.2
 		// gives 50.
 		int num = (int)(stage.coin * soulRate);

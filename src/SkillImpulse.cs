@@ -28,7 +28,7 @@ public class SkillImpulse : Skill {
 
 		// Damage only applies when power is positive; the push still runs otherwise.
 		if(power > 0){
-			Stage stage = MBSingleton<GameManager>.Instance.stage;
+			Stage stage = GameManager.Instance.stage;
 			Vector3 pos = stage.player.transform.position;
 			foreach (Transform child in stage.enemies.transform) {
 				// Distance is measured in 2D, so depth is ignored.
@@ -44,13 +44,13 @@ public class SkillImpulse : Skill {
 
 	public override void use(){
 		// Time counts down on battle time, not frame time.
-		waitTime -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitTime -= GameTime.Instance.battle.delta;
 		if(waitTime <= 0){
 			running = false;
 			return;
 		}
 
-		Stage stage = MBSingleton<GameManager>.Instance.stage;
+		Stage stage = GameManager.Instance.stage;
 		Vector3 ipos = stage.player.transform.position;
 		
 		// 敵から遠ざける

@@ -15,24 +15,24 @@ public class SkillShield : Skill {
 	public override void startSkill(){
 		base.startSkill();
 
-		MBSingleton<GameManager>.Instance.stage.player.shielded = true;
+		GameManager.Instance.stage.player.shielded = true;
 		waitTime = duration;
 
 		// 移動速度上昇
 		if(dash){
-			MBSingleton<GameManager>.Instance.stage.player.setMaxVelocity(velocity, acc);
+			GameManager.Instance.stage.player.setMaxVelocity(velocity, acc);
 		}
 	}
 	
 	public override void use(){
-		waitTime -= MBSingleton<GameTime>.Instance.battle.delta;
+		waitTime -= GameTime.Instance.battle.delta;
 		// Shield and dash speed are reset together when time runs out; if dash is changed
 		// mid-skill the reset may not match.
 		if(waitTime <= 0){
 			running = false;
-			MBSingleton<GameManager>.Instance.stage.player.shielded = false;
+			GameManager.Instance.stage.player.shielded = false;
 			if(dash){
-				MBSingleton<GameManager>.Instance.stage.player.resetMaxVelocity();
+				GameManager.Instance.stage.player.resetMaxVelocity();
 			}
 			return;
 		}

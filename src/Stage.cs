@@ -138,7 +138,7 @@ public class Stage : MonoBehaviour
         var auSource = audioSourceObj.AddComponent<AudioSource>();
         auSource.clip = clip;
         auSource.loop = loop;
-        auSource.volume = volume / 0.5f * MBSingleton<GameManager>.Instance.data.soundVolume;
+        auSource.volume = volume / 0.5f * GameManager.Instance.data.soundVolume;
         return auSource;
     }
 
@@ -160,7 +160,7 @@ public class Stage : MonoBehaviour
         isLookingAtPlayer = false;
 
         // チュートリアルの場合の例外処理
-        if (MBSingleton<GameManager>.Instance.data.tutorialTitle)
+        if (GameManager.Instance.data.tutorialTitle)
         {
             stageNumber = 0;
             subStageNumber = 0;
@@ -225,14 +225,14 @@ public class Stage : MonoBehaviour
         // ゲーム開始時に自機を配置
         player = Instantiate(playerObj, new Vector3(0, 0, 0), Quaternion.identity).GetComponent<Player>();
 
-        MBSingleton<GameManager>.Instance.stage = this;
+        GameManager.Instance.stage = this;
 
         player.InitPowerUp();
 
-        MBSingleton<GameSound>.Instance.setBgmVolume(bgmVolume);
+        GameSound.Instance.setBgmVolume(bgmVolume);
         // BGM, enemy groups and boss level all use stageNumber % 7, so a replayed stage reuses the
         // same stage's music and enemy group while clearMedal rises.
-        MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmStages[stageNumber % 7]);
+        GameSound.Instance.playBgm(GameSound.Instance.bgmStages[stageNumber % 7]);
 
         stageTime = 0.0f;
         currentStateTime = startTime;
@@ -303,7 +303,7 @@ public class Stage : MonoBehaviour
     {
         // timeScale 0 means paused. No timers or camera updates run.
         if (Time.timeScale == 0.0f) return;  // ポーズ中は更新しない
-        stageTime += MBSingleton<GameTime>.Instance.battle.delta;
+        stageTime += GameTime.Instance.battle.delta;
 
         // In Result nothing moves, including the camera and map.
         if (state == StageState.Result) return;
@@ -359,7 +359,7 @@ public class Stage : MonoBehaviour
             // This is forced off on every boss frame, so nothing can restart enemy spawning during
             // the boss fight.
             enemyGen.running = false;
-            bossShoutTime -= MBSingleton<GameTime>.Instance.battle.delta;
+            bossShoutTime -= GameTime.Instance.battle.delta;
             if (bossShoutTime <= 0)
             {
                 playSe(seBossShout);
@@ -385,7 +385,7 @@ public class Stage : MonoBehaviour
         }
 
         // Only the Start state acts on this timer: once startTime runs out, battle begins.
-        currentStateTime -= MBSingleton<GameTime>.Instance.battle.delta;
+        currentStateTime -= GameTime.Instance.battle.delta;
         if (currentStateTime <= 0.0f)
         {
             switch (state)
@@ -440,7 +440,7 @@ public class Stage : MonoBehaviour
             Camera.main.orthographicSize = begSize * (1.0f - t) + endSize * t;
             Camera.main.transform.position = begPos * (1.0f - t) + endPos * t;
 
-            time += MBSingleton<GameTime>.Instance.battle.delta;
+            time += GameTime.Instance.battle.delta;
             yield return null;
         }
         yield return new WaitForSeconds(1.0f);
@@ -455,7 +455,7 @@ public class Stage : MonoBehaviour
 
     IEnumerator playSeWarning()
     {
-        MBSingleton<GameSound>.Instance.stopBgm(0.5f);
+        GameSound.Instance.stopBgm(0.5f);
         seSourceWarning.Play();
 
         yield return new WaitForSeconds(3.0f);
@@ -466,11 +466,11 @@ public class Stage : MonoBehaviour
         // warning.
         if (subStageNumber == maxSubStage)
         {
-            MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmBoss);
+            GameSound.Instance.playBgm(GameSound.Instance.bgmBoss);
         }
         else
         {
-            MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmMidBoss);
+            GameSound.Instance.playBgm(GameSound.Instance.bgmMidBoss);
         }
     }
 
@@ -546,7 +546,7 @@ public class Stage : MonoBehaviour
 
         canvas.hideBossInfo();
 
-        MBSingleton<GameSound>.Instance.stopBgm(0.5f);
+        GameSound.Instance.stopBgm(0.5f);
 
         state = StageState.Ending;
 
@@ -557,7 +557,7 @@ public class Stage : MonoBehaviour
 
         Camera.main.orthographicSize = 25.0f;
 
-        MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmEnding);
+        GameSound.Instance.playBgm(GameSound.Instance.bgmEnding);
 
         canvas.hideInfo();
 
@@ -591,7 +591,7 @@ public class Stage : MonoBehaviour
 
         yield return new WaitForSeconds(2.0f);
 
-        MBSingleton<GameManager>.Instance.data.save();
+        GameManager.Instance.data.save();
 
         StoryData.nextScene = StoryData.NextScene.StageSelect;
         GameObject.Find("SceneSwitcher").GetComponent<SceneSwitcher>().goTo("story6", false);
@@ -655,7 +655,7 @@ public class Stage : MonoBehaviour
             float diff = endScale - startScale;
             // Zoom changes by at most 40 units per second of battle time. At delta 0.02 that is
             // 0.8 per frame, so a gap from 40 to 48 closes in about 0.2 s.
-            float limit = 40.0f * MBSingleton<GameTime>.Instance.battle.delta;
+            float limit = 40.0f * GameTime.Instance.battle.delta;
 
             if (Mathf.Abs(diff) <= limit)
             {
@@ -679,7 +679,7 @@ public class Stage : MonoBehaviour
     {
         float bossShift = 70.0f;
         var pos = Util.randomOnCircle(bossShift, player.transform.position);
-        if (MBSingleton<GameManager>.Instance.data.tutorialTitle)
+        if (GameManager.Instance.data.tutorialTitle)
         {
             pos = player.transform.position + new Vector3(bossShift, 0.0f, 0.0f);
         }
@@ -810,7 +810,7 @@ public class Stage : MonoBehaviour
         canvas.updateDefeat();
         canvas.updateScore();
 
-        MBSingleton<GameManager>.Instance.data.killCount++;
+        GameManager.Instance.data.killCount++;
     }
 
     public void gameClear()
@@ -866,13 +866,13 @@ public class Stage : MonoBehaviour
         // it.
         boss.gameObject.SetActive(false);  // ボスを消す
 
-        GameData data = MBSingleton<GameManager>.Instance.data;
+        GameData data = GameManager.Instance.data;
         // Progress is saved only when this is the furthest stage reached, so replaying an earlier
         // stage never moves it back.
         if (data.tutorialTitle == false && subStageNumber == maxSubStage && data.stages <= stageNumber)
         {
-            MBSingleton<GameManager>.Instance.data.setNextStage(stageNumber + 1);
-            MBSingleton<GameManager>.Instance.data.save();
+            GameManager.Instance.data.setNextStage(stageNumber + 1);
+            GameManager.Instance.data.save();
         }
 
         // State is still BossBattle here, since toWinState or toEndingState is called below.
@@ -956,7 +956,7 @@ public class Stage : MonoBehaviour
 
             yield return null;
 
-            t += MBSingleton<GameTime>.Instance.battle.delta;
+            t += GameTime.Instance.battle.delta;
         }
 
         Util.playParticleSystem(pclDeath, player.transform.position, null);

@@ -63,9 +63,9 @@ public class StageSelectPanel : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmStatus, 0.5f);
+		GameSound.Instance.playBgm(GameSound.Instance.bgmStatus, 0.5f);
 		
-		int lastStage = MBSingleton<GameManager>.Instance.data.stages;
+		int lastStage = GameManager.Instance.data.stages;
 
 		for (int i=0; i<7; ++i) {
 			// A button is shown only when its stage number on the current page is at or below the
@@ -115,8 +115,8 @@ public class StageSelectPanel : MonoBehaviour {
 		newLabel = transform.Find("New").gameObject;
 		// The "New" label appears only when the furthest unlocked stage falls on this page or an
 		// earlier one; the modulo gives its slot within a page.
-		if ( MBSingleton<GameManager>.Instance.data.stages <= getStageNumber(6) ) {
-			int index = MBSingleton<GameManager>.Instance.data.stages % (Stage.lastStageNumber+1);
+		if ( GameManager.Instance.data.stages <= getStageNumber(6) ) {
+			int index = GameManager.Instance.data.stages % (Stage.lastStageNumber+1);
 			newLabel.SetActive(true);
 			newObject = buttons[index];
 
@@ -129,7 +129,7 @@ public class StageSelectPanel : MonoBehaviour {
 
 		// The reveal animation plays only on the first visit after a new unlock and only when a
 		// new button was found; otherwise selection is deferred by 1.5 seconds.
-		if ( MBSingleton<GameManager>.Instance.data.firstNewStage && newObject != null ) {
+		if ( GameManager.Instance.data.firstNewStage && newObject != null ) {
 			StartCoroutine(firstNextStageUpdate(newObject));
 		} else {
 			StartCoroutine(waitSelectNew());
@@ -147,7 +147,7 @@ public class StageSelectPanel : MonoBehaviour {
 
 	public void updateContinueButtonEnabled()
 	{
-		int lastStage = MBSingleton<GameManager>.Instance.data.stages;
+		int lastStage = GameManager.Instance.data.stages;
 
 		for (int i = 0; i < 7; i++) {
 			GameObject boss = buttons[i].transform.Find("Boss0").gameObject;
@@ -178,7 +178,7 @@ public class StageSelectPanel : MonoBehaviour {
 		newButton.SetActive(false);
 
 		yield return new WaitForSeconds(2);
-		MBSingleton<GameSound>.Instance.playSe(seFirstNextStage);
+		GameSound.Instance.playSe(seFirstNextStage);
 		
 		GameObject pcl = transform.Find("PclFirstNextStage").gameObject;
 		GameObject pcl2 = transform.Find("PclFirstNextStageBlast").gameObject;
@@ -195,7 +195,7 @@ public class StageSelectPanel : MonoBehaviour {
 		pcl.SetActive(true);
 		
 		yield return new WaitForSeconds(2);
-		MBSingleton<GameSound>.Instance.playSe(seExplodeFirstNextStage);
+		GameSound.Instance.playSe(seExplodeFirstNextStage);
 		pcl2.SetActive(true);
 		
 		newLabel.SetActive(true);
@@ -211,17 +211,17 @@ public class StageSelectPanel : MonoBehaviour {
 		
 		setEnabledFocusFix(true);
 		updateBaroonText();
-		AchievementController.UnLockAchieve(switcher.GetStageSceneName(MBSingleton<GameManager>.Instance.data.stages%(Stage.lastStageNumber+1)));
-		MBSingleton<GameManager>.Instance.data.firstNewStage = false;
-		MBSingleton<GameManager>.Instance.data.save();
+		AchievementController.UnLockAchieve(switcher.GetStageSceneName(GameManager.Instance.data.stages%(Stage.lastStageNumber+1)));
+		GameManager.Instance.data.firstNewStage = false;
+		GameManager.Instance.data.save();
 	}
 
 	public void incrementMedal() {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		clearMedal++;
 		// Cycles the page through 0..max, where max is the number of full pages cleared; for
 		// example 15 stages with 7 per page gives max 2, so the sequence is 0,1,2,0.
-		int max = MBSingleton<GameManager>.Instance.data.stages / (Stage.lastStageNumber+1);
+		int max = GameManager.Instance.data.stages / (Stage.lastStageNumber+1);
 		if ( clearMedal > max ) {
 			clearMedal = 0;
 		}
@@ -301,7 +301,7 @@ public class StageSelectPanel : MonoBehaviour {
 	}
 
 	void setStageButtonEnabled(bool enabled) {
-		int lastStage = MBSingleton<GameManager>.Instance.data.stages;
+		int lastStage = GameManager.Instance.data.stages;
 
 		for (int i = 0; i < 7; i++) {
 			// Compares slot index rather than stage number, so on later pages this condition holds
@@ -360,7 +360,7 @@ public class StageSelectPanel : MonoBehaviour {
 
 	public void pushStage(int i)
 	{
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		switcher.goToStage( getStageNumber(i), 0 );
 	}
 
@@ -368,15 +368,15 @@ public class StageSelectPanel : MonoBehaviour {
 
 	public void toTitle()
 	{
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		switcher.goTo("menu");
 	}
 
 	public void showUpgradePanel()
 	{
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		UpgradePanel panel = transform.Find("WinUpgradePanel").GetComponent<UpgradePanel>();
-		panel.prevBgm = MBSingleton<GameSound>.Instance.bgmStatus;
+		panel.prevBgm = GameSound.Instance.bgmStatus;
 		// Matches the 0.5 volume used in Start, so the status BGM can be restored at the same
 		// level.
 		panel.prevBgmVolume = 0.5f;
@@ -384,22 +384,22 @@ public class StageSelectPanel : MonoBehaviour {
 	}
 
 	public void showStatusPanel(bool visible) {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		GameObject panel = transform.Find("StatusPanel").gameObject;
 
 		if ( visible ) {
 			// Life and power are shown scaled by 10 and truncated to int; for example 3.47 shows
 			// as 34.
-			string life = "" + (int)(10f*MBSingleton<GameManager>.Instance.data.getLife()) +
-				" (Lv. " + MBSingleton<GameManager>.Instance.data.lifeLevel + ")";
+			string life = "" + (int)(10f*GameManager.Instance.data.getLife()) +
+				" (Lv. " + GameManager.Instance.data.lifeLevel + ")";
 			panel.transform.Find("background").Find("lifeNum").GetComponent<Text>().text = life;
 
-			string attack = "" + (int)(10f*MBSingleton<GameManager>.Instance.data.getPower()) +
-				" (Lv. " + MBSingleton<GameManager>.Instance.data.powerLevel + ")";
+			string attack = "" + (int)(10f*GameManager.Instance.data.getPower()) +
+				" (Lv. " + GameManager.Instance.data.powerLevel + ")";
 			panel.transform.Find("background").Find("powerNum").GetComponent<Text>().text = attack;
 
-			panel.transform.Find("background").Find("soulNum").GetComponent<Text>().text = ""+MBSingleton<GameManager>.Instance.data.souls;
-			panel.transform.Find("background").Find("killNum").GetComponent<Text>().text = ""+MBSingleton<GameManager>.Instance.data.killCount;
+			panel.transform.Find("background").Find("soulNum").GetComponent<Text>().text = ""+GameManager.Instance.data.souls;
+			panel.transform.Find("background").Find("killNum").GetComponent<Text>().text = ""+GameManager.Instance.data.killCount;
 
 			panel.SetActive(true);
 			Util.selectGameObject(panel.transform.Find("close").gameObject);

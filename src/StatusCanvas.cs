@@ -10,7 +10,7 @@ public class StatusCanvas : MonoBehaviour {
 	void Start () {
 		// The upgrade panel is activated and given a first selection at once, so this screen opens
 		// straight into the shop.
-		MBSingleton<GameSound>.Instance.playBgm(MBSingleton<GameSound>.Instance.bgmShop, 1f);
+		GameSound.Instance.playBgm(GameSound.Instance.bgmShop, 1f);
 
 		upgradePanel = transform.Find("WinUpgradePanel").GetComponent<UpgradePanel>();
 		upgradePanel.gameObject.SetActive(true);

@@ -12,7 +12,7 @@ public class TitleCanvas : MonoBehaviour {
 	float blinkTime;
 
 	void Awake() {
-		GameManager gm = MBSingleton<GameManager>.Instance;
+		GameManager gm = GameManager.Instance;
 		// Resets the time scale in case the previous scene left it paused, since the blink depends
 		// on Time.deltaTime.
 		Time.timeScale = 1;
@@ -25,7 +25,7 @@ public class TitleCanvas : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		MBSingleton<GameSound>.Instance.playBgm(bgm, 0.4f);
+		GameSound.Instance.playBgm(bgm, 0.4f);
 		Util.selectGameObject(startButton);
 
 		AchievementController.UnLockAchieve("FirstEnterGame");
@@ -65,14 +65,14 @@ public class TitleCanvas : MonoBehaviour {
 	}
 
 	public void goToOpening() {
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		SceneSwitcher switcher = GameObject.Find("SceneSwitcher").GetComponent<SceneSwitcher>();
 		switcher.goTo("menu");
 	}
 
 	public void exit()
 	{
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		showQuitDialog();
 	}
 
@@ -91,7 +91,7 @@ public class TitleCanvas : MonoBehaviour {
 
 	public void closeQuitDialog(bool yes)
 	{
-		MBSingleton<GameSound>.Instance.playButton();
+		GameSound.Instance.playButton();
 		if(yes)
 		{
 			Application.Quit();

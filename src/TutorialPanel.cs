@@ -460,7 +460,7 @@ public class TutorialPanel : MonoBehaviour {
     /// </summary>
     private void setBlocker(bool enabled) {
         // instead Button OnClick in inspector
-        MBSingleton<GameSound>.Instance.playButton();
+        GameSound.Instance.playButton();
         blocker.GetComponent<Button>().enabled = enabled;
         blocker.SetActive(enabled);
     }

@@ -6,7 +6,7 @@ public class testCanvas : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Debug.Log("Hello Unity!");
-		GameManager gm = MBSingleton<GameManager>.Instance;
+		GameManager gm = GameManager.Instance;
 	}
 	
 	// Update is called once per frame
