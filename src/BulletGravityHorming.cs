@@ -25,7 +25,7 @@ public class BulletGravityHorming : Bullet
 		rbody.AddForce(hormingForce * (nearestObj.transform.position - this.transform.position).normalized);
 		if (rbody.velocity.magnitude >= maxVelocity)
 		{
-			rbody.velocity = (Vector2)(maxVelocity * rbody.velocity.normalized);
+			rbody.velocity = maxVelocity * rbody.velocity.normalized;
 		}
 	}
 

@@ -26,7 +26,7 @@ public class BulletHorming : Bullet
 			return;
 		}
 
-		Vector2 now = (Vector2)rbody.velocity / mag;
+		Vector2 now = rbody.velocity / mag;
 		Vector3 nextdir = (nearestObj.transform.position - this.transform.position).normalized;
 		float a = Util.angle(now, nextdir);
 		// Turns at most hormingAngVelocity × delta per frame. If the gap is larger, it slerps by

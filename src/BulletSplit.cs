@@ -30,7 +30,7 @@ public class BulletSplit : Bullet {
             float angle = this.splitAngle * (this.splitCount - 1) * 0.5f - i * this.splitAngle;
             // Copies are cloned from this object, so each copy is again a BulletSplit and can
             // split again on another kill.
-            GameObject obj = GameObject.Instantiate(this.gameObject, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = GameObject.Instantiate(this.gameObject, this.transform.position, Quaternion.identity);
             BulletSplit splited = obj.GetComponent<BulletSplit>();
             // Children get power 1 and half the parent's speed.
             splited.init(1.0f,Util.rotate(velocity,angle)*0.5f);

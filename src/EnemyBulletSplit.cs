@@ -34,7 +34,7 @@ public class EnemyBulletSplit : EnemyBullet {
         for(int i = 0;i < this.splitCount;i++){
             float angle = i * 2.0f * Mathf.PI / this.splitCount;
             // Copies inherit the current power; the factor 1.0 passed below keeps it unchanged.
-            GameObject obj = GameObject.Instantiate(this.gameObject,this.transform.position,Quaternion.identity) as GameObject;
+            GameObject obj = GameObject.Instantiate(this.gameObject,this.transform.position,Quaternion.identity);
             EnemyBullet split = obj.GetComponent<EnemyBullet>();
             split.initLifeTime(lifeTime);
             // Angle 0 points straight at the player; the others are 2π/splitCount apart.

@@ -83,7 +83,7 @@ public class EnemyGenerator : MonoBehaviour
 		//プレイヤーから見た敵の方向ベクトル
 		var dv = ((Vector2)stage.player.transform.position - v).normalized;
 		for(var i = 0; i < count; i++) {
-			var go = Instantiate(enemy.enemy, v + dv*i*10f, Quaternion.identity) as GameObject;
+			var go = Instantiate(enemy.enemy, v + dv*i*10f, Quaternion.identity);
 			if(go == null) continue;
 			go.transform.parent = enemies.transform;
 			var e = go.GetComponent<Enemy>();
@@ -99,7 +99,7 @@ public class EnemyGenerator : MonoBehaviour
 				pos.z += 1.0f;
 
 				//見た目を作って敵の位置に追加
-				var go_item = Instantiate(pclItem, go.transform) as GameObject;
+				var go_item = Instantiate(pclItem, go.transform);
 				if(go_item != null) {
 					go_item.transform.position = pos;
 				}

@@ -55,7 +55,7 @@ public class EnemyGun : MonoBehaviour
 
 	public void shotBullet(Vector2 pos, Vector2 velocity, GameObject bullet, float power)
 	{
-		GameObject obj = Instantiate(bullet, pos, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate(bullet, pos, Quaternion.identity);
 		obj.GetComponent<EnemyBullet>().initVelocity(power, velocity);
 	}
 

@@ -49,7 +49,7 @@ public class EnemyMotion : MonoBehaviour
 
 	protected float targetDistance
 	{
-		get { return Vector2.Distance(targetPos, (Vector2)transform.position); }
+		get { return Vector2.Distance(targetPos, transform.position); }
 	}
 
 	/// <summary>

@@ -42,7 +42,7 @@ public class Gun : MonoBehaviour
 
 	public void shotBullet(Vector2 pos, Vector2 dir, GameObject bullet)
 	{
-		var inst = Instantiate(bullet, pos, Quaternion.identity) as GameObject;
+		var inst = Instantiate(bullet, pos, Quaternion.identity);
 		float power = GameManager.Instance.stage.player.power;
 		var playerVelocity = GameManager.Instance.stage.player.getVelocity();
 

@@ -25,7 +25,7 @@ public class GunThreeWay : Gun
 		// direction is used.
 		var stick = new Vector2(InputManagerExtension.PlayerActions.rHorizontal, InputManagerExtension.PlayerActions.rVertical);
 		if (stick == Vector2.zero && Input.GetMouseButton(0)) {
-			stick = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - pl.transform.position).normalized;
+			stick = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - pl.transform.position).normalized;
 		}
 		float ang = Mathf.Rad2Deg * Util.angle(stick, prerStick);
 		// Fires only once the aim has turned more than shotAngle degrees since the last volley.

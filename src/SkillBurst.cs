@@ -16,7 +16,7 @@ public class SkillBurst : Skill {
 			// Angle step is a full turn divided by the count, e.g. 8 bullets gives 45 degrees
 			// apart; fireSize 0 fires nothing.
 			float rad = 2 * Mathf.PI * i / fireSize;
-			GameObject bulletObj = Instantiate(player.bullet.gameObject, player.transform.position, Quaternion.identity) as GameObject;
+			GameObject bulletObj = Instantiate(player.bullet.gameObject, player.transform.position, Quaternion.identity);
 			// The player's own velocity is added so the ring moves with the player.
 			bulletObj.GetComponent<Bullet>().init(player.power, player.getVelocity() +
 			                                      player.gun.velocity * Util.rotate(player.getDirection(), rad));

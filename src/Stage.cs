@@ -263,7 +263,7 @@ public class Stage : MonoBehaviour
 
         if (clearMedal >= 1)
         {
-            var medal = ((Transform)canvas.transform.Find("ClearMedal")).gameObject;
+            var medal = canvas.transform.Find("ClearMedal").gameObject;
             medal.GetComponent<ClearMedal>().setNumber(clearMedal);
             medal.SetActive(true);
         }
@@ -527,9 +527,9 @@ public class Stage : MonoBehaviour
 
         controller.enabled = false;
 
-        ((Transform)canvas.transform.Find("PauseButton")).gameObject.SetActive(false);
+        canvas.transform.Find("PauseButton").gameObject.SetActive(false);
 
-        GameObject endingPanel = ((Transform)canvas.transform.Find("EndingPanel")).gameObject;
+        GameObject endingPanel = canvas.transform.Find("EndingPanel").gameObject;
         endingPanel.SetActive(true);
 
         Transform texts = endingPanel.transform.Find("textback");
@@ -1062,7 +1062,7 @@ public class Stage : MonoBehaviour
         player.Fire(rstick != Vector2.zero);
         // gunDelta is the right-stick offset in the player's local space. Any non-zero stick
         // fires.
-        player.gunDelta = player.transform.InverseTransformPoint((Vector3)((Vector2)player.transform.position + rstick));
+        player.gunDelta = player.transform.InverseTransformPoint((Vector2)player.transform.position + rstick);
     }
 
     void buttonDown()

@@ -165,7 +165,7 @@ public class StageCanvas : MonoBehaviour {
         rt.localRotation = Quaternion.Euler(new Vector3(0, 0, deg));
         // The arrow sits 100 units from its anchor along the target direction, a distance that
         // assumes targetDir has length 1.
-        rt.anchoredPosition = (Vector2)(100 * targetDir);
+        rt.anchoredPosition = 100 * targetDir;
 
         // Life is shown multiplied by 10 and truncated, so 2.35 of 5 reads "23 / 50".
         lifeText.text = "" + (int)(10 * player.getLife()) + " / " + (int)(10 * player.maxLife);
@@ -208,7 +208,7 @@ public class StageCanvas : MonoBehaviour {
         // happens when a hit kills an enemy.
         Vector3 tpos = tr.position;
 
-        var textObj = Instantiate(damageNum, textLayer) as GameObject;
+        var textObj = Instantiate(damageNum, textLayer);
         var text = textObj.GetComponent<Text>();
         // The plus sign is added only when sign is requested and num is zero or more; negative
         // values already carry their own minus. For example, 5 with sign shows "+5" and -3 shows

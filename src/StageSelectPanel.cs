@@ -90,7 +90,7 @@ public class StageSelectPanel : MonoBehaviour {
 					float posX = 250 + i * 210;
 					float posY = 600 - j * 90;
 
-					GameObject buttonObj = (GameObject)Instantiate(debugButton, new Vector3(posX, posY, 0), Quaternion.identity);
+					GameObject buttonObj = Instantiate(debugButton, new Vector3(posX, posY, 0), Quaternion.identity);
 					buttonObj.transform.Find("Text").GetComponent<Text>().text = "" + (i+1) + "-" + (j+1);
 					DebugStageButton button = buttonObj.GetComponent<DebugStageButton>();
 					button.stage = i;
