@@ -34,7 +34,7 @@ public class DropItem : MonoBehaviour
 
 		// scale
 		float s = scale0 * (1.0f + Mathf.Cos(10.0f * GameTime.Instance.battle.time) * 0.1f);
-		this.gameObject.transform.localScale = new Vector3(s, s, 1.0f);
+		transform.localScale = new Vector3(s, s, 1.0f);
 	}
 
 	void deleteItem()

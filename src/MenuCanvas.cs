@@ -33,7 +33,7 @@ public class MenuCanvas : MonoBehaviour {
 		// initialize
 		descText = transform.Find("ButtonPanel").Find("DescText").GetComponent<Text>();
 		
-		Transform layout = bt.transform.Find("Frame").Find("Layout");
+		Transform layout = bt.Find("Frame").Find("Layout");
 		buttons = new GameObject[]{
 			layout.Find("NewGameButton").gameObject,
 			layout.Find("StageSelectButton").gameObject,

@@ -28,7 +28,7 @@ public class Opening2Canvas : MonoBehaviour {
         this.overlay = transform.Find("overlay").GetComponent<Image>();
         this.chara = transform.Find("chara").GetComponent<Image>();
         this.frame = transform.Find("frame").GetComponent<Image>();
-        this.text0 = transform.transform.Find("text0").GetComponent<Image>();
+        this.text0 = transform.Find("text0").GetComponent<Image>();
         this.text = frame.transform.Find("text").GetComponent<Text>();
         this.carret = frame.transform.Find("carret").GetComponent<Image>();
 

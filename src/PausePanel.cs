@@ -55,11 +55,11 @@ public class PausePanel : MonoBehaviour {
 
     void Awake() {
         scroll = transform.Find("EquipScrollView").GetComponent<ScrollRect>();
-        content = scroll.gameObject.transform.Find("Viewport").Find("Content").GetComponent<RectTransform>();
+        content = scroll.transform.Find("Viewport").Find("Content").GetComponent<RectTransform>();
 
-        shotNode = content.transform.Find("ShotNode").gameObject;
-        bulletNode = content.transform.Find("BulletNode").gameObject;
-        skillNode = content.transform.Find("SkillNode").gameObject;
+        shotNode = content.Find("ShotNode").gameObject;
+        bulletNode = content.Find("BulletNode").gameObject;
+        skillNode = content.Find("SkillNode").gameObject;
 
         // In the tutorial, the title button is hidden.
         if (GameManager.Instance.data.tutorialTitle) {

@@ -26,7 +26,7 @@ public class ReplayCanvas : MonoBehaviour {
         Transform panel = transform.Find("Panel");
         for (int i = 0; i < 7; i++)
         {
-            Button button = panel.transform.Find("Story" + i).GetComponent<Button>();
+            Button button = panel.Find("Story" + i).GetComponent<Button>();
             this.buttons[i] = button;
 
             // With stages at 3, Story0..Story2 stay usable and Story3..Story6 are locked.

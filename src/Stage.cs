@@ -643,7 +643,7 @@ public class Stage : MonoBehaviour
 
         if (state == StageState.BossBattle)
         {
-            Vector3 bossPos = boss.gameObject.transform.position;
+            Vector3 bossPos = boss.transform.position;
 
             float currentDist = Vector2.Distance(pos, bossPos);
             float newScale = 40.0f;

@@ -60,7 +60,7 @@ public class StageCanvas : MonoBehaviour {
 
         controller = GameObject.Find("Controller").GetComponent<Controller>();
         dirBoard = transform.Find("DirBoardL").gameObject.GetComponent<RectTransform>();
-        dirBoardTop = dirBoard.transform.Find("DirBoardLTop").gameObject.GetComponent<RectTransform>();
+        dirBoardTop = dirBoard.Find("DirBoardLTop").gameObject.GetComponent<RectTransform>();
 
         lifeSlider = transform.Find("LifeSlider").GetComponent<Slider>();
         lifeText = transform.Find("LifeSlider").Find("Text").GetComponent<Text>();
@@ -319,8 +319,8 @@ public class StageCanvas : MonoBehaviour {
 
         var warning = transform.Find("BossWarning").gameObject;
         bossLifeSlider.value = 1f;
-        boss.gameObject.SetActive(true);
-        warning.gameObject.SetActive(true);
+        boss.SetActive(true);
+        warning.SetActive(true);
 
         // Fade in over 1s, then a second tween is delayed by 3s to fade out. Since the fade in
         // ends at 1s, the warning stays fully visible for about 2s.

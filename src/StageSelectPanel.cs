@@ -339,7 +339,7 @@ public class StageSelectPanel : MonoBehaviour {
 		}
 
 		foreach (var item in buttons) {
-			if ( selectedObj == item.gameObject ) {
+			if ( selectedObj == item ) {
 				RectTransform trans = cursor.GetComponent<RectTransform>();
 				RectTransform itemTrans = item.GetComponent<RectTransform>();
 				// The cursor sits offset up and to the left of the selected stage button; any

@@ -20,7 +20,7 @@ public class TutorialPanel : MonoBehaviour {
         blocker = transform.Find("blocker").gameObject;
         arrow = transform.Find("arrow").GetComponent<RectTransform>();
         dragon = transform.Find("dragon").GetComponent<RectTransform>();
-        dragonText = dragon.transform.Find("baroon").Find("text").GetComponent<Text>();
+        dragonText = dragon.Find("baroon").Find("text").GetComponent<Text>();
         arrow.gameObject.SetActive(false);
         dragon.gameObject.SetActive(false);
         blockTap = false;
@@ -451,7 +451,7 @@ public class TutorialPanel : MonoBehaviour {
     }
 
     private void rotateArrow(float degree) {
-        arrow.transform.rotation = Quaternion.AngleAxis(degree, new Vector3(0f, 0f, 1f));
+        arrow.rotation = Quaternion.AngleAxis(degree, new Vector3(0f, 0f, 1f));
     }
 
     /// <summary>

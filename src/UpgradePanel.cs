@@ -123,7 +123,7 @@ public class UpgradePanel : MonoBehaviour {
 	}
 
 	GameObject getScrollContent(int index) {
-		return getScroll (index).gameObject.transform.Find ("Viewport").Find ("Content").gameObject;
+		return getScroll (index).transform.Find ("Viewport").Find ("Content").gameObject;
 	}
 
 	GameObject getListTab(int index) {
@@ -394,7 +394,7 @@ public class UpgradePanel : MonoBehaviour {
 		if (data.souls < data.getLifeUpCost()) {
 			lifeUp.GetComponent<Button>().enabled = false;
 			lifeUp.transform.Find("Image").gameObject.GetComponent<Image>().color = new Color(0.1f, 0.1f, 0.1f);
-			if (EventSystem.current.currentSelectedGameObject == lifeUp.gameObject) {
+			if (EventSystem.current.currentSelectedGameObject == lifeUp) {
 				selectFirst();
 			}
 		}
@@ -405,7 +405,7 @@ public class UpgradePanel : MonoBehaviour {
 		if (data.souls < data.getPowerUpCost()) {
 			powerUp.GetComponent<Button>().enabled = false;
 			powerUp.transform.Find("Image").gameObject.GetComponent<Image>().color = new Color(0.1f, 0.1f, 0.1f);
-			if (EventSystem.current.currentSelectedGameObject == powerUp.gameObject) {
+			if (EventSystem.current.currentSelectedGameObject == powerUp) {
 				selectFirst();
 			}
 		}
