@@ -3,8 +3,7 @@ using UnityEngine;
 public class BattleTutorialStart : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
-		GameObject obj = GameObject.Find("TutorialPanel");
-		obj.GetComponent<TutorialPanel>().startBattleTutorial();
+		GameObject.Find("TutorialPanel").GetComponent<TutorialPanel>().startBattleTutorial();
 	}
 	
 	// Update is called once per frame

@@ -5,8 +5,6 @@ public class DefaultController : Controller
 {
     protected override void updateController()
     {
-        int button = 0; // マウス左ボタン
-        int released = 1; // マウス右ボタン
         var newStick = new Vector2(InputManagerExtension.PlayerActions.Horizontal, InputManagerExtension.PlayerActions.Vertical);
         if (stick != newStick) { stick = newStick; if (stickCallback != null) { stickCallback(stick); } }
 

@@ -23,9 +23,8 @@ public class EnemyBulletWave : EnemyBullet {
     
     public override void moveUpdate() {
         waveTime += GameTime.Instance.battle.delta;
-        float a = 0.5f * this.waveAngle * Mathf.Cos(this.angVelocity * waveTime);
-        Vector2 v2 = Util.rotate(this.waveVelocity, a);
-        this.rbody.velocity = v2;
+        float angle = 0.5f * this.waveAngle * Mathf.Cos(this.angVelocity * waveTime);
+        this.rbody.velocity = Util.rotate(this.waveVelocity, angle);
     }
     
     public override void hit(Player player){

@@ -8,15 +8,13 @@ public class EnemyTeamMotionCircle : EnemyTeamMotion
 
 	public override void move(Enemy enemy)
 	{
-		var angle = angleSpeed;
 		// angleSpeed is in degrees and is applied per frame, so the turn rate follows the frame
 		// rate.
-		var dir = Util.rotate(enemy.getDirection(), Mathf.Deg2Rad * angle);
+		var dir = Util.rotate(enemy.getDirection(), Mathf.Deg2Rad * angleSpeed);
 		enemy.move(dir);
 		addVelocity += GameTime.Instance.battle.delta * maxV;
-		var maxVelocity = enemy.maxVelocity;
 		// Passes the current values back, so speed and acceleration stay as they are.
-		enemy.setMaxVelocity(maxVelocity, enemy.moveAcc);
+		enemy.setMaxVelocity(enemy.maxVelocity, enemy.moveAcc);
 		Debug.Log(enemy.getVelocity());
 	}
 	

@@ -55,22 +55,19 @@ public class EquipPanel : MonoBehaviour {
 
 	// テキストフィールドに名前をセット
 	public void setEquipName(string name) {
-		GameObject obj = transform.Find("NameText").gameObject;
 		// Stores the name as well as showing it.
-		obj.GetComponent<Text>().text = equipName = name;
+		transform.Find("NameText").GetComponent<Text>().text = equipName = name;
 	}
 
 	// アイコンをセット
 	public void setIcon(Texture2D tex) {
-		GameObject obj = transform.Find("Icon").gameObject;
 		// The sprite is built from the whole texture with a bottom-left pivot.
-		obj.GetComponent<Image>().sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+		transform.Find("Icon").GetComponent<Image>().sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
 	}
 	
 	// テキストフィールドに説明をセット
 	public void setDescript(string desc) {
-		GameObject obj = transform.Find("Descript").gameObject;
-		obj.GetComponent<Text>().text = desc;
+		transform.Find("Descript").GetComponent<Text>().text = desc;
 	}
 
 	// 装備項目を直接押下したとき
@@ -136,8 +133,7 @@ public class EquipPanel : MonoBehaviour {
 			// darkened.
 			button.interactable = canUnlock();
 			if(!button.interactable){
-				Image image = unlock.GetComponent<Image>();
-				image.color = new Color(0.1f, 0.1f, 0.1f);
+				unlock.GetComponent<Image>().color = new Color(0.1f, 0.1f, 0.1f);
 			} else {
 				unlock.GetComponent<Image>().color = Color.white;
 			}

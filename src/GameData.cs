@@ -78,7 +78,6 @@ public class GameData
 		unlockedGuns = new List<string>() { "GunSingle" };
 		unlockedBullets = new List<string>() { "BulletNormal", "BulletBomb", "BulletGiant" };
 		unlockedSkills = new List<string>() { "SkillImpulse" };
-		var unlockGunsSize = PlayerPrefs.GetInt("unlockGunsSize", 0);
 		stages = 0;
 		souls = 0;
 		jewels = 5;

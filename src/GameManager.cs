@@ -29,13 +29,12 @@ public class GameManager : MBSingleton<GameManager>
         initializeAd();
         // Shot prefabs are replaced by instances parented to this object, and each clone keeps the
         // prefab name so findShot can still match by name.
-        var temp = shots.ToList().Select(t =>
+        shots = shots.ToList().Select(t =>
         {
             var go = GameObject.Instantiate(t, transform);
             go.name = t.name;
             return go;
-        });
-        shots = temp.ToArray();
+        }).ToArray();
     }
     void Start()
     {
@@ -119,11 +118,10 @@ public class GameManager : MBSingleton<GameManager>
 
     public string[] findAllBulletName()
     {
-        var temp = bullets.ToList().Select(t =>
+        return bullets.ToList().Select(t =>
         {
             return t.name;
-        });
-        return temp.ToArray();
+        }).ToArray();
     }
 
     public Skill findSkill(string name)

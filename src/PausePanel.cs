@@ -175,8 +175,7 @@ public class PausePanel : MonoBehaviour {
             scroll.horizontalScrollbar.value = scrollEnd;
             scrollTime = -1f;
         } else {
-            float s = Mathf.SmoothStep(scrollBeg, scrollEnd, scrollTime);
-            scroll.horizontalScrollbar.value = s;
+            scroll.horizontalScrollbar.value = Mathf.SmoothStep(scrollBeg, scrollEnd, scrollTime);
         }
     }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Lv1;
 using System.Collections.Generic;
-using System;
 using System.Linq;
 
 /// <summary>
@@ -46,6 +45,4 @@ public class PclHelper : MonoBehaviour
 			this.gameObject.Recycle();
 		}
 	}
-
-	private static Action<ParticleSystem> hp;
 }

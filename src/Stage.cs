@@ -286,7 +286,7 @@ public class Stage : MonoBehaviour
         // Config Stage and SubStage values are 1-based.
         string group = stageGroup.FirstOrDefault(t => t.Stage == stageNumber % 7 + 1 &&  t.SubStage == subStageNumber + 1).Group;
         Debug.Log("stage number:" + stageNumber  + group);
-        var groupPrefab = Instantiate(Resources.Load<GameObject>(group));
+        Instantiate(Resources.Load<GameObject>(group));
     }
 
     public bool isBossBattle

@@ -132,7 +132,6 @@ public class StageCanvas : MonoBehaviour {
         for (int i = 0; i < transform.childCount; ++i) {
 
             Transform tf = powerLevel.transform.GetChild(i);
-            Transform img = transform.GetChild(i).Find("Image");
 
             if (i <= powerlevel) tf.gameObject.SetActive(true);
             else tf.gameObject.SetActive(false);
@@ -552,9 +551,7 @@ public class StageCanvas : MonoBehaviour {
     }
 
     public void updateScore() {
-        int score = Stage.score;
-
-        scoreNum.text = "" + score;
+        scoreNum.text = "" + Stage.score;
     }
 
     public void updateBossLife() {
@@ -676,8 +673,7 @@ public class StageCanvas : MonoBehaviour {
     }
 
     IEnumerator updateResultPanelScale() {
-        var r = resultPanel.GetComponent<RectTransform>();
-        var s = r.localScale;
+        var s = resultPanel.GetComponent<RectTransform>().localScale;
 
         var beg = 0.8f;
         var end = 1f;
@@ -685,7 +681,7 @@ public class StageCanvas : MonoBehaviour {
         var t = 0f;
 
         // Runs on Time.deltaTime, which is scaled, so a timeScale of 0 would halt the scaling.
-        // Line 609 snaps it to the exact final scale.
+        // The line after the loop snaps it to the exact final scale.
         while (t < time) {
             var lerp = t / time;
             resultPanel.transform.localScale = s * (beg * (1f - lerp) + end * lerp);

@@ -186,10 +186,9 @@ public class StageSelectPanel : MonoBehaviour {
 		GameObject boss = newButton.transform.Find("Boss").gameObject;
 		
 		{
-			Transform trans = pcl.transform;
 			Vector3 v = boss.transform.position;
 			pcl2.transform.position = v;
-			trans.position = v;
+			pcl.transform.position = v;
 		}
 		
 		pcl.SetActive(true);

@@ -323,8 +323,7 @@ public class UpgradePanel : MonoBehaviour {
 			scrollTime = -1;
 		}
 		else {
-			float t = Mathf.SmoothStep(scrollBeg, scrollEnd, scrollTime);
-			scroll.horizontalScrollbar.value = t;
+			scroll.horizontalScrollbar.value = Mathf.SmoothStep(scrollBeg, scrollEnd, scrollTime);
 		}
 	}
 
@@ -385,9 +384,6 @@ public class UpgradePanel : MonoBehaviour {
 
 		lifeUp.transform.Find("Text").GetComponent<Text>().text = "" + data.getLifeUpCost();
 		powerUp.transform.Find("Text").GetComponent<Text>().text = "" + data.getPowerUpCost();
-
-		var lifeUpButton = lifeUp.GetComponent<Button>();
-		var powerUpButton = powerUp.GetComponent<Button>();
 
 		// Unaffordable buttons are disabled and darkened; if one held focus, focus moves away so
 		// it isn't stranded on a dead button.
