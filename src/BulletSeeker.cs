@@ -50,7 +50,7 @@ public class BulletSeeker : Bullet {
             if (d <= 0) {
                 this.seeking = true;
                 // Velocity is zeroed so the next thrust starts from rest along the new direction.
-                rbody.velocity = new Vector2(0, 0);
+                rbody.velocity = Vector2.zero;
             }
             else {
                 rbody.AddForce(-forceDir * breakingForce);

@@ -16,7 +16,7 @@ public class Controller : MonoBehaviour
 
     void Start()
     {        
-        stick = new Vector2(0f, 0f);
+        stick = Vector2.zero;
         stickEnabled = true;
     }
 

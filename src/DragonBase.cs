@@ -160,7 +160,7 @@ public class DragonBase : MonoBehaviour
 
     public void resetForce()
     {
-        force_ = new Vector2(0f, 0f);
+        force_ = Vector2.zero;
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ public class DragonBase : MonoBehaviour
 
     public void resetVelocity()
     {
-        setVelocity(new Vector2(0f, 0f));
+        setVelocity(Vector2.zero);
     }
 
     public void stop(bool enabled)

@@ -35,7 +35,7 @@ public class EnemyBulletStopGo : EnemyBullet {
                 }
                 waitTime = goTime;
             }else{
-                this.rbody.velocity = new Vector2(0,0);
+                this.rbody.velocity = Vector2.zero;
                 this.waitTime = stopTime;
             }
             this.stopping = !this.stopping;

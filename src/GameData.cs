@@ -152,7 +152,7 @@ public class GameData
 		long current = DateTime.Now.Ticks;
 		// Ticks are 100 ns, so dividing by 10^7 gives seconds; with dailyBonusBegin at 0 the first
 		// check always passes.
-		long delta = (current - dailyBonusBegin) / 10000000;  //10^7=秒
+		long delta = (current - dailyBonusBegin) / TimeSpan.TicksPerSecond;  //10^7=秒
 		if(delta >= 3600*24) {
 			// The window restarts at the moment of the check, not on a fixed daily boundary.
 			dailyBonusBegin = DateTime.Now.Ticks;
@@ -193,7 +193,7 @@ public class GameData
 		}
 		if(getCurrentStaminaTimerSec() <= 0) {
 			long current = DateTime.Now.Ticks;
-			long delta = (current - staminaTimerBegin) / 10000000;  //10^7=秒
+			long delta = (current - staminaTimerBegin) / TimeSpan.TicksPerSecond;  //10^7=秒
 			// Whole elapsed intervals are credited at once, e.g. 650 s with staminaTimerSec 300
 			// adds 2; a staminaTimerSec of 0 would divide by zero.
 			addStamina((int)(delta/staminaTimerSec));
@@ -207,7 +207,7 @@ public class GameData
 			return 0;
 		}
 		long current = DateTime.Now.Ticks;
-		long delta = (current - staminaTimerBegin) / 10000000;  //10^7=秒
+		long delta = (current - staminaTimerBegin) / TimeSpan.TicksPerSecond;  //10^7=秒
 		// Past the full interval this reports 0 so the display never shows a negative countdown.
 		if(delta > staminaTimerSec) delta = 0; //表示用なので0で返す
 		else delta = staminaTimerSec - delta;

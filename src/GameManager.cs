@@ -151,7 +151,7 @@ public class GameManager : MBSingleton<GameManager>
             var scenes = new string[] { "stageSea", "stageGrass", "stageDesert", "stageMine", "stageBlueMine", "stageSnow", "stageHell" };
             // The modulo wraps any stage index onto the seven scenes, e.g. index 9 loads
             // "stageGrass".
-            SceneManager.LoadSceneAsync(scenes[stageIndex % 7]);
+            SceneManager.LoadSceneAsync(scenes[stageIndex % scenes.Length]);
         }
     }
 

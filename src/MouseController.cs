@@ -12,7 +12,7 @@ public class MouseController : Controller
     {
         int button = 0; // マウス左ボタン
         int released = 1; // マウス右ボタン
-        var newStick = new Vector2(0f, 0f);
+        var newStick = Vector2.zero;
         // Dragging is ignored while a UI element is selected.
         if (!useInEventSystem() && Input.GetMouseButton(button)) {
             // Offset from the stick center in units of stickRadius, clamped so the stick never

@@ -202,7 +202,7 @@ public class PausePanel : MonoBehaviour {
         }
         content.sizeDelta = v;
         // The content goes back to the left end, so each tab opens at the start of its row.
-        content.anchoredPosition = new Vector2(0, 0);
+        content.anchoredPosition = Vector2.zero;
         Util.selectGameObject(getNode(i).transform.GetChild(0).gameObject);
     }
 

@@ -208,7 +208,7 @@ public class Player : DragonBase
 
 	public void reset()
 	{
-		transform.position = new Vector3(0, 0, 0);
+		transform.position = Vector3.zero;
 		transform.rotation = Quaternion.identity;
 		this.resetDirection();
 

@@ -77,7 +77,7 @@ public class SceneSwitcher : MonoBehaviour {
         };
         // Index wraps modulo 7, so stageIndex 8 loads "stageGrass"; a negative index gives a
         // negative remainder and throws.
-        return stageName[stageIndex % 7];
+        return stageName[stageIndex % stageName.Length];
     }
     #endregion
 

@@ -203,7 +203,7 @@ public class Stage : MonoBehaviour
                     }
                     var pclClone = UnityEngine.Object.Instantiate(pclOutOfBounds, mapPcls.transform);
                     pclClone.transform.position = pos;
-                    pclClone.transform.localScale = new Vector3(1, 1, 1);
+                    pclClone.transform.localScale = Vector3.one;
                 }
                 else
                 {
@@ -223,7 +223,7 @@ public class Stage : MonoBehaviour
     void Start()
     {
         // ゲーム開始時に自機を配置
-        player = Instantiate(playerObj, new Vector3(0, 0, 0), Quaternion.identity).GetComponent<Player>();
+        player = Instantiate(playerObj, Vector3.zero, Quaternion.identity).GetComponent<Player>();
 
         GameManager.Instance.stage = this;
 
@@ -341,7 +341,7 @@ public class Stage : MonoBehaviour
                 }
                 // This runs on every Update frame while outside the bounds and is not scaled by
                 // delta, so total damage depends on the frame rate.
-                player.damage(player.maxLife * 0.1f, new Vector2(0, 0));  // 壁に突っ込んだらダメージ
+                player.damage(player.maxLife * 0.1f, Vector2.zero);  // 壁に突っ込んだらダメージ
             }
             else
             {
@@ -561,7 +561,7 @@ public class Stage : MonoBehaviour
 
         canvas.hideInfo();
 
-        player.resetDirection(new Vector2(1, 0));
+        player.resetDirection(Vector2.right);
 
         GameObject bossObj = transform.Find("BossEnding").gameObject;
         bossObj.transform.position = player.transform.position + new Vector3(30, 0, 0);
@@ -952,7 +952,7 @@ public class Stage : MonoBehaviour
             float scale = scaleBeg * (1 - rate) + scaleEnd * rate;
 
             death.transform.localScale = new Vector3(scale, scale, 1);
-            death.transform.localRotation = Quaternion.FromToRotation(new Vector3(1.0f, 0.0f, 0.0f), new Vector3(Mathf.Cos(dir), Mathf.Sin(dir), 0.0f));
+            death.transform.localRotation = Quaternion.FromToRotation(Vector3.right, new Vector3(Mathf.Cos(dir), Mathf.Sin(dir), 0.0f));
 
             yield return null;
 

@@ -152,11 +152,11 @@ public class StageCanvas : MonoBehaviour {
 
         Vector2 targetDir = player.getTargetDirection();
         RectTransform rt = dirSign.GetComponent<RectTransform>();
-        Vector2 dir = new Vector2(0, 1);
+        Vector2 dir = Vector2.up;
         // Vector2.Angle is unsigned, 0 to 180, so the sign comes from which side of the vertical
         // the target lies on. A target pointing right gives a negative, clockwise Z rotation, so
         // the arrow leans right.
-        float deg = (Vector2.Dot(targetDir, new Vector2(1, 0)) > 0 ? -1 : 1) * Vector2.Angle(targetDir, dir);
+        float deg = (Vector2.Dot(targetDir, Vector2.right) > 0 ? -1 : 1) * Vector2.Angle(targetDir, dir);
 
         // A zero direction means there is no target, so the arrow is hidden instead of being drawn
         // at an undefined angle.
@@ -437,7 +437,7 @@ public class StageCanvas : MonoBehaviour {
         // Input is turned off before the scripted move, so the player cannot steer during the
         // exit.
         controller.enabled = false;
-        st.player.move(new Vector2(1, 0));
+        st.player.move(Vector2.right);
         st.player.endFire();
 
         float zoomTime = 1;

@@ -31,7 +31,7 @@ public class TouchController : Controller
         }
 
         // スティックの処理
-        var newStick = new Vector2(0f, 0f);
+        var newStick = Vector2.zero;
         if (stickTouch != null && stickTouch.Value.phase != TouchPhase.Canceled) {
             // This value is not clamped, but the touch lies within the radius so its length stays
             // below 1.

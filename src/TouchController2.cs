@@ -38,7 +38,7 @@ public class TouchController2 : Controller
 		}
 		
         // スティックの処理
-        var newStick = new Vector2(0f, 0f);
+        var newStick = Vector2.zero;
         if (stickTouch != null) {
 			if (stickTouch.Value.phase == TouchPhase.Began) {
 				// The stick centers wherever the finger first lands, so its value on that frame is

@@ -114,7 +114,7 @@ public class TutorialPanel : MonoBehaviour {
         stage.enabledStick = false;
         stage.enabledTap = false;
 
-        stage.player.look(new Vector2(0f, 1f));
+        stage.player.look(Vector2.up);
         stage.player.resetForce();
         stage.player.setVelocity(0f);
 
@@ -216,7 +216,7 @@ public class TutorialPanel : MonoBehaviour {
         };
         yield return new WaitUntil(checkEnemyDestroyed);
 
-        stage.player.look(new Vector2(1f, 0f));
+        stage.player.look(Vector2.right);
         yield return new WaitForSeconds(4f);
 
         setPause(true);
@@ -404,7 +404,7 @@ public class TutorialPanel : MonoBehaviour {
     void Update() {
         // 矢印アニメーション
         if (arrow.gameObject.activeInHierarchy)
-            arrow.localScale = new Vector2(1f, 1f) * (1f + 0.1f * (1f + Mathf.Cos(20f * Time.unscaledTime)));
+            arrow.localScale = Vector2.one * (1f + 0.1f * (1f + Mathf.Cos(20f * Time.unscaledTime)));
 
         // 連続タップ対策
         buttonWait -= Time.unscaledDeltaTime;
@@ -451,7 +451,7 @@ public class TutorialPanel : MonoBehaviour {
     }
 
     private void rotateArrow(float degree) {
-        arrow.rotation = Quaternion.AngleAxis(degree, new Vector3(0f, 0f, 1f));
+        arrow.rotation = Quaternion.AngleAxis(degree, Vector3.forward);
     }
 
     /// <summary>
