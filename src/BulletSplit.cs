@@ -31,9 +31,9 @@ public class BulletSplit : Bullet {
             // Copies are cloned from this object, so each copy is again a BulletSplit and can
             // split again on another kill.
             GameObject obj = GameObject.Instantiate(this.gameObject, this.transform.position, Quaternion.identity);
-            BulletSplit splited = obj.GetComponent<BulletSplit>();
+            BulletSplit split = obj.GetComponent<BulletSplit>();
             // Children get power 1 and half the parent's speed.
-            splited.init(1.0f,Util.rotate(velocity,angle)*0.5f);
+            split.init(1.0f,Util.rotate(velocity,angle)*0.5f);
             GameObject.Destroy(obj,this.lifetime);
         }
         GameObject.Destroy(gameObject);

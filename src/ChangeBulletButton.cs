@@ -9,10 +9,7 @@ public class ChangeBulletButton : MonoBehaviour {
 	public Bullet bullet;
 
 	void Start() {
-		if (Util.isJapaneseEnvironment ()) {
-			// Do nothing
-		}
-		else {
+		if (!Util.isJapaneseEnvironment ()) {
 			transform.Find ("EquipText").Find ("Text").GetComponent<Text> ().text = "selected";
 			transform.Find ("EquipButton").Find ("Text").GetComponent<Text> ().text = "select";
 		}

@@ -8,10 +8,7 @@ public class ChangeShotButton : MonoBehaviour {
 	public Gun gun;
 
 	void Start() {
-		if (Util.isJapaneseEnvironment ()) {
-			// Do nothing
-		}
-		else {
+		if (!Util.isJapaneseEnvironment ()) {
 			transform.Find ("EquipText").Find ("Text").GetComponent<Text> ().text = "selected";
 			transform.Find ("EquipButton").Find ("Text").GetComponent<Text> ().text = "select";
 		}

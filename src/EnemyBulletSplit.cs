@@ -29,7 +29,7 @@ public class EnemyBulletSplit : EnemyBullet {
         
         Player player = GameManager.Instance.stage.player;
         Vector2 target = ((Vector2)(player.transform.position - this.transform.position)).normalized;
-        float m = this.rbody.velocity.magnitude;
+        float speed = this.rbody.velocity.magnitude;
         
         for(int i = 0;i < this.splitCount;i++){
             float angle = i * 2.0f * Mathf.PI / this.splitCount;
@@ -38,7 +38,7 @@ public class EnemyBulletSplit : EnemyBullet {
             EnemyBullet split = obj.GetComponent<EnemyBullet>();
             split.initLifeTime(lifeTime);
             // Angle 0 points straight at the player; the others are 2π/splitCount apart.
-            split.initVelocity(1.0f,m * Util.rotate(target,angle));
+            split.initVelocity(1.0f,speed * Util.rotate(target,angle));
         }
     }
 }

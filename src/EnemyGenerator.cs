@@ -73,17 +73,17 @@ public class EnemyGenerator : MonoBehaviour
 		int currentEnemyCount = enemies.transform.childCount;
 		if(currentEnemyCount >= maxEnemyCount) return;
 
-		var enemy = selectEnemy();
+		var emit = selectEnemy();
 		var v = randomPoint();
 		// A group is cut short so the total never exceeds maxEnemyCount.
-		int count = Mathf.Min(enemy.count, maxEnemyCount - currentEnemyCount);
+		int count = Mathf.Min(emit.count, maxEnemyCount - currentEnemyCount);
 		var stage = GameManager.Instance.stage; 
 
 		//生成ポイントを一直線にするための処理
 		//プレイヤーから見た敵の方向ベクトル
 		var dv = ((Vector2)stage.player.transform.position - v).normalized;
 		for(var i = 0; i < count; i++) {
-			var go = Instantiate(enemy.enemy, v + dv*i*10f, Quaternion.identity);
+			var go = Instantiate(emit.enemy, v + dv*i*10f, Quaternion.identity);
 			if(go == null) continue;
 			go.transform.parent = enemies.transform;
 			var e = go.GetComponent<Enemy>();

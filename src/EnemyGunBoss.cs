@@ -22,12 +22,12 @@ public class BossGunData{
         }
         this.waitReload -= GameTime.Instance.battle.delta;
         if (this.waitReload <= 0) {
-            Vector3 pp = GameManager.Instance.stage.player.transform.position;
-            Vector2 target = (pp - boss.transform.position).normalized;
-            float a = Vector2.Dot(target, boss.getDirection());
+            Vector3 playerPos = GameManager.Instance.stage.player.transform.position;
+            Vector2 target = (playerPos - boss.transform.position).normalized;
+            float facing = Vector2.Dot(target, boss.getDirection());
             // Fires only when the boss faces the player closely enough: aim is a cosine threshold,
             // e.g. 1 means dead ahead and -1 means any direction.
-            if (a >= this.aim) {
+            if (facing >= this.aim) {
                 // If the boss is off target the reload stays expired, so it fires on the first
                 // frame the aim test passes.
                 this.waitReload = this.interval;

@@ -14,8 +14,8 @@ public class EnemyMotionTargetWave : EnemyMotion
 		waveTime += GameTime.Instance.battle.delta;
 		// Sways around the player direction by up to half of waveAngle each side, e.g. waveAngle 1
 		// gives plus or minus 0.5.
-		float v = 0.5f * waveAngle * Mathf.Cos(angVelocity * waveTime);
-		dir = Util.rotate(dir, v);
+		float angle = 0.5f * waveAngle * Mathf.Cos(angVelocity * waveTime);
+		dir = Util.rotate(dir, angle);
 		enemy.move(dir);
 	}
 }

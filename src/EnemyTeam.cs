@@ -22,8 +22,8 @@ public class EnemyTeam : MonoBehaviour
             if (t.GetComponent<EnemyTeamMotion>() != null) return;
             // A copy of the template component's runtime type is added to each child EnemyMotion
             // object, so subclass behavior is kept.
-            EnemyTeamMotion result =  (EnemyTeamMotion)t.gameObject.AddComponent(teamMotion.GetType());
-            result.CopyPrefabValue(teamMotion);
+            EnemyTeamMotion copy =  (EnemyTeamMotion)t.gameObject.AddComponent(teamMotion.GetType());
+            copy.CopyPrefabValue(teamMotion);
         });
     }
 }

@@ -28,7 +28,7 @@ public class EnemyTeamGroup : MonoBehaviour
 	/// Tracks which teams have already been released, so a kill count that stays unchanged across
 	/// frames triggers a team only once.
 	/// </summary>
-	Dictionary<TeamGroupData, bool> defeatCountToTeam = new Dictionary<TeamGroupData, bool>();
+	Dictionary<TeamGroupData, bool> released = new Dictionary<TeamGroupData, bool>();
 
 	void Awake()
 	{
@@ -36,7 +36,7 @@ public class EnemyTeamGroup : MonoBehaviour
 		{
 			// Teams start hidden and are shown only when their kill count is reached.
 			if (t.EnemyTeam.gameObject.activeInHierarchy) t.EnemyTeam.gameObject.SetActive(false);
-			this.defeatCountToTeam.Add(t, false);
+			this.released.Add(t, false);
 		});
 	}
 
@@ -46,10 +46,10 @@ public class EnemyTeamGroup : MonoBehaviour
 		int count = GameManager.Instance.stage.defeatCount;
 		// The first entry whose count has been reached and that has not come out yet is released,
 		// so kills that jump past a count in one frame still release its team.
-		var groupData = this.groupDatas.FirstOrDefault(t => t.defeatCount <= count && !this.defeatCountToTeam[t]);
-		if (groupData != null && !this.defeatCountToTeam[groupData])
+		var groupData = this.groupDatas.FirstOrDefault(t => t.defeatCount <= count && !this.released[t]);
+		if (groupData != null && !this.released[groupData])
 		{
-			this.defeatCountToTeam[groupData] = true;
+			this.released[groupData] = true;
 			groupData.EnemyTeam.gameObject.SetActive(true);
 			groupData.EnemyTeam.gameObject.tag = this.tag;
 			groupData.EnemyTeam.awakeTeam();

@@ -111,18 +111,18 @@ public class EquipPanel : MonoBehaviour {
 	public void updateState() {
 		GameObject equipText = transform.Find("EquipText").gameObject;
 		GameObject equipButton = transform.Find("EquipButton").gameObject;
-		GameObject unlock = transform.Find("UnlockButton").gameObject;
+		GameObject unlockButton = transform.Find("UnlockButton").gameObject;
 
 		// Equipped wins over unlocked, so an equipped item never shows its equip button.
 		if (isEquipped()) {
 			equipText.SetActive(true);
 			equipButton.SetActive(false);
-			unlock.SetActive(false);
+			unlockButton.SetActive(false);
 			transform.Find("Icon").GetComponent<Image>().color = Color.white;
 		} else if (isUnlocked()) {
 			equipText.SetActive(false);
 			equipButton.SetActive(true);
-			unlock.SetActive(false);
+			unlockButton.SetActive(false);
 		} else {
 			equipText.SetActive(false);
 			equipButton.SetActive(false);
@@ -133,23 +133,23 @@ public class EquipPanel : MonoBehaviour {
 			// darkened.
 			button.interactable = canUnlock();
 			if(!button.interactable){
-				unlock.GetComponent<Image>().color = new Color(0.1f, 0.1f, 0.1f);
+				unlockButton.GetComponent<Image>().color = new Color(0.1f, 0.1f, 0.1f);
 			} else {
-				unlock.GetComponent<Image>().color = Color.white;
+				unlockButton.GetComponent<Image>().color = Color.white;
 			}
 
-			unlock.transform.Find("Text").gameObject.GetComponent<Text>().text = "" + getSoulCost();
-			unlock.SetActive(true);
+			unlockButton.transform.Find("Text").gameObject.GetComponent<Text>().text = "" + getSoulCost();
+			unlockButton.SetActive(true);
 		}
 	}
 	
 	public void onSelect() {
 		float position = GetComponent<RectTransform>().anchoredPosition.x;
 		float width  = transform.parent.GetComponent<RectTransform>().rect.width;
-		float boundr = transform.parent.parent.GetComponent<RectTransform>().rect.width;
-		// Scroll position is 0 to 1 over the extra width, e.g. position 600, width 1000, bound 400
+		float viewWidth = transform.parent.parent.GetComponent<RectTransform>().rect.width;
+		// Scroll position is 0 to 1 over the extra width, e.g. position 600, width 1000, view width 400
 		// gives (600 - 200) / 600 ≈ 0.67; when the content fits, it stays at 0.
-		float x = width > boundr ? (position - 0.5f * boundr) / (width - boundr) : 0;
+		float x = width > viewWidth ? (position - 0.5f * viewWidth) / (width - viewWidth) : 0;
 		upgradePanel.scrollTo(x);
 	}
 }

@@ -19,7 +19,7 @@ public class GameManager : MBSingleton<GameManager>
     public Stage stage;
 
     public Texture2D[] loadingImages;
-    private float aspectRatios = 16f / 9f;
+    private float aspectRatio = 16f / 9f;
     private bool isReseting;
 
 
@@ -181,7 +181,7 @@ public class GameManager : MBSingleton<GameManager>
     void KeepRatios()
     {
         // Runs only in windowed mode; the flag stops overlapping resize coroutines.
-        if (!Screen.fullScreen && Camera.main.aspect != aspectRatios && !isReseting)
+        if (!Screen.fullScreen && Camera.main.aspect != aspectRatio && !isReseting)
         {
             StartCoroutine(IEKeepRatios());
         }
@@ -192,7 +192,7 @@ public class GameManager : MBSingleton<GameManager>
         isReseting = true;
         // Width is kept and height derived from it, e.g. 1280 wide gives (int)(1280 / 1.777...) =
         // 720 high.
-        Screen.SetResolution(Screen.width, (int)(Screen.width / aspectRatios), false);
+        Screen.SetResolution(Screen.width, (int)(Screen.width / aspectRatio), false);
         // isReseting stays true for 0.3 seconds so LateUpdate does not start another resize each
         // frame while the window settles.
         yield return new WaitForSeconds(0.3f);

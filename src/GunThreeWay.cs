@@ -6,7 +6,7 @@ public class GunThreeWay : Gun
 
 	private DefaultController controller;
 
-	private Vector2 prerStick = Vector2.up;
+	private Vector2 prevStick = Vector2.up;
 	private float shotAngle = 30;
 	public float angleRate = 1;
 
@@ -27,14 +27,14 @@ public class GunThreeWay : Gun
 		if (stick == Vector2.zero && Input.GetMouseButton(0)) {
 			stick = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - pl.transform.position).normalized;
 		}
-		float ang = Mathf.Rad2Deg * Util.angle(stick, prerStick);
+		float ang = Mathf.Rad2Deg * Util.angle(stick, prevStick);
 		// Fires only once the aim has turned more than shotAngle degrees since the last volley.
 		if (ang > shotAngle) {
 			shotBullet(pos, dir, bullet);
 			// The side bullets rotate the muzzle offset about the player as well as the direction.
 			shotBullet(plPos + Util.rotate(diff, angle), Util.rotate(dir, angle), bullet);
 			shotBullet(plPos + Util.rotate(diff, -angle), Util.rotate(dir, -angle), bullet);
-			prerStick = stick;
+			prevStick = stick;
 		}
 	}
 

@@ -26,13 +26,13 @@ public class ItemBullet : DropItem
 		spriteRenderer = GetComponent<SpriteRenderer>();
         pl = GameManager.Instance.stage.player;
         // Only unlocked bullet types can drop; with none unlocked the item removes itself.
-        var bl = GameManager.Instance.findAllBulletName().Where(t => DataManager.GameData.unlockedBullets.Contains(t)).ToArray();
-        if (bl.Length == 0)
+        var unlockedNames = GameManager.Instance.findAllBulletName().Where(t => DataManager.GameData.unlockedBullets.Contains(t)).ToArray();
+        if (unlockedNames.Length == 0)
         {
             Destroy(this.gameObject);
             return;
         }
-        bulletName = bl[UnityEngine.Random.Range(0, bl.Length)];
+        bulletName = unlockedNames[UnityEngine.Random.Range(0, unlockedNames.Length)];
         ChangeSprite();
     }
 

@@ -24,8 +24,8 @@ public class MenuCanvas : MonoBehaviour {
 		}
 		Stage.resetScore();
 
-		Transform bt = transform.Find("ButtonPanel");
-		bt.Find("Frame").Find("HighScoreText").GetComponent<Text>().text = "High Score " + GameManager.Instance.data.highscore;
+		Transform buttonPanel = transform.Find("ButtonPanel");
+		buttonPanel.Find("Frame").Find("HighScoreText").GetComponent<Text>().text = "High Score " + GameManager.Instance.data.highscore;
 		
 		// Resets timeScale in case a paused game was left for this menu.
 		Time.timeScale = 1; // ポーズ解除
@@ -33,7 +33,7 @@ public class MenuCanvas : MonoBehaviour {
 		// initialize
 		descText = transform.Find("ButtonPanel").Find("DescText").GetComponent<Text>();
 		
-		Transform layout = bt.Find("Frame").Find("Layout");
+		Transform layout = buttonPanel.Find("Frame").Find("Layout");
 		buttons = new GameObject[]{
 			layout.Find("NewGameButton").gameObject,
 			layout.Find("StageSelectButton").gameObject,
@@ -54,11 +54,11 @@ public class MenuCanvas : MonoBehaviour {
 		}
 		
 		foreach(GameObject button in buttons){
-			EventTriggerListener.Get(button).OnEnter += delegate(GameObject goo) {
+			EventTriggerListener.Get(button).OnEnter += delegate(GameObject hovered) {
 				// Hovering a button shows its description and selects it.
-				int index = buttons.ToList().IndexOf(goo);
+				int index = buttons.ToList().IndexOf(hovered);
 				descText.text = texts[index];
-				Util.selectGameObject(goo);
+				Util.selectGameObject(hovered);
 			};
 		}
 	}

@@ -10,11 +10,11 @@ public class MouseController : Controller
 
     protected override void updateController()
     {
-        int button = 0; // マウス左ボタン
-        int released = 1; // マウス右ボタン
+        int leftButton = 0; // マウス左ボタン
+        int rightButton = 1; // マウス右ボタン
         var newStick = Vector2.zero;
         // Dragging is ignored while a UI element is selected.
-        if (!useInEventSystem() && Input.GetMouseButton(button)) {
+        if (!useInEventSystem() && Input.GetMouseButton(leftButton)) {
             // Offset from the stick center in units of stickRadius, clamped so the stick never
             // exceeds length 1.
             newStick = ((Vector2)Input.mousePosition - stickCenter) / stickRadius;
@@ -23,10 +23,10 @@ public class MouseController : Controller
         if (stick != newStick) { stick = newStick; if (stickCallback != null) { stickCallback(stick); } }
         if (buttons[0].pressed) {
             // The right mouse button drives buttons[0].
-            buttons[0].setPressed(!Input.GetMouseButtonUp(released));
+            buttons[0].setPressed(!Input.GetMouseButtonUp(rightButton));
         }
         else {
-            buttons[0].setPressed(Input.GetMouseButtonDown(released));
+            buttons[0].setPressed(Input.GetMouseButtonDown(rightButton));
         }
     }
 }

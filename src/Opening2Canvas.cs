@@ -21,7 +21,7 @@ public class Opening2Canvas : MonoBehaviour {
     private Text text;
 
 
-    private bool blockTap;
+    private bool tapped;
 
     void Awake()
     {
@@ -32,7 +32,7 @@ public class Opening2Canvas : MonoBehaviour {
         this.text = frame.transform.Find("text").GetComponent<Text>();
         this.carret = frame.transform.Find("carret").GetComponent<Image>();
 
-        this.blockTap = false;
+        this.tapped = false;
 
         // This English array is never read here; the lines shown come from the localized array
         // below.
@@ -80,8 +80,8 @@ public class Opening2Canvas : MonoBehaviour {
     /// </summary>
     private WaitUntil waitTap()
     {
-        this.blockTap = false;
-        return new WaitUntil(() => this.blockTap);
+        this.tapped = false;
+        return new WaitUntil(() => this.tapped);
     }
     private IEnumerator endOpeningCallback()
     {
@@ -125,7 +125,7 @@ public class Opening2Canvas : MonoBehaviour {
 
     public void tapScreen()
     {
-        this.blockTap = true;
+        this.tapped = true;
     }
 
 }

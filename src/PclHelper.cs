@@ -11,7 +11,7 @@ public class PclHelper : MonoBehaviour
 	private List<ParticleSystem> pcls;
 	private List<float> lifeTimes = new List<float>();
 	private float maxlifeTime;
-	private ParticleSystem main;
+	private ParticleSystem rootSystem;
 
 	void Awake()
 	{
@@ -20,8 +20,8 @@ public class PclHelper : MonoBehaviour
 			pcls = transform.GetComponentsInChildren<ParticleSystem>().ToList();
 		}
 
-		main = transform.GetComponent<ParticleSystem>();
-		if (main == null)
+		rootSystem = transform.GetComponent<ParticleSystem>();
+		if (rootSystem == null)
 		{
 			// Without a ParticleSystem on the root there is nothing to wait for, so the object is
 			// recycled at once.
@@ -40,7 +40,7 @@ public class PclHelper : MonoBehaviour
 	{
 		// Looping systems never stop on their own, so they are never recycled here; an object with
 		// no root system goes back at once each time it is spawned, as in Awake.
-		if (main == null || (!main.main.loop && !main.isPlaying))
+		if (rootSystem == null || (!rootSystem.main.loop && !rootSystem.isPlaying))
 		{
 			this.gameObject.Recycle();
 		}

@@ -173,8 +173,7 @@ public class Player : DragonBase
 	public void InitPowerUp()
 	{
 		// A runPower of -1 means no power level has been carried over from a run.
-		if (DataManager.GameData.runPower == -1) { }
-		else
+		if (DataManager.GameData.runPower != -1)
 		{
 			PowerUp(DataManager.GameData.runPower);
 		}
@@ -270,11 +269,11 @@ public class Player : DragonBase
 		// The slot is the number of pods already out, stepping by -π/5: 0°, -36°, -72°, -108°,
 		// -144°. With radius 2, the second pod sits at about (1.62, -1.18).
 		float angle = (-1f * 2f * Mathf.PI / 10) * childs.Count;
-		float size = 2f;
-		addChild(new Vector2(size * Mathf.Cos(angle), size * Mathf.Sin(angle)));
+		float radius = 2f;
+		addChild(new Vector2(radius * Mathf.Cos(angle), radius * Mathf.Sin(angle)));
 		childIndex++;
 		//幾つ出ているか（ラン用）
-		DataManager.GameData.childCount = childs.Count();
+		DataManager.GameData.childCount = childs.Count;
 	}
 
 	/// <summary>
@@ -357,8 +356,8 @@ public class Player : DragonBase
 			countTime = Time.time;
 		}
 
-		float d = Time.time - countTime;
-		if (d <= spaceTime)
+		float elapsed = Time.time - countTime;
+		if (elapsed <= spaceTime)
 		{
 			if (intervalCount <= maxGageRateCount)
 			{
@@ -562,7 +561,7 @@ public class Player : DragonBase
 		Util.playParticleSystem(pclGiant, target.obj.transform.position, null);
 		GameObject.Destroy(target.obj);
 		this.childs.Remove(target);
-		DataManager.GameData.childCount = childs.Count();
+		DataManager.GameData.childCount = childs.Count;
 	}
 
 	protected override bool updateForced()
@@ -571,19 +570,15 @@ public class Player : DragonBase
 		foreach (var child in childs)
 		{
 			child.lifetime -= GameTime.Instance.battle.delta;
-			if (child.lifetime <= 0)
-			{
-			}
-
 			/*追加*/
 			float DISTANCE = 1f;
-			Vector3 a = child.obj.transform.position;
-			Vector3 b = transform.TransformPoint(child.delta);
+			Vector3 podPos = child.obj.transform.position;
+			Vector3 slotPos = transform.TransformPoint(child.delta);
 			// Pods within 1 unit of their slot stay put. Farther ones move 5% of the gap each
 			// frame, so they trail behind the player.
-			if (Vector2.Distance(a, b) > DISTANCE)
+			if (Vector2.Distance(podPos, slotPos) > DISTANCE)
 			{
-				child.obj.transform.position = a + (b - a) * 0.05f;
+				child.obj.transform.position = podPos + (slotPos - podPos) * 0.05f;
 				child.obj.transform.rotation = transform.rotation;
 			}
 		}
@@ -731,9 +726,9 @@ public class Player : DragonBase
 	/// <param name="dir"></param>
 	public void childshot(Vector2 dir)
 	{
-		foreach (var item in childs)
+		foreach (var child in childs)
 		{
-			childGun.shot(item.obj.transform.position, dir, childBulletPrefab.gameObject);
+			childGun.shot(child.obj.transform.position, dir, childBulletPrefab.gameObject);
 		}
 	}
 

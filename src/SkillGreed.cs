@@ -9,9 +9,9 @@ public class SkillGreed : Skill {
 		Stage stage = GameManager.Instance.stage;
 		// Converts a share of the current coin into souls, truncated, e.g. 250 coin at rate 0.2
 		// gives 50.
-		int num = (int)(stage.coin * soulRate);
-		stage.showSoulNum(num, stage.player.transform);
-		stage.addSoul(num);
+		int amount = (int)(stage.coin * soulRate);
+		stage.showSoulNum(amount, stage.player.transform);
+		stage.addSoul(amount);
 		
 		running = false;
 	}

@@ -51,15 +51,15 @@ public class SkillImpulse : Skill {
 		}
 
 		Stage stage = GameManager.Instance.stage;
-		Vector3 ipos = stage.player.transform.position;
+		Vector3 playerPos = stage.player.transform.position;
 		
 		// 敵から遠ざける
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("Enemy");
 		foreach (GameObject obj in objs) {
-			if(Vector2.Distance(ipos, obj.transform.position) < range){
+			if(Vector2.Distance(playerPos, obj.transform.position) < range){
 				Enemy enemy = obj.GetComponent<Enemy>();
 				// Push direction points from the player to the enemy.
-				enemy.applyForce(force * (obj.transform.position - ipos).normalized, 0f);
+				enemy.applyForce(force * (obj.transform.position - playerPos).normalized, 0f);
 			}
 		}
 	}

@@ -646,10 +646,10 @@ public class Stage : MonoBehaviour
             Vector3 bossPos = boss.transform.position;
 
             float currentDist = Vector2.Distance(pos, bossPos);
-            float newScale = 40.0f;
+            float baseSize = 40.0f;
             // Distance is divided by 40 and clamped to 1..1.2, so the size stays between 40 and
             // 48. At a distance of 44 the target is 1.1 * 40 = 44.
-            float endScale = Mathf.Clamp(currentDist / (80.0f / 2), 1.0f, 1.2f) * newScale;
+            float endScale = Mathf.Clamp(currentDist / (80.0f / 2), 1.0f, 1.2f) * baseSize;
             float startScale = Camera.main.orthographicSize;
 
             float diff = endScale - startScale;
@@ -766,9 +766,9 @@ public class Stage : MonoBehaviour
         // The time factor decays per second of stageTime, about 0.68 at 100 s. The life factor
         // runs from 1.0 at full life to 0.5 at zero. For example, base 10 at full life after 100 s
         // gives 5 * 10 * 0.68 * 1 = 33.8, truncated to 33.
-        float elaspedScore = Mathf.Pow(0.9961f, stageTime);  // 100秒で6%減点、200秒で9.6%減点
+        float elapsedScore = Mathf.Pow(0.9961f, stageTime);  // 100秒で6%減点、200秒で9.6%減点
         float lifeScore = 0.5f * (player.getLife() / player.maxLife + 1.0f);  // ライフが減っていると50%ペナルティ
-        return (int)(5.0f * baseScore * elaspedScore * lifeScore);
+        return (int)(5.0f * baseScore * elapsedScore * lifeScore);
     }
 
     public void showDamageNum(float damage, Transform t)

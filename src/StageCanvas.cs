@@ -128,8 +128,8 @@ public class StageCanvas : MonoBehaviour {
     /// negative level hides them all.
     /// </summary>
     public void updatePowerLevel(int powerlevel) {
-        Transform transform = powerLevel.transform;
-        for (int i = 0; i < transform.childCount; ++i) {
+        Transform levels = powerLevel.transform;
+        for (int i = 0; i < levels.childCount; ++i) {
 
             Transform tf = powerLevel.transform.GetChild(i);
 

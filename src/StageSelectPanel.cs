@@ -151,14 +151,14 @@ public class StageSelectPanel : MonoBehaviour {
 
 		for (int i = 0; i < 7; i++) {
 			GameObject boss = buttons[i].transform.Find("Boss0").gameObject;
-			GameObject gaveParts = buttons[i].transform.Find("Boss1").gameObject;
+			GameObject clearedBoss = buttons[i].transform.Find("Boss1").gameObject;
 			GameObject lockObj = buttons[i].transform.Find("lock").gameObject;
 
 			int stageNum = getStageNumber(i);
 
 			buttons[i].SetActive(true);
 			boss.SetActive(lastStage == stageNum);
-			gaveParts.SetActive(stageNum < lastStage);
+			clearedBoss.SetActive(stageNum < lastStage);
 			lockObj.SetActive(stageNum > lastStage);
 
 			buttons[i].GetComponent<Button>().enabled = stageNum <= lastStage;
@@ -181,13 +181,13 @@ public class StageSelectPanel : MonoBehaviour {
 		GameSound.Instance.playSe(seFirstNextStage);
 		
 		GameObject pcl = transform.Find("PclFirstNextStage").gameObject;
-		GameObject pcl2 = transform.Find("PclFirstNextStageBlast").gameObject;
+		GameObject pclBlast = transform.Find("PclFirstNextStageBlast").gameObject;
 
 		GameObject boss = newButton.transform.Find("Boss").gameObject;
 		
 		{
 			Vector3 v = boss.transform.position;
-			pcl2.transform.position = v;
+			pclBlast.transform.position = v;
 			pcl.transform.position = v;
 		}
 		
@@ -195,7 +195,7 @@ public class StageSelectPanel : MonoBehaviour {
 		
 		yield return new WaitForSeconds(2);
 		GameSound.Instance.playSe(seExplodeFirstNextStage);
-		pcl2.SetActive(true);
+		pclBlast.SetActive(true);
 		
 		newLabel.SetActive(true);
 		newButton.SetActive(true);
@@ -204,7 +204,7 @@ public class StageSelectPanel : MonoBehaviour {
 
 		// The particles are destroyed after a 10 second delay, giving the effects time to finish.
 		Destroy(pcl, 10);
-		Destroy(pcl2, 10);
+		Destroy(pclBlast, 10);
 
 		Util.selectGameObject(newButton);
 		

@@ -9,7 +9,7 @@ public class TutorialPanel : MonoBehaviour {
     private RectTransform dragon;
     private Text dragonText;
     private RectTransform arrow;
-    private bool blockTap;
+    private bool tapped;
     private InputModuleActionAdapter inputAdapter;
 
     private float buttonWait;
@@ -23,7 +23,7 @@ public class TutorialPanel : MonoBehaviour {
         dragonText = dragon.Find("baroon").Find("text").GetComponent<Text>();
         arrow.gameObject.SetActive(false);
         dragon.gameObject.SetActive(false);
-        blockTap = false;
+        tapped = false;
     }
 
     // Start is called before the first frame update
@@ -68,8 +68,8 @@ public class TutorialPanel : MonoBehaviour {
     /// it. WaitUntil is checked each frame regardless of timeScale, so it still works while paused.
     /// </summary>
     private WaitUntil waitTap() {
-        blockTap = false;
-        return new WaitUntil(() => blockTap);
+        tapped = false;
+        return new WaitUntil(() => tapped);
     }
 
     private IEnumerator titleTutorial() {
@@ -473,6 +473,6 @@ public class TutorialPanel : MonoBehaviour {
     }
 
     public void onClickBlocker() {
-        blockTap = true;
+        tapped = true;
     }
 }

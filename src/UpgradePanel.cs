@@ -332,10 +332,10 @@ public class UpgradePanel : MonoBehaviour {
 	/// each child of the three contents must carry its panel component.
 	/// </summary>
 	public void updateSoul() {
-		var lifeScroll = getScrollContent(0);
+		var shotScroll = getScrollContent(0);
 		var bulletScroll = getScrollContent(1);
 		var skillScroll = getScrollContent(2);
-		foreach (Transform shot in lifeScroll.transform) {
+		foreach (Transform shot in shotScroll.transform) {
 			shot.gameObject.GetComponent<ShotPanel>().updateState();
 		}
 		foreach (Transform bullet in bulletScroll.transform) {
@@ -428,30 +428,30 @@ public class UpgradePanel : MonoBehaviour {
 		// home
 
 		// HOMEからshotへ
-		Button down = null;
+		Button aboveTabs = null;
 		// Tabs go up to life if affordable, else power, else home.
 		if (lifeUpButton.enabled) {
-			down = lifeUpButton;
+			aboveTabs = lifeUpButton;
 		} else if (powerUpButton.enabled) {
-			down = powerUpButton;
+			aboveTabs = powerUpButton;
 		} else {
-			down = homeButton;
+			aboveTabs = homeButton;
 		}
-		Util.setUpNavi (shotButton, down);
-		Util.setUpNavi (bulletButton, down);
-		Util.setUpNavi (skillButton, down);
+		Util.setUpNavi (shotButton, aboveTabs);
+		Util.setUpNavi (bulletButton, aboveTabs);
+		Util.setUpNavi (skillButton, aboveTabs);
 
 		// lifeかpowerからhomeへ
-		Button up = null;
+		Button belowHome = null;
 		// Home goes down to life, else power, else the shot tab.
 		if (lifeUpButton.enabled) {
-			up = lifeUpButton;
+			belowHome = lifeUpButton;
 		} else if (powerUpButton.enabled) {
-			up = powerUpButton;
+			belowHome = powerUpButton;
 		} else {
-			up = shotButton;
+			belowHome = shotButton;
 		}
-		Util.setDownNavi (homeButton, up);
+		Util.setDownNavi (homeButton, belowHome);
 	}
 
 	public void levelUpLife() {
