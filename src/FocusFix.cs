@@ -4,16 +4,16 @@ using UnityEngine.EventSystems;
 public class FocusFix : MonoBehaviour {
 	
 	private GameObject prevObj;
-	private bool enabled = true;
+	private bool focusEnabled = true;
 
 	// Use this for initialization
 	void Start () {
-		enabled = true;
+		focusEnabled = true;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if(!enabled){ // これが無いとホームボタンでもどってもフォーカスがなぜかOKボタンになる。
+		if(!focusEnabled){ // これが無いとホームボタンでもどってもフォーカスがなぜかOKボタンになる。
 			return;
 		}
 
@@ -28,6 +28,6 @@ public class FocusFix : MonoBehaviour {
 	}
 
 	public void setEnabled(bool enabled){
-		this.enabled = enabled;
+		focusEnabled = enabled;
 	}
 }
