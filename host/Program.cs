@@ -62,10 +62,10 @@ public static class GameHost
         return output.ToString();
     }
 
-    static void Run(string[] w, StringBuilder output)
+    static void Run(string[] words, StringBuilder output)
     {
-        string arg = w.Length > 1 ? string.Join(" ", w, 1, w.Length - 1) : null;
-        switch (w[0])
+        string arg = words.Length > 1 ? string.Join(" ", words, 1, words.Length - 1) : null;
+        switch (words[0])
         {
             case "load":
                 Load(arg);
@@ -78,19 +78,19 @@ public static class GameHost
                 break;
             case "press":
             case "release":
-                Press(arg, w[0] == "press");
+                Press(arg, words[0] == "press");
                 break;
             case "axis":
-                Input.SetAxis(w[1], Number(w[2]));
+                Input.SetAxis(words[1], Number(words[2]));
                 break;
             case "mouse":
-                Input.SetMousePosition(new Vector3(Number(w[1]), Number(w[2]), 0f));
+                Input.SetMousePosition(new Vector3(Number(words[1]), Number(words[2]), 0f));
                 break;
             case "mousebutton":
-                Input.SetMouseButton(int.Parse(w[1]), w[2] == "down");
+                Input.SetMouseButton(int.Parse(words[1]), words[2] == "down");
                 break;
             case "touch":
-                Touch(w);
+                Touch(words);
                 break;
             case "wait":
                 Engine.Run(Number(arg));
@@ -102,7 +102,7 @@ public static class GameHost
                 Application.Quit();
                 return;
             default:
-                throw new ArgumentException("unknown command: " + w[0] + " (verbs: " + Verbs + ")");
+                throw new ArgumentException("unknown command: " + words[0] + " (verbs: " + Verbs + ")");
         }
         // One frame, so the command's effect shows.
         Engine.Step();
@@ -174,16 +174,16 @@ public static class GameHost
     }
 
     // touch X Y [began|moved|stationary|ended] sets one touch; "touch none" lifts every touch.
-    static void Touch(string[] w)
+    static void Touch(string[] words)
     {
-        if (w.Length < 3)
+        if (words.Length < 3)
         {
             Input.SetTouches();
             return;
         }
         var touch = new UnityEngine.Touch();
-        touch.position = new Vector2(Number(w[1]), Number(w[2]));
-        touch.phase = w.Length > 3 ? (TouchPhase)Enum.Parse(typeof(TouchPhase), w[3], true) : TouchPhase.Began;
+        touch.position = new Vector2(Number(words[1]), Number(words[2]));
+        touch.phase = words.Length > 3 ? (TouchPhase)Enum.Parse(typeof(TouchPhase), words[3], true) : TouchPhase.Began;
         Input.SetTouches(touch);
     }
 
@@ -293,10 +293,9 @@ public static class GameHost
         }
     }
 
-    static string Describe(object error)
+    static string Describe(Exception e)
     {
-        var e = error as Exception;
-        if (e == null) return "" + error;
+        if (e == null) return "";
         string where = "";
         if (e.StackTrace != null)
         {

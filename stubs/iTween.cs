@@ -31,16 +31,16 @@ public class iTween : MonoBehaviour
 	}
 
 	// args comes from Hash, so its keys match whatever their case.
-	public static void ValueTo(GameObject target, Hashtable a)
+	public static void ValueTo(GameObject target, Hashtable args)
 	{
 		iTween tween = target.AddComponent<iTween>();
-		tween.from = number(a["from"]);
-		tween.to = number(a["to"]);
-		tween.time = number(a["time"]);
-		tween.delay = number(a["delay"]);
-		tween.easeType = (EaseType)a["easetype"];
-		tween.onupdate = (string)a["onupdate"];
-		tween.oncomplete = (string)a["oncomplete"];
+		tween.from = number(args["from"]);
+		tween.to = number(args["to"]);
+		tween.time = number(args["time"]);
+		tween.delay = number(args["delay"]);
+		tween.easeType = (EaseType)args["easetype"];
+		tween.onupdate = (string)args["onupdate"];
+		tween.oncomplete = (string)args["oncomplete"];
 	}
 
 	// int, float and double all serve as numbers; a missing key is 0.

@@ -81,13 +81,13 @@ public class BossTests
             ["Hell"] = "+ s s s s | 5 3 3 9",
         };
         string[] scenes = { "Sea", "Grass", "Desert", "Mine", "BlueMine", "Snow", "Hell" };
-        for (int n = 0; n < 7; n++)
+        for (int n = 0; n < scenes.Length; n++)
         {
             var stage = Enter("stage" + scenes[n], n, 1);
             Engine.Step();
             stage.toBossBattleState();
             var boss = (Boss)stage.boss;
-            Vector3 player = stage.player.transform.position;
+            Vector3 playerPosition = stage.player.transform.position;
             var moves = new List<string>();
             var volleys = new List<string>();
             foreach (var state in states)
@@ -96,7 +96,7 @@ public class BossTests
                 var seen = new HashSet<EnemyBullet>(UnityEngine.Object.FindObjectsOfType<EnemyBullet>());
                 foreach (var b in seen) UnityEngine.Object.Destroy(b.gameObject);
                 boss.changeBossState(state);
-                boss.transform.position = player + new Vector3(22f, 0f, 0f);
+                boss.transform.position = playerPosition + new Vector3(22f, 0f, 0f);
                 boss.resetDirection(Vector2.left);
                 boss.resetForce();
                 Engine.Step();  // spends the force the last state queued for the physics step
@@ -108,7 +108,7 @@ public class BossTests
                     if (frame == 12)
                     {
                         Vector2 v = boss.getVelocity();
-                        float inward = Vector2.Dot(v.normalized, ((Vector2)(player - boss.transform.position)).normalized);
+                        float inward = Vector2.Dot(v.normalized, ((Vector2)(playerPosition - boss.transform.position)).normalized);
                         moves.Add(v.magnitude < 0.5f ? "s" : inward > 0.3f ? "+" : inward < -0.3f ? "-" : "o");
                     }
                     var fresh = UnityEngine.Object.FindObjectsOfType<EnemyBullet>().Where(b => seen.Add(b)).ToList();

@@ -96,11 +96,11 @@ namespace UnityEngine
         // Resources.Register: the hierarchy becomes a dormant asset.
         internal static void MakeAsset(GameObject root)
         {
-            foreach (var go in root.GetComponentsInChildren<Transform>(true))
+            foreach (var t in root.GetComponentsInChildren<Transform>(true))
             {
-                go.gameObject.asset = true;
-                go.gameObject.pending = false;
-                foreach (var c in go.gameObject.components.ToArray()) TurnOff(c);
+                t.gameObject.asset = true;
+                t.gameObject.pending = false;
+                foreach (var c in t.gameObject.components.ToArray()) TurnOff(c);
             }
         }
 

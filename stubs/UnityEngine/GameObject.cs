@@ -72,9 +72,9 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        internal void ReplaceTransform(Transform old, Transform now)
+        internal void ReplaceTransform(Transform old, Transform replacement)
         {
-            components[components.IndexOf(old)] = now;
+            components[components.IndexOf(old)] = replacement;
         }
 
         public T GetComponent<T>()

@@ -101,20 +101,20 @@ namespace UnityEngine
         }
 
         // Puts a new transform in this one's place (AddComponent<RectTransform> on a plain object).
-        internal Transform ReplaceWith(Transform now)
+        internal Transform ReplaceWith(Transform replacement)
         {
-            now.CopyFrom(this);
-            if (parentField != null) parentField.children[parentField.children.IndexOf(this)] = now;
-            now.parentField = parentField;
-            foreach (var child in children) child.parentField = now;
-            now.children.AddRange(children);
+            replacement.CopyFrom(this);
+            if (parentField != null) parentField.children[parentField.children.IndexOf(this)] = replacement;
+            replacement.parentField = parentField;
+            foreach (var child in children) child.parentField = replacement;
+            replacement.children.AddRange(children);
             children.Clear();
             parentField = null;
-            gameObject.ReplaceTransform(this, now);
-            now.gameObject = gameObject;
-            Engine.components.Add(now);
+            gameObject.ReplaceTransform(this, replacement);
+            replacement.gameObject = gameObject;
+            Engine.components.Add(replacement);
             destroyed = true;
-            return now;
+            return replacement;
         }
 
         public int childCount { get { return children.Count; } }
