@@ -24,7 +24,7 @@ public class LoadingCanvas : MonoBehaviour {
 		loading    = transform.Find("Loading").gameObject;
 		
 		text = loading.transform.Find("Text2").GetComponent<Text> ();
-		stageTitle = (GameObject.Find ("StageTitle")).GetComponent<Text> ();
+		stageTitle = GameObject.Find ("StageTitle").GetComponent<Text> ();
 		black = GameObject.Find("black").GetComponent<SpriteRenderer>();
 		// Starts fully black so the fade-in covers the first frame.
 		setBlackAlpha(1);

@@ -44,7 +44,7 @@ public class MenuCanvas : MonoBehaviour {
 		
 		// Description texts are indexed in the same order as buttons.
 		texts = LanguageManager.GetLocalizeArray(191);
-		switcher = (GameObject.Find("SceneSwitcher")).GetComponent<SceneSwitcher>();
+		switcher = GameObject.Find("SceneSwitcher").GetComponent<SceneSwitcher>();
 		currentSelected = null;
 		
 		// ステージセクすが未解禁なら開始してまもなくは開かない

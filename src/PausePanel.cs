@@ -39,7 +39,7 @@ public class PausePanel : MonoBehaviour {
             case 1 : return bulletNode;
             case 2 : return skillNode;
         }
-        return (null);
+        return null;
     }
 
     GameObject getListTab(int index) {
@@ -50,7 +50,7 @@ public class PausePanel : MonoBehaviour {
             case 1 : return GameObject.Find("ShowBullet").gameObject;
             case 2 : return GameObject.Find("ShowSkill").gameObject;
         }
-        return (null);
+        return null;
     }
 
     void Awake() {

@@ -317,7 +317,7 @@ public class Player : DragonBase
 		this.moveAcc   += bonusAcc;
 		this.setMaxVelocity(this.maxVelocity, moveAcc);
 
-		//PartuicleSystem
+		//ParticleSystem
 		bonusPcl = GameObject.Instantiate<GameObject>(pclBonusVelocity, transform);
 		bonusPcl.transform.position = transform.position;
 	}

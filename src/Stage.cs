@@ -188,7 +188,7 @@ public class Stage : MonoBehaviour
 
                 // マップ背景作成
                 Vector3 pos = new Vector3(i * cx, j * cy, mapChips.transform.position.z);
-                GameObject clone = UnityEngine.Object.Instantiate(mapChip, mapChips.transform);
+                GameObject clone = Instantiate(mapChip, mapChips.transform);
                 clone.transform.position = pos;
 
                 pos.z = mapPcls.transform.position.z;
@@ -201,13 +201,13 @@ public class Stage : MonoBehaviour
                     {
                         GameObject.Destroy(child.gameObject);
                     }
-                    var pclClone = UnityEngine.Object.Instantiate(pclOutOfBounds, mapPcls.transform);
+                    var pclClone = Instantiate(pclOutOfBounds, mapPcls.transform);
                     pclClone.transform.position = pos;
                     pclClone.transform.localScale = Vector3.one;
                 }
                 else
                 {
-                    var pclClone = UnityEngine.Object.Instantiate(mapPcl, mapPcls.transform);
+                    var pclClone = Instantiate(mapPcl, mapPcls.transform);
                     pclClone.transform.position = pos;
                 }
             }
