@@ -82,7 +82,7 @@ public class PausePanel : MonoBehaviour {
             if (!GameManager.Instance.data.isUnlockedShot(go.name)) {
                 continue;
             }
-            GameObject g = UnityEngine.Object.Instantiate(shotObj);
+            GameObject g = Instantiate(shotObj);
             RectTransform rt = g.GetComponent<RectTransform>();
             SetParentAndReset(rt, shotNode.transform);
             // Buttons are placed by their centres. With spacing 50 and 100-wide buttons, the first
@@ -113,7 +113,7 @@ public class PausePanel : MonoBehaviour {
             if (!GameManager.Instance.data.isUnlockedBullet(go.name)) {
                 continue;
             }
-            GameObject g = UnityEngine.Object.Instantiate(bulletObj);
+            GameObject g = Instantiate(bulletObj);
             RectTransform rt = g.GetComponent<RectTransform>();
             SetParentAndReset(rt, bulletNode.transform);
             width += rt.rect.width * 0.5f;
@@ -137,7 +137,7 @@ public class PausePanel : MonoBehaviour {
             if (!GameManager.Instance.data.isUnlockedSkill(go.name)) {
                 continue;
             }
-            GameObject g = UnityEngine.Object.Instantiate(skillObj);
+            GameObject g = Instantiate(skillObj);
             RectTransform rt = g.GetComponent<RectTransform>();
             SetParentAndReset(rt, skillNode.transform);
             width += rt.rect.width * 0.5f;
