@@ -295,7 +295,6 @@ public static class GameHost
 
     static string Describe(Exception e)
     {
-        if (e == null) return "";
         string where = "";
         if (e.StackTrace != null)
         {
